@@ -1,0 +1,9 @@
+/// <summary>
+/// NONE is 0, the default for an unset position.
+/// </summary>
+public enum DLG_POSITION
+{
+    NONE,
+    MIDDLE,
+    TOP
+}
