@@ -46,7 +46,8 @@ public enum eMESSAGE_BOX_TYPE
 {
     ONE_BUTTON,
     YES_NO,
-    FIRST_SECOND_CANCEL
+    FIRST_SECOND_CANCEL,
+    OK = ONE_BUTTON
 }
 
 public enum eSCENE
@@ -338,7 +339,8 @@ public enum eAUDIO_TYPE
 	SYSTEM,
 	GAME_DRAMA,
 	ENVIRONMENT,
-	TOTAL
+	TOTAL,
+	MAX = TOTAL
 }
 
 public enum eITEM_PART
@@ -476,14 +478,6 @@ public struct ServerResponse
     public string message;
 }
 
-public enum eBACK_GROUND_TYPE 
-{
-    NONE = 0,
-    GROUND,
-    MIDDLE,
-    SKY
-}
-
 public enum eACTION_STATE 
 {
     IDLE = 0,
@@ -554,6 +548,7 @@ public struct _2048QuestClearCondition
 /// </summary>
 public enum e2048SKILL_TYPE
 {
+    NONE = -1,
     BOMB =0,
     UNDO,
     GOLD_EXP_BUFF,
@@ -569,7 +564,8 @@ public enum e2048SKILL_TYPE
     ADDBUFFAUTO,
     AUTOMOVESPEED,
     COMBINEPOP,
-    MAX
+    MAX,
+    DELETE_BLOCK = BOMB
 }
 
 public enum eGACHA_REWARD
@@ -731,7 +727,8 @@ public enum eADS_RESULT
 {
     FINISHED = 0,
     SKIP,
-    ERROR
+    ERROR,
+    SHOW_FINISHED = FINISHED, SUCCESS = FINISHED, eRESULT_FINISHED = FINISHED
 }
 
 public enum eALLY

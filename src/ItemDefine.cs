@@ -187,7 +187,7 @@ public static class ItemDefine
     }
 
     /// <summary>
-    /// Every type ordered before ARMOR_TYPE1, other than NONE, counts as a weapon, so the order of
+    /// Every type ordered before HELMET, other than NONE, counts as a weapon, so the order of
     /// the enum sets the rule.
     /// </summary>
     public static bool IsWeaponType(eITEM_TYPE eType)
@@ -196,7 +196,7 @@ public static class ItemDefine
         {
             return false;
         }
-        if (eType < eITEM_TYPE.ARMOR_TYPE1)
+        if (eType < eITEM_TYPE.HELMET)
         {
             return true;
         }
@@ -204,15 +204,15 @@ public static class ItemDefine
     }
 
     /// <summary>
-    /// The range from ARMOR_TYPE1 to ARMOR_TYPE8, inclusive, counts as armor.
+    /// The range from HELMET to GLOVE, inclusive, counts as armor.
     /// </summary>
     public static bool IsArmorType(eITEM_TYPE eType)
     {
-        if (eType < eITEM_TYPE.ARMOR_TYPE1)
+        if (eType < eITEM_TYPE.HELMET)
         {
             return false;
         }
-        if (eType > eITEM_TYPE.ARMOR_TYPE8)
+        if (eType > eITEM_TYPE.GLOVE)
         {
             return false;
         }

@@ -183,7 +183,7 @@ public class SkillOption
 		case eOPTION_TYPE_INFO.ENDURE_DAMAGE_P :
 			{
 				long damage = ownerStat.m_damage * Value / 10000;
-				long realDamage = target.SetDamaged(ownerStat, damage);
+				long realDamage = target.SetDamaged(ownerStat, damage, false);
 				// The result record is created on demand so the damage actually dealt can be
 				// accumulated.
 				if (skillInfo.m_attackResult == null) skillInfo.m_attackResult = new DAMAGE_DETAIL();

@@ -59,12 +59,12 @@ public class PRODUCT_BASE
     }
 
     /// <summary>
-    /// A type outside the range from ATK to MAX, not counting MAX, costs zero instead of throwing
+    /// A type outside the range from PRODUCT to MAX, not counting MAX, costs zero instead of throwing
     /// an exception.
     /// </summary>
     public long GetNeedGold(ePRODUCT_LIST eType)
     {
-        if (eType >= ePRODUCT_LIST.MAX || eType < ePRODUCT_LIST.ATK)
+        if (eType >= ePRODUCT_LIST.MAX || eType < ePRODUCT_LIST.PRODUCT)
         {
             return 0L;
         }

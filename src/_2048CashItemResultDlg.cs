@@ -63,7 +63,7 @@ public class _2048CashItemResultDlg : DlgBase
 			m_lbComment.text = CSingleton<TextManager>.Instance.GetText(eTEXT.INTERFASE, data.Shop_DESC);
 		}
 
-		if ( data.DetailData.ePaymentType == ePaymentType.NON_PAYMENT )
+		if ( data.DetailData.ePaymentType == eSHOP_PAYMENT_TYPE.GEM )
 		{	//무료 아이템 상점.
 			m_lbBaseNoti.text = CSingleton<TextManager>.Instance.GetText( eTEXT.INTERFASE, 90 );
 		}

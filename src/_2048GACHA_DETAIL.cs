@@ -66,7 +66,7 @@ public class _2048GACHA_DETAIL
     /// </summary>
     public string GetItemName()
     {
-        if (eGACHA_REWARD.SPACESHIP_ITEM == eRewardType)
+        if (eGACHA_REWARD.GACHASPACESHIP == eRewardType)
         {
             _2048SPACESHIP_INFO data = CSingleton<_2048TitleManager>.Instance.GetSpaceShipData(RewardItem);
             if (null != data)

@@ -235,7 +235,7 @@ public class _2048ShopManager : CSingleton<_2048ShopManager>
             playDlg.SetLevelUpPackButton();
         }
 
-        // The event name is built from the payment type, e.g. MONEY_BUY.
+        // The event name is built from the payment type, e.g. CASH_BUY.
         string strAnalytics = data.DetailData.ePaymentType + "_BUY";
         Dictionary<string, object> analyticsParameters = new Dictionary<string, object>();
         analyticsParameters.Add("ItemCode", data.ItemCode);
@@ -244,7 +244,7 @@ public class _2048ShopManager : CSingleton<_2048ShopManager>
         Analytics.CustomEvent(strAnalytics, analyticsParameters);
 
         // Igawork
-        if (data.DetailData.ePaymentType == ePAYMENT_TYPE.MONEY)
+        if (data.DetailData.ePaymentType == eSHOP_PAYMENT_TYPE.CASH)
         {
             // Reports the purchase in US dollars with a fixed country code.
             CSingleton<IgaworkManager>.Instance.Purchase(data.Product_ID, data.DetailData.USDPrice, "USA");

@@ -150,6 +150,14 @@ namespace UnityEngine
 			if (mb != null) s_behaviours.Remove(mb);
 		}
 
+		/// <summary>Drops every object without messages and restarts the clock: a new player, for a test.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject root in s_roots.ToArray()) root.m_destroyed = true;
+			s_roots.Clear(); s_behaviours.Clear(); s_destroyQueue.Clear(); s_pendingScene = null;
+			Time.Reset();
+		}
+
 		/// <summary>Ends every object but those kept by DontDestroyOnLoad, as a scene change does.</summary>
 		internal static void UnloadScene()
 		{
@@ -168,6 +176,7 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
+		internal static void Reset() { deltaTime = time = 0; frameCount = 0; }
 	}
 
 	public class YieldInstruction { }

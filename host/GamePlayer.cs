@@ -1,0 +1,146 @@
+// The host's part of the Unity player: starts a scene, runs the frame loop, turns commands into
+// input and prints the active dialogs. The tests drive the game through it too.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+public class GamePlayer
+{
+	public const float FrameTime = 1f / 30f;
+	readonly TextWriter m_out;
+
+	public GamePlayer(string dataPath, TextWriter output)
+	{
+		m_out = output;
+		Directory.CreateDirectory(dataPath);
+		Application.persistentDataPath = dataPath;
+	}
+
+	public bool Quit { get { return Application.isQuitting; } }
+
+	public void Start(string scene)
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadSceneNow(scene);
+		Frame();
+	}
+
+	public void Frame()
+	{
+		PlayerLoop.Tick(FrameTime);
+		Input.EndFrame();
+	}
+
+	public void Wait(float seconds)
+	{
+		for (float t = 0; t < seconds && !Quit; t += FrameTime) Frame();
+	}
+
+	/// <summary>Runs one command line; false for an unknown command.</summary>
+	public bool Run(string line)
+	{
+		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#")) return true;
+		string arg = words.Length > 1 ? words[1].Trim() : "";
+		switch (words[0])
+		{
+			case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
+			case "show": m_out.Write(Show()); return true;
+			case "back": Input.PressKey(KeyCode.Escape); Frame(); break;
+			case "swipe": Swipe(arg); break;
+			case "click": Send(arg, "OnClick", null); break;
+			case "press": Send(arg, "OnPress", true); Frame(); Send(arg, "OnPress", false); break;
+			case "type":
+				{
+					int cut = arg.IndexOf(' ');
+					string path = cut < 0 ? arg : arg.Substring(0, cut);
+					GameObject go = FindObject(path);
+					if (go == null) return true;
+					go.GetComponent<UIInput>().value = cut < 0 ? "" : arg.Substring(cut + 1);
+					break;
+				}
+			default: m_out.WriteLine("unknown command: " + words[0]); return false;
+		}
+		Wait(0.1f);
+		return true;
+	}
+
+	void Swipe(string direction)
+	{
+		Vector3 d;
+		switch (direction)
+		{
+			// The board lies diagonally on screen: each of its directions is a diagonal drag.
+			case "left": d = new Vector3(1, -1, 0); break;
+			case "right": d = new Vector3(-1, 1, 0); break;
+			case "up": d = new Vector3(-1, -1, 0); break;
+			case "down": d = new Vector3(1, 1, 0); break;
+			default: m_out.WriteLine("swipe left|right|up|down"); return;
+		}
+		Vector3 start = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		Input.SetMouse(start, true); Frame();
+		Input.SetMouse(start + d * 150, true); Frame();
+		Input.SetMouse(start + d * 300, false); Frame();
+	}
+
+	void Send(string path, string message, object value)
+	{
+		GameObject go = FindObject(path);
+		if (go != null) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>An active object by its full path, or by the end of its path.</summary>
+	public GameObject FindObject(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+			go = AllActive().FirstOrDefault(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path));
+		if (go == null) m_out.WriteLine("no active object " + path);
+		return go;
+	}
+
+	static IEnumerable<GameObject> AllActive()
+	{
+		return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject);
+	}
+
+	public static string PathOf(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		return path;
+	}
+
+	/// <summary>The active dialogs: each with its active labels' text and its active buttons, by path.</summary>
+	public string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (DlgBase dlg in AllActive().SelectMany(g => g.GetComponents<DlgBase>()))
+		{
+			sb.AppendLine("[" + PathOf(dlg.gameObject) + "]");
+			foreach (Transform t in dlg.GetComponentsInChildren<Transform>())
+			{
+				if (OwnerDlg(t) != dlg) continue;
+				UILabel label = t.GetComponent<UILabel>();
+				if (label != null && !string.IsNullOrEmpty(label.text))
+					sb.AppendLine("  " + PathOf(t.gameObject) + " = " + label.text.Replace("\n", " / "));
+				if (t.GetComponent<UIButton>() != null || t.GetComponent<BoxCollider>() != null)
+					sb.AppendLine("  " + PathOf(t.gameObject) + " (button)");
+			}
+		}
+		return sb.ToString();
+	}
+
+	static DlgBase OwnerDlg(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			DlgBase d = t.GetComponent<DlgBase>();
+			if (d != null) return d;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// Root of GameScene: creates the scene objects the code finds by name, initialises the singletons in
+/// the order their code needs, places the company logo and ticks the non-MonoBehaviour managers.
+/// </summary>
+public class GameSceneRoot : MonoBehaviour
+{
+	static bool m_isInitialized = false;
+
+	void Awake()
+	{
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		GameObject ground = CreateChild(uiRoot, "GroundManager");
+		ground.AddComponent<UIPanel>();
+		ground.AddComponent<DG.Tweening.DOTweenAnimation>();
+		CreateChild(uiRoot, "LowDlgManager");
+		CreateChild(uiRoot, "MiddleDlgManager");
+		CreateChild(uiRoot, "TopDlgManager");
+		CreateChild(uiRoot, "EffectObjectManager");
+		CreateChild(uiRoot, "ObjectManager");
+		CreateChild(uiRoot, "CollectingEffectController").AddComponent<CollectingEffectController>();
+
+		if (m_isInitialized == false)
+		{
+			m_isInitialized = true;
+			InitManagers();
+		}
+		new GameObject("AdMobManager").AddComponent<AdMobManager>();
+
+		GameObject logo = Resources.Load("Object/Dlg/CompanyLogoDlg") as GameObject;
+		GameObject.Instantiate(logo);
+	}
+
+	static GameObject CreateChild(GameObject parent, string name)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.parent = parent.transform;
+		return obj;
+	}
+
+	static void InitManagers()
+	{
+		PlayTime.Init();
+		CSingleton<LanguageManager>.Instance.Initialize();
+		CSingleton<TextManager>.Instance.Initialize();
+		CSingleton<DlgManager>.Instance.Initialize();
+		CSingleton<GameSoundManager>.Instance.Initialize();
+		new Table_2048COMMON_DATA();
+		new TABLE_DailyAccessInfoDATA();
+		CSingleton<_2048TitleManager>.Instance.Initialize();
+		CSingleton<_2048ChallengeManager>.Instance.Initialize();
+		CSingleton<_2048MapManager>.Instance.Initialize();
+		CSingleton<_2048User>.Instance.Initialize();
+		CSingleton<_2048QuestManager>.Instance.Initialize();
+		CSingleton<_2048ShopManager>.Instance.Initialize();
+		CSingleton<CompleteProject._2048Purchaser>.Instance.InitializePurchasing();
+		CSingleton<_2048GachaManager>.Instance.Initialize();
+		CSingleton<PostManager_ClientOnly>.Instance.Initialize();
+		CSingleton<_2048EventManager>.Instance.Initialize();
+		CSingleton<SkillManager2>.Instance.Initialize();
+		CSingleton<HelpTextManager>.Instance.Initialize();
+		CSingleton<GMCommand>.Instance.Initialize();
+		CSingleton<_2048HistoryManager>.Instance.Initialize();
+		CSingleton<_2048GridManager>.Instance.Initialize();
+	}
+
+	void Update()
+	{
+		PlayTime.Update();
+		InputManager.Instance.Update();
+		CSingleton<_2048GridManager>.Instance.Update();
+		CSingleton<HelpTextManager>.Instance.Update();
+
+		if (Input.GetKeyDown(KeyCode.Escape) && CSingleton<DlgManager>.Instance.LastDlgClose() == false)
+		{
+			CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.GAME_END_DLG);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What an AllInputChangeDelegate is handed.
+/// </summary>
+public class INPUT_INFO
+{
+}

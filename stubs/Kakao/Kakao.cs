@@ -1,0 +1,2 @@
+// Stand-in for the Kakao game SDK: the game only imports its namespace.
+namespace Kakao { }
