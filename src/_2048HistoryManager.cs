@@ -123,8 +123,8 @@ public class _2048HistoryManager : CSingleton<_2048HistoryManager>
             CSingleton<_2048User>.Instance.m_curPlayMapCode.Set(string.Empty);
         }
                         
-        // Wipes the whole history document, not just the History node, then writes it to disk.
-        m_xml.m_rootDocument.RemoveAll();
+        // Empties the History node (a document with no root element can't be saved), then writes it to disk.
+        m_xml.CreateSubRoot("History").RemoveAll();
         m_xml.Save();
     } 
     #endregion History Data

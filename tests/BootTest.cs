@@ -20,6 +20,8 @@ public class BootTest
 		Assert.Contains("WorldMapSubDlg(Clone)/LbWorldName = Moon", screen);
 		Assert.Contains("Grid/3_Star/StageImg/LbStageNum = 3", screen);
 		Assert.Contains("LbGold = ", screen);
+		Assert.Contains("LbHeart = 5 / 5", screen);
+		Assert.Empty(game.Errors);
 	}
 
 	[Fact]

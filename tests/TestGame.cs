@@ -14,6 +14,8 @@ public class TestGame
 	public readonly GamePlayer Player;
 	public readonly StringWriter Output = new StringWriter();
 	public readonly string DataPath;
+	/// <summary>Errors, warnings and exceptions the game logged.</summary>
+	public readonly List<string> Errors = new List<string>();
 
 	TestGame(string dataPath)
 	{
@@ -27,6 +29,7 @@ public class TestGame
 		PlayerLoop.Reset();
 		ResetStatics();
 		TestGame game = new TestGame(dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log") game.Errors.Add(kind + ": " + text); };
 		UnityEngine.Random.InitState(1);
 		game.Player.Start(scene);
 		return game;

@@ -257,22 +257,20 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>Calls a Unity/NGUI message on this behaviour; true when it has one.</summary>
+		/// <summary>Calls a Unity/NGUI message on this behaviour; true when it has one. An exception is logged, as Unity does.</summary>
 		internal bool InvokeMessage(string name, object value)
 		{
 			MethodInfo m = FindMessage(name);
 			if (m == null) return false;
-			object result;
 			try
 			{
-				result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
+				object result = m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
+				if (result is IEnumerator routine) StartCoroutine(routine);
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				Debug.LogException(e.InnerException);
 			}
-			if (result is IEnumerator routine) StartCoroutine(routine);
 			return true;
 		}
 

@@ -97,7 +97,10 @@ namespace UnityEngine
 				if (wait is Coroutine inner && !inner.m_done) return;
 				if (wait is WWW www && !www.isDone) return;
 				IEnumerator top = co.m_stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); co.m_done = true; co.m_owner.m_coroutines.Remove(co); return; }
+				if (!more)
 				{
 					co.m_stack.Pop();
 					co.m_current = null;
