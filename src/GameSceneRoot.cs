@@ -14,7 +14,9 @@ public class GameSceneRoot : MonoBehaviour
 		uiRoot.AddComponent<UIRoot>();
 		GameObject ground = CreateChild(uiRoot, "GroundManager");
 		ground.AddComponent<UIPanel>();
-		ground.AddComponent<DG.Tweening.DOTweenAnimation>();
+		DG.Tweening.DOTweenAnimation shake = ground.AddComponent<DG.Tweening.DOTweenAnimation>();
+		shake.autoPlay = false;
+		shake.endValueV3 = new Vector3(10, 5, 0);
 		CreateChild(uiRoot, "LowDlgManager");
 		CreateChild(uiRoot, "MiddleDlgManager");
 		CreateChild(uiRoot, "TopDlgManager");
@@ -28,6 +30,7 @@ public class GameSceneRoot : MonoBehaviour
 			InitManagers();
 		}
 		new GameObject("AdMobManager").AddComponent<AdMobManager>();
+		GameObject.Instantiate(Resources.Load("Object/Dlg/2048/PlayBaseDlg") as GameObject);
 
 		GameObject logo = Resources.Load("Object/Dlg/CompanyLogoDlg") as GameObject;
 		GameObject.Instantiate(logo);

@@ -147,7 +147,7 @@ namespace UnityEngine
 		}
 		static GameObject FindByName(GameObject go, string name)
 		{
-			if (!go.m_activeSelf || go.m_pendingDestroy && go.m_destroyed) return null;
+			if (!go.m_activeSelf || go.m_destroyed) return null;
 			if (go.name == name) return go;
 			foreach (Transform child in go.transform.m_children.ToArray())
 			{

@@ -1,0 +1,72 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class StageTest
+{
+	/// <summary>Boots to the world map, starts mission 1-1 and closes the daily reward and the briefing.</summary>
+	static TestGame StartStage(out string briefing)
+	{
+		TestGame game = TestGame.Start();
+		game.Run("wait 7", "click WorldMapSubDlg(Clone)/BtnStart", "wait 1.5");
+		briefing = game.Show();
+		game.Run("click DailyAccessDlg(Clone)/BtnReceive", "click MissionStartDlg(Clone)/BtnClose");
+		return game;
+	}
+
+	static string Board()
+	{
+		_2048Block[][] grid = CSingleton<_2048GridManager>.Instance.m_dicGrid;
+		return string.Join(",", grid.SelectMany(row => row).Select(b => b == null ? 0 : b.m_2048Num));
+	}
+
+	[Fact]
+	public void StartTakesHeartsClosesTheMapAndLeavesTheBoard()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		Assert.DoesNotContain("WorldMapDlg", briefing);
+		Assert.Contains("MissionStartDlg(Clone)/Mission/LbStageNum = 1 - 1", briefing);
+		string board = game.Show();
+		Assert.Contains("PlayBaseDlg(Clone)/Top/LbHeart = 4 / 5", board);
+		Assert.Contains("Top/LbStageNum = 1-1", board);
+		Assert.Contains("Top/LbWorldName = Moon", board);
+		Assert.DoesNotContain("MissionStartDlg", board);
+		Transform ground = GameObject.Find("GroundManager").transform;
+		Assert.Equal(16, ground.Cast<Transform>().Count(t => t.GetComponent<_2048Block>() == null));
+		Assert.NotEqual(0, Board().Split(',').Count(n => n != "0"));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void SwipeMovesMergesAndCountsOrShakesTheBoard()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		FieldInfo elapsed = typeof(DG.Tweening.ABSAnimationComponent).GetField("m_elapsed", BindingFlags.Instance | BindingFlags.NonPublic);
+		DG.Tweening.DOTweenAnimation shake = GameObject.Find("GroundManager").GetComponent<DG.Tweening.DOTweenAnimation>();
+		bool moved = false, stuck = false;
+		for (int i = 0; i < 12 && !(moved && stuck); i++)
+		{
+			string before = Board();
+			int moves = CSingleton<_2048User>.Instance.m_moveCount.Get();
+			shake.DORewind();
+			game.Run("swipe " + (i % 3 == 2 ? "up" : "left"), "wait 0.5");
+			if (Board() == before)
+			{
+				stuck = true;
+				Assert.Equal(moves, CSingleton<_2048User>.Instance.m_moveCount.Get());
+				Assert.True((float)elapsed.GetValue(shake) >= 0f);
+			}
+			else
+			{
+				moved = true;
+				Assert.Equal(moves + 1, CSingleton<_2048User>.Instance.m_moveCount.Get());
+				Assert.Contains("Top/LbMoveCount = " + (moves + 1), game.Show());
+			}
+		}
+		Assert.True(moved && stuck);
+		Assert.Empty(game.Errors);
+	}
+}
