@@ -69,4 +69,34 @@ public class StageTest
 		Assert.True(moved && stuck);
 		Assert.Empty(game.Errors);
 	}
+
+	[Fact]
+	public void LeavingMidStageAndStartingAgainReturnsToTheSameBoard()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		game.Run("swipe left", "swipe up", "wait 0.5");
+		string board = Board();
+		int moves = CSingleton<_2048User>.Instance.m_moveCount.Get();
+		TestGame again = TestGame.Start(dataPath: game.DataPath);
+		again.Run("wait 7");
+		Assert.Equal(board, Board());
+		Assert.Equal(moves, CSingleton<_2048User>.Instance.m_moveCount.Get());
+		Assert.Contains("PlayBaseDlg(Clone)/Top/LbStageNum = 1-1", again.Show());
+	}
+
+	[Fact]
+	public void HeartsComeBackOneEachHeartTimeUpToTheMaximum()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		Assert.Contains("Top/HeartTime/LbHeartTime = 9 : 5", game.Show());
+		int period = CSingleton<_2048HeartManager>.Instance.GET_HEART_TIME_PER_SEC;
+		CSingleton<_2048User>.Instance.m_heartLastTime.Set(System.DateTime.Now.AddSeconds(-period - 1).Ticks);
+		game.Run("wait 1.5");
+		Assert.Contains("Top/LbHeart = 5 / 5", game.Show());
+		CSingleton<_2048User>.Instance.m_heartLastTime.Set(System.DateTime.Now.AddSeconds(-period - 1).Ticks);
+		game.Run("wait 1.5");
+		Assert.Equal(5, CSingleton<_2048User>.Instance.m_heart.Get());
+	}
 }
