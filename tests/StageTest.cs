@@ -99,4 +99,27 @@ public class StageTest
 		game.Run("wait 1.5");
 		Assert.Equal(5, CSingleton<_2048User>.Instance.m_heart.Get());
 	}
+
+	[Fact]
+	public void ClearingTheMissionShowsTheResultAndOpensTheNextMission()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		string[] turns = { "down", "left", "down", "left", "down", "right", "up" };
+		string screen = "";
+		for (int i = 0; i < 300 && !screen.Contains("GameEndDlg"); i++)
+		{
+			game.Run("swipe " + turns[i % turns.Length]);
+			screen = game.Show();
+			foreach (string dlg in new[] { "_2048LevelUpDlg(Clone)/BtnOK", "PlayerTitleGetDlg(Clone)/BtnOK" })
+				if (screen.Contains(dlg.Split('/')[0])) game.Run("click " + dlg);
+			if (screen.Contains("MissionClearEffectDlg")) { game.Run("wait 2"); screen = game.Show(); }
+		}
+		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", screen);
+		Assert.Contains("Reward/LbGold = 100", screen);
+		game.Run("click GameEndDlg(Clone)/BtnOK", "wait 3");
+		screen = game.Show();
+		Assert.Contains("WorldMapSubDlg(Clone)/Grid/2_Star/SelectedStage/LbStageNum = 1-2", screen);
+		Assert.Empty(game.Errors);
+	}
 }
