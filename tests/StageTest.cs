@@ -122,4 +122,24 @@ public class StageTest
 		Assert.Contains("WorldMapSubDlg(Clone)/Grid/2_Star/SelectedStage/LbStageNum = 1-2", screen);
 		Assert.Empty(game.Errors);
 	}
+
+	[Fact]
+	public void MergesPayGoldExpAndPopulationAndExpOpensTheLevelUp()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		_2048User user = CSingleton<_2048User>.Instance;
+		user.m_exp = 49;
+		long gold = user.m_money.Get(), population = user.m_totalPopulation.Get();
+		string screen = "";
+		for (int i = 0; i < 20 && user.m_totalPopulation.Get() == population; i++)
+			screen = game.Run("swipe " + (i % 2 == 0 ? "left" : "down"), "show");
+		Assert.True(user.m_money.Get() > gold);
+		Assert.True(user.GetExp() > 49);
+		Assert.Contains("_2048LevelUpDlg(Clone)/LbLevelUpText = Level 2!", screen);
+		Assert.Contains("Top/LbLevel = 2", screen);
+		game.Run("click _2048LevelUpDlg(Clone)/BtnOK");
+		Assert.DoesNotContain("_2048LevelUpDlg", game.Show());
+		Assert.Empty(game.Errors);
+	}
 }
