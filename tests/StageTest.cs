@@ -142,4 +142,18 @@ public class StageTest
 		Assert.DoesNotContain("_2048LevelUpDlg", game.Show());
 		Assert.Empty(game.Errors);
 	}
+
+	[Fact]
+	public void AChainOfMergesCountsACombo()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		string[] turns = { "down", "left", "down", "left", "down", "right", "up" };
+		string screen = "";
+		for (int i = 0; i < 200 && !screen.Contains("ComboTitleDlg"); i++)
+			screen = game.Run("swipe " + turns[i % turns.Length], "show");
+		Assert.Contains("ComboTitleDlg(Clone)/LbComboNum = COMBO", screen);
+		Assert.True(CSingleton<_2048User>.Instance.m_comboCount.Get() > 0);
+		Assert.Empty(game.Errors);
+	}
 }
