@@ -60,6 +60,4 @@ public class TestGame
 	}
 
 	public string Show() { return Player.Show(); }
-
-	public static T Dlg<T>(eDLG_TYPE type) where T : DlgBase { return CSingleton<DlgManager>.Instance.GetDlg(type) as T; }
 }

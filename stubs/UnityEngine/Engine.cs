@@ -13,11 +13,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class PropertyAttribute : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public static class Debug
 	{
@@ -70,7 +66,6 @@ namespace UnityEngine
 	}
 
 	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
 
 	public static class Application
 	{
@@ -83,12 +78,9 @@ namespace UnityEngine
 		}
 		public static string dataPath { get { return Path.GetDirectoryName(Resources.root); } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isPlaying { get { return true; } }
 		public static bool isQuitting { get; private set; }
 		/// <summary>Asks the host to end.</summary>
 		public static void Quit() { isQuitting = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public static class Screen
@@ -124,9 +116,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
 		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
-		public static int touchCount { get { return 0; } }
 	}
 
 	public class ScriptableObject : Object { }
@@ -135,16 +124,14 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Bounds bounds { get; set; }
-		public Texture2D texture { get; private set; }
 		public static Sprite Create(Texture2D tex, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = tex, bounds = new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)) };
+			return new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)) };
 		}
 	}
 	public class Font : Object { }
 	public class AudioClip : Object { }
 	public class Material : Object { public int renderQueue { get; set; } }
-	public class Mesh : Object { }
 	public class AssetBundle : Object { public Object mainAsset { get; set; } }
 
 	public class Renderer : Component
@@ -153,8 +140,6 @@ namespace UnityEngine
 		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 		[SerializeField] Material[] m_materials = new Material[0];
 		public Material[] materials { get { return m_materials; } set { m_materials = value; } }
-		public Material material { get { return m_materials.FirstOrDefault(); } }
-		public int sortingOrder { get; set; }
 	}
 	public class SpriteRenderer : Renderer
 	{
@@ -166,14 +151,12 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public float orthographicSize = 1;
 		public static Camera main { get { return allCameras.FirstOrDefault(); } }
 		public static Camera[] allCameras
 		{
 			get { return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Camera>()).ToArray(); }
 		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width / 2 + Screen.width / 2, p.y * Screen.height / 2 + Screen.height / 2, p.z); }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3((p.x - Screen.width / 2) * 2 / Screen.width, (p.y - Screen.height / 2) * 2 / Screen.height, p.z); }
 	}
 
 	public class AudioSource : Behaviour
@@ -184,7 +167,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public class ParticleSystem : Component
@@ -207,7 +189,6 @@ namespace UnityEngine
 	{
 		static readonly JsonSerializerOptions s_options = new JsonSerializerOptions { IncludeFields = true };
 		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_options); }
-		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), s_options); }
 	}
 }
 

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static void Destroy(Object obj) { PlayerLoop.QueueDestroy(obj); }
-		public static void Destroy(Object obj, float delay) { PlayerLoop.QueueDestroy(obj); }
 		public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -58,7 +57,6 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_isAsset;
 		internal bool m_keepOnLoad;
-		internal bool m_pendingDestroy;
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 
@@ -183,11 +181,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>())
-				mb.InvokeMessage(methodName, value);
-		}
 	}
 
 	public class Component : Object
@@ -225,7 +218,6 @@ namespace UnityEngine
 					mb.InvokeMessage(value ? "OnEnable" : "OnDisable", null);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine : YieldInstruction
@@ -281,10 +273,6 @@ namespace UnityEngine
 			PlayerLoop.Step(co);
 			return co;
 		}
-		public void StopCoroutine(Coroutine co) { if (co != null) { co.m_done = true; m_coroutines.Remove(co); } }
 		public void StopAllCoroutines() { foreach (Coroutine co in m_coroutines) co.m_done = true; m_coroutines.Clear(); }
-		public void Invoke(string methodName, float time) { StartCoroutine(InvokeLater(methodName, time)); }
-		IEnumerator InvokeLater(string methodName, float time) { yield return new WaitForSeconds(time); InvokeMessage(methodName, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

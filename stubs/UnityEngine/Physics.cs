@@ -23,18 +23,14 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool useGravity = true;
-		public bool isKinematic;
-		public float mass = 1;
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			velocity = velocity + (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1) : force * Time.deltaTime);
+			velocity = velocity + (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Time.deltaTime);
 		}
 	}
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		internal static void Simulate(float dt) { }
 	}
 }

@@ -118,8 +118,6 @@ namespace UnityEngine
 		internal static void QueueDestroy(Object obj)
 		{
 			if ((object)obj == null || obj.m_destroyed) return;
-			GameObject go = obj as GameObject;
-			if (go != null) go.m_pendingDestroy = true;
 			if (!s_destroyQueue.Contains(obj)) s_destroyQueue.Add(obj);
 		}
 
@@ -172,14 +170,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get { return time; } }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
-		internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
-		internal static void Reset() { deltaTime = time = 0; frameCount = 0; }
+		internal static void Advance(float dt) { deltaTime = dt; time += dt; }
+		internal static void Reset() { deltaTime = time = 0; }
 	}
 
 	public class YieldInstruction { }
@@ -189,7 +183,6 @@ namespace UnityEngine
 		internal float m_until;
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }
 
 namespace UnityEngine.SceneManagement

@@ -12,9 +12,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
 		public Vector3 position
 		{
@@ -67,20 +65,5 @@ namespace UnityEngine
 			else if (was && !now) PlayerLoop.Deactivate(go);
 		}
 
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				t = t.m_children.Find(c => c.gameObject.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
-
-		public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.m_parent) if (t == other) return true; return false; }
-		public void Translate(Vector3 delta) { localPosition = localPosition + delta; }
-		public void Rotate(Vector3 euler) { localEulerAngles = localEulerAngles + euler; }
 	}
 }
