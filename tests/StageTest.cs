@@ -100,60 +100,137 @@ public class StageTest
 		Assert.Equal(5, CSingleton<_2048User>.Instance.m_heart.Get());
 	}
 
-	[Fact]
-	public void ClearingTheMissionShowsTheResultAndOpensTheNextMission()
+	/// <summary>Swipes in a fixed pattern, closing the level-up and title dialogs, until the result screen shows.</summary>
+	static string PlayToTheResult(TestGame game)
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
 		string[] turns = { "down", "left", "down", "left", "down", "right", "up" };
 		string screen = "";
 		for (int i = 0; i < 300 && !screen.Contains("GameEndDlg"); i++)
 		{
 			game.Run("swipe " + turns[i % turns.Length]);
 			screen = game.Show();
-			foreach (string dlg in new[] { "_2048LevelUpDlg(Clone)/BtnOK", "PlayerTitleGetDlg(Clone)/BtnOK" })
+			foreach (string dlg in new[] { "_2048LevelUpDlg(Clone)/BtnOK", "PlayerTitleGetDlg(Clone)/BtnOK", "SpaceshipGetDlg(Clone)/BtnOK" })
 				if (screen.Contains(dlg.Split('/')[0])) game.Run("click " + dlg);
 			if (screen.Contains("MissionClearEffectDlg")) { game.Run("wait 2"); screen = game.Show(); }
 		}
+		return screen;
+	}
+
+	[Fact]
+	public void ClearingTheMissionShowsTheResultAndOpensTheNextMission()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		string screen = PlayToTheResult(game);
 		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", screen);
 		Assert.Contains("Reward/LbGold = 100", screen);
+		Assert.Contains("GameEndDlg(Clone)/LbPlayTime = 00:0", screen);
+		Assert.Contains("ReportScore YOUR_LEADERBOARD_ID 1", GooglePlayGames.PlayGamesPlatform.calls);
+		long gold = CSingleton<_2048User>.Instance.m_money.Get();
+		int videos = UnityEngine.Advertisements.Advertisement.shown.Count, interstitials = GoogleMobileAds.Api.InterstitialAd.shown.Count;
+		screen = game.Run("click GameEndDlg(Clone)/BtnAds", "show");
+		Assert.Equal(videos + 1, UnityEngine.Advertisements.Advertisement.shown.Count);
+		Assert.Equal(gold + 100, CSingleton<_2048User>.Instance.m_money.Get());
+		Assert.DoesNotContain("BtnAds", screen);
 		game.Run("click GameEndDlg(Clone)/BtnOK", "wait 3");
+		Assert.Equal(interstitials, GoogleMobileAds.Api.InterstitialAd.shown.Count);
 		screen = game.Show();
 		Assert.Contains("WorldMapSubDlg(Clone)/Grid/2_Star/SelectedStage/LbStageNum = 1-2", screen);
+		// From the second mission on (ADMOB_CLEAR_FIRST_APPEARANCE) the result's OK shows an interstitial.
+		game.Run("click WorldMapSubDlg(Clone)/BtnStart", "wait 1.5", "click MissionStartDlg(Clone)/BtnClose");
+		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", PlayToTheResult(game));
+		game.Run("click GameEndDlg(Clone)/BtnOK", "wait 3");
+		Assert.Equal(interstitials + 1, GoogleMobileAds.Api.InterstitialAd.shown.Count);
 		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
-	public void MergesPayGoldExpAndPopulationAndExpOpensTheLevelUp()
+	public void MergesPayGoldExpAndPopulationThatOpenTheLevelUpAndTheTitle()
 	{
 		string briefing;
 		TestGame game = StartStage(out briefing);
 		_2048User user = CSingleton<_2048User>.Instance;
 		user.m_exp = 49;
-		long gold = user.m_money.Get(), population = user.m_totalPopulation.Get();
+		user.m_totalPopulation.Set(499);
+		long gold = user.m_money.Get(), gem = user.m_gem.Get();
 		string screen = "";
-		for (int i = 0; i < 20 && user.m_totalPopulation.Get() == population; i++)
+		for (int i = 0; i < 20 && user.m_totalPopulation.Get() == 499; i++)
 			screen = game.Run("swipe " + (i % 2 == 0 ? "left" : "down"), "show");
-		Assert.True(user.m_money.Get() > gold);
+		Assert.True(user.m_money.Get() > gold + 500 + 1000);
 		Assert.True(user.GetExp() > 49);
 		Assert.Contains("_2048LevelUpDlg(Clone)/LbLevelUpText = Level 2!", screen);
 		Assert.Contains("Top/LbLevel = 2", screen);
-		game.Run("click _2048LevelUpDlg(Clone)/BtnOK");
+		Assert.Contains("PlayerTitleGetDlg(Clone)/Reward/LbCash = 10", screen);
+		Assert.Equal(gem + 10 + 10, user.m_gem.Get());
+		Assert.Contains("SpaceshipGetDlg(Clone)/BtnOK", screen);
+		game.Run("click _2048LevelUpDlg(Clone)/BtnOK", "click PlayerTitleGetDlg(Clone)/BtnOK", "click SpaceshipGetDlg(Clone)/BtnOK");
 		Assert.DoesNotContain("_2048LevelUpDlg", game.Show());
 		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
-	public void AChainOfMergesCountsACombo()
+	public void AChainOfMergesCountsAComboAndPaysItsBonusWhenItBreaks()
 	{
 		string briefing;
 		TestGame game = StartStage(out briefing);
+		_2048User user = CSingleton<_2048User>.Instance;
 		string[] turns = { "down", "left", "down", "left", "down", "right", "up" };
 		string screen = "";
-		for (int i = 0; i < 200 && !screen.Contains("ComboTitleDlg"); i++)
+		int i = 0;
+		for (; i < 200 && !screen.Contains("ComboTitleDlg"); i++)
 			screen = game.Run("swipe " + turns[i % turns.Length], "show");
 		Assert.Contains("ComboTitleDlg(Clone)/LbComboNum = COMBO", screen);
-		Assert.True(CSingleton<_2048User>.Instance.m_comboCount.Get() > 0);
+		Assert.True(user.m_comboCount.Get() > 0);
+		for (; i < 200 && user.m_comboCount.Get() > 0; i++)
+		{
+			long bonus = user.m_comboBonusGold.Get(), gold = user.m_money.Get();
+			screen = game.Run("swipe " + turns[i % turns.Length], "show");
+			if (user.m_comboCount.Get() == 0)
+			{
+				Assert.True(bonus > 0);
+				Assert.Equal(0, user.m_comboBonusGold.Get());
+				Assert.True(user.m_money.Get() >= gold + bonus);
+				Assert.Contains("ComboBonusResult/LbGold = " + bonus, screen);
+			}
+		}
+		Assert.Equal(0, user.m_comboCount.Get());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void AFullBoardWithNoMergeEndsThroughTheBombOfferAndTheGameOverInTheResult()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		_2048GridManager grid = CSingleton<_2048GridManager>.Instance;
+		for (int n = 0; n < 16; n++)
+		{
+			grid.DestroyBlock(n / 4, n % 4);
+			grid.AddNewBlock(n, (n / 4 + n % 4) % 2 == 0 ? 2 : 4);
+		}
+		string screen = game.Run("swipe left", "show");
+		Assert.Contains("BombMessageDlg(Clone)/BtnGiveUp", screen);
+		screen = game.Run("click BombMessageDlg(Clone)/BtnGiveUp", "show");
+		Assert.Contains("_2048GameOverDlg(Clone)/BtnOK", screen);
+		game.Run("click _2048GameOverDlg(Clone)/BtnOK", "wait 2");
+		screen = game.Show();
+		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Failed", screen);
+		Assert.Contains("GameEndDlg(Clone)/Reward/LbGold = 0", screen);
+		Assert.DoesNotContain("GameEndDlg(Clone)/BtnAds", screen);
+		game.Run("click GameEndDlg(Clone)/BtnOK", "wait 3");
+		Assert.Contains("WorldMapSubDlg(Clone)/Grid/1_Star/SelectedStage/LbStageNum = 1-1", game.Show());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void TheHintTickerShowsAHelpLineEveryCycle()
+	{
+		string briefing;
+		TestGame game = StartStage(out briefing);
+		string screen = "";
+		for (int i = 0; i < 12 && !screen.Contains("HelpTextBar/LbText"); i++)
+			screen = game.Run("wait 10", "show");
+		Assert.Contains("PlayBaseDlg(Clone)/HelpTextBar/LbText = ", screen);
 		Assert.Empty(game.Errors);
 	}
 }
