@@ -59,7 +59,11 @@ public class GamePlayer
 					string path = cut < 0 ? arg : arg.Substring(0, cut);
 					GameObject go = FindObject(path);
 					if (go == null) return true;
-					go.GetComponent<UIInput>().value = cut < 0 ? "" : arg.Substring(cut + 1);
+					string text = cut < 0 ? "" : arg.Substring(cut + 1);
+					// A slider is dragged to a value, a popup list picks an item, an input gets the text.
+					if (go.GetComponent<UISlider>() != null) go.GetComponent<UISlider>().value = float.Parse(text, CultureInfo.InvariantCulture);
+					else if (go.GetComponent<UIPopupList>() != null) go.GetComponent<UIPopupList>().value = text;
+					else go.GetComponent<UIInput>().value = text;
 					break;
 				}
 			default: m_out.WriteLine("unknown command: " + words[0]); return false;

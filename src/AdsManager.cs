@@ -57,6 +57,8 @@ public class AdsManager : CSingleton<AdsManager>
 		switch (result)
 		{
 			case ShowResult.Finished:
+				CSingleton<_2048ChallengeManager>.Instance.CheckOneChallenge(eCHALLENGE_TYPE.SHOW_VIDEO, 1);
+				CSingleton<_2048ChallengeManager>.Instance.CheckRepeatChallenge(eCHALLENGE_TYPE.SHOW_VIDEO, 1);
 				m_onEvent_EndShow(eADS_RESULT.FINISHED);
 				break;
 			case ShowResult.Skipped:

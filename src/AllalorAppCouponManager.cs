@@ -34,6 +34,7 @@ public class AllalorAppCounpon : CSingleton<AllalorAppCounpon>
 {
     const string TAG = "COUPON_API";
     public const string COUPON_API_KEY = "YOUR_COUPON_API_KEY";       // 쿠폰 개발 KEY
+    public static string COUPON_API_URL = "http://couponsystems.kr/api/UseCoupon.php";   // a test points it at its own server
 
     private string m_gameID = string.Empty;
 
@@ -52,7 +53,7 @@ public class AllalorAppCounpon : CSingleton<AllalorAppCounpon>
     {
         m_callback = collback;
 
-        string url = "http://couponsystems.kr/api/UseCoupon.php?key=" + Uri.EscapeDataString(COUPON_API_KEY)
+        string url = COUPON_API_URL + "?key=" + Uri.EscapeDataString(COUPON_API_KEY)
             + "&coupon=" + Uri.EscapeDataString(coupon ?? string.Empty)
             + "&id=" + Uri.EscapeDataString(m_gameID ?? string.Empty);
         WWW www = new WWW(url);

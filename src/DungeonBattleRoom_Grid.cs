@@ -124,7 +124,7 @@ public class DungeonBattleRoom_Grid : BattleRoomBase_Grid
 
 	/// <summary>
 	/// The first active skill off cooldown with enough MP, passing its use rate roll, is used instead
-	/// of the attack: cooldown started, MP spent, applied to its target.
+	/// of the attack: cooldown started, MP spent, duration started, applied to its target.
 	/// </summary>
 	bool UseSkill(CharBase owner, CharBase enemy)
 	{
@@ -137,6 +137,8 @@ public class DungeonBattleRoom_Grid : BattleRoomBase_Grid
 
 			owner.ActiveSkill(slot.Key);
 			owner.AddMP(-info.SkillDetailData.NeedMP);
+			// A buff lasts its duration from now.
+			info.TimerReset();
 			info.ActiveSkill(owner, info.SkillBaseData.eTargetType == eTARGET_TYPE.SELF ? owner : enemy);
 			return true;
 		}

@@ -62,11 +62,13 @@ public class GameSceneRoot : MonoBehaviour
 		CSingleton<_2048GachaManager>.Instance.Initialize();
 		CSingleton<PostManager_ClientOnly>.Instance.Initialize();
 		CSingleton<_2048EventManager>.Instance.Initialize();
+		CSingleton<AllalorAppCounpon>.Instance.Initialize();
 		CSingleton<SkillManager2>.Instance.Initialize();
 		CSingleton<HelpTextManager>.Instance.Initialize();
 		CSingleton<GMCommand>.Instance.Initialize();
 		CSingleton<_2048HistoryManager>.Instance.Initialize();
 		CSingleton<_2048GridManager>.Instance.Initialize();
+		LobbySceneRoot.InitRpgManagers();
 	}
 
 	void Update()

@@ -39,6 +39,7 @@ class Inventory
     public void WriteXML()
     {
         XMLWrite loader = new XMLWrite("Inventory");
+        loader.CreateSubRoot("Inventory");
 
         for(int i=0; i< 5; i++)
         {

@@ -387,9 +387,7 @@ public class ItemSlotScript : MonoBehaviour
 	/// </summary>
 	public void OnClick()
 	{
-		// Clicks on a slot without an item are ignored, so the character handler only runs on a
-		// slot that also has an item.
-		if( m_item == null ) 
+		if( m_item == null && m_charBase == null ) 
 		{
 			return;
 		}

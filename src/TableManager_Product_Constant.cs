@@ -1,5 +1,6 @@
 /// <summary>
-/// Stores nothing itself. Each row sets one named constant directly on ProductManager.
+/// Stores nothing itself. Each row sets one named constant directly on ProductManager (the inn's
+/// on SolEmployManager).
 /// </summary>
 public class PRODUCT_CONSTANT
 {
@@ -36,6 +37,14 @@ public class PRODUCT_CONSTANT
         else if (key == "BASE_CRITICAL_DAMAGE")
         {
             CSingleton<ProductManager>.Instance.BASE_CRITICAL_DAMAGE = value;
+        }
+        else if (key == "MAX_EMPLOY_LIST_COUNT")
+        {
+            CSingleton<SolEmployManager>.Instance.MAX_EMPLOY_LIST_COUNT = value;
+        }
+        else if (key == "REFRESH_COST_GEM")
+        {
+            CSingleton<SolEmployManager>.Instance.REFRESH_COST_GEM = value;
         }
         else
         {

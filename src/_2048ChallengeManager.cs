@@ -15,6 +15,9 @@ public class _2048ChallengeManager : CSingleton<_2048ChallengeManager>
 	public PlayerPrefsSaveArray<long> m_repeatChallangeCurCount = new PlayerPrefsSaveArray<long>("_2048ChallengeRepeatCount", (int)eCHALLENGE_TYPE.MAX);
 	public PlayerPrefsSaveArray<int> m_repeatCanGetRewardCount = new PlayerPrefsSaveArray<int>("_2048ChallengeRepeatReward", (int)eCHALLENGE_TYPE.MAX);
 
+	// Challenges whose completion banner was shown this session.
+	HashSet<_2048CHALLENGE_INFO> m_setShowComplete = new HashSet<_2048CHALLENGE_INFO>();
+
 	private _2048ChallengeManager()
 	{
 	}
@@ -53,6 +56,10 @@ public class _2048ChallengeManager : CSingleton<_2048ChallengeManager>
 	public void CheckOneChallenge(eCHALLENGE_TYPE type, long value)
 	{
 		m_oneChallangeCurCount.Set((int)type, m_oneChallangeCurCount.Get((int)type) + value);
+
+		int nextGrade = m_oneChallangeGotGrade.Get((int)type) + 1;
+		if (m_listOneChallengeData.ContainsKey(type, nextGrade))
+			ShowComplete(m_listOneChallengeData[type, nextGrade]);
 		SetNoti();
 	}
 
@@ -73,7 +80,22 @@ public class _2048ChallengeManager : CSingleton<_2048ChallengeManager>
 			count %= data.Clear_Condition;
 		}
 		m_repeatChallangeCurCount.Set((int)type, count);
+		ShowComplete(data);
 		SetNoti();
+	}
+
+	/// <summary>
+	/// The completion banner opens once for a challenge that has become claimable; taking its
+	/// reward lets it open again for the next completion.
+	/// </summary>
+	void ShowComplete(_2048CHALLENGE_INFO data)
+	{
+		if (!IsCanGetReward(data) || !m_setShowComplete.Add(data))
+			return;
+
+		_2048ChallengeCompleteDlg dlg = CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE._2048CHALLENG_COMPLETE_DLG) as _2048ChallengeCompleteDlg;
+		if (dlg != null)
+			dlg.SetData(data);
 	}
 
 	void SetNoti()
@@ -146,6 +168,7 @@ public class _2048ChallengeManager : CSingleton<_2048ChallengeManager>
 		else
 			m_repeatCanGetRewardCount.Set((int)data.Type, m_repeatCanGetRewardCount.Get((int)data.Type) - 1);
 
+		m_setShowComplete.Remove(data);
 		CSingleton<_2048User>.Instance.m_gem.Add(data.Reward_Gem);
 		return true;
 	}

@@ -66,6 +66,7 @@ public class _2048ShopDlg : DlgBase {
 		if(m_listTapButtonOff.Count <= nType ) {
 			return;
 		}
+		m_ePaymentType = type;
 
 		for(int i=0; i<m_listTapButtonOff.Count; i++) {
 			if(i == nType) {

@@ -6,7 +6,7 @@ using Xunit;
 public class StageTest
 {
 	/// <summary>Boots to the world map, starts mission 1-1 and closes the daily reward and the briefing.</summary>
-	static TestGame StartStage(out string briefing)
+	internal static TestGame StartStage(out string briefing)
 	{
 		TestGame game = TestGame.Start();
 		game.Run("wait 7", "click WorldMapSubDlg(Clone)/BtnStart", "wait 1.5");

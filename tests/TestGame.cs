@@ -29,11 +29,14 @@ public class TestGame
 		PlayerLoop.Reset();
 		ResetStatics();
 		TestGame game = new TestGame(dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
-		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log") game.Errors.Add(kind + ": " + text); };
+		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log" && !JumpRunKeys.Any(k => text == "_2048COMMON_DATA Key " + k)) game.Errors.Add(kind + ": " + text); };
 		UnityEngine.Random.InitState(1);
 		game.Player.Start(scene);
 		return game;
 	}
+
+	/// <summary>common_constant also holds the jump-run's rows, which GameScene's reader logs as unknown keys.</summary>
+	static readonly string[] JumpRunKeys = { "JUMP_POWER", "SPRING_POWER", "SPEED", "BASE_CHARNAME" };
 
 	static List<KeyValuePair<FieldInfo, object>> s_startValues;
 

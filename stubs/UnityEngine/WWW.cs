@@ -18,7 +18,7 @@ namespace UnityEngine
 		public string url { get; private set; }
 		/// <summary>Done once the answer or the failure has come; the frame loop does not wait longer.</summary>
 		public bool isDone { get { return m_task.IsCompleted; } }
-		public string text { get { m_task.Wait(TimeSpan.FromSeconds(10)); return m_task.IsCompletedSuccessfully ? m_task.Result : ""; } }
+		public string text { get { try { m_task.Wait(TimeSpan.FromSeconds(10)); } catch (AggregateException) { } return m_task.IsCompletedSuccessfully ? m_task.Result : ""; } }
 		public string error
 		{
 			get

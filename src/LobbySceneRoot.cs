@@ -1,0 +1,104 @@
+using UnityEngine;
+
+/// <summary>
+/// Root of LobbyScene (the RPG): creates the scene objects the dialogs find by name, initialises
+/// the RPG singletons, places the smithy, the tab bar and the product info, ticks the
+/// non-MonoBehaviour managers and hands a tap on the forge to ProductManager.
+/// </summary>
+public class LobbySceneRoot : MonoBehaviour
+{
+	static bool m_isInitialized = false;
+	static bool m_isRpgInitialized = false;
+	static bool m_isProductInitialized = false;
+
+	void Awake()
+	{
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		CreateChild(uiRoot, "GroundManager").AddComponent<UIPanel>();
+		CreateChild(uiRoot, "LowDlgManager");
+		CreateChild(uiRoot, "MiddleDlgManager");
+		CreateChild(uiRoot, "TopDlgManager");
+		CreateChild(uiRoot, "EffectObjectManager");
+		CreateChild(uiRoot, "ObjectManager");
+		// The notices of a scene loaded before are gone with it.
+		CSingleton<MessageManager>.Instance.Init();
+
+		if (m_isInitialized == false)
+		{
+			m_isInitialized = true;
+			PlayTime.Init();
+			CSingleton<LanguageManager>.Instance.Initialize();
+			CSingleton<TextManager>.Instance.Initialize();
+			CSingleton<DlgManager>.Instance.Initialize();
+			CSingleton<GameSoundManager>.Instance.Initialize();
+		}
+
+		// Placed first: ProductManager's save reading shows the bought smiths on it.
+		GameObject smithy = GameObject.Instantiate(Resources.Load("Object/Dlg/SmithyBackGroundDlg") as GameObject);
+		smithy.GetComponentInChildren<UIButton>().onClick.Add(new EventDelegate(this, "OnClickForge"));
+
+		InitRpgManagers();
+		// The forge only here: picking its first product draws from Random, which GameScene's
+		// board shares.
+		if (m_isProductInitialized == false)
+		{
+			m_isProductInitialized = true;
+			CSingleton<ProductManager>.Instance.Initialize();
+		}
+		GameObject.Instantiate(Resources.Load("Object/Dlg/CurProuctInfoDlg") as GameObject);
+		GameObject.Instantiate(Resources.Load("Object/Dlg/BottomMenuDlg") as GameObject);
+	}
+
+	static GameObject CreateChild(GameObject parent, string name)
+	{
+		GameObject obj = new GameObject(name);
+		obj.transform.parent = parent.transform;
+		return obj;
+	}
+
+	/// <summary>
+	/// Battle constants and attack types before the char and item tables, items before the saved
+	/// soldiers and inventory that hold them. GameScene calls it too for its inventory, crafting
+	/// and quest buttons.
+	/// </summary>
+	public static void InitRpgManagers()
+	{
+		if (m_isRpgInitialized)
+			return;
+		m_isRpgInitialized = true;
+		CSingleton<OptionManager>.Instance.Initialize();
+		CSingleton<BattleManager>.Instance.Initialize();
+		CSingleton<ItemManager>.Instance.Initialize();
+		new Table_EQUIP_LEVEL_PANALTY();
+		CSingleton<CharManager>.Instance.Initialize();
+		CSingleton<ItemMakingManager>.Instance.Initialize();
+		CSingleton<SolEmployManager>.Instance.Initialize();
+		CSingleton<GameQuestManager>.Instance.Initialize();
+		CSingleton<GameQuestManager>.Instance.ReadXML();
+		CSingleton<ShopManager>.Instance.Initialize();
+		CSingleton<DungeonManager>.Instance.Initialize();
+		CSingleton<PlayerRepository>.Instance.GetMoney();
+		CSingleton<PlayerRepository>.Instance.GetGem();
+		CSingleton<InventoryManager>.Instance.Load();
+	}
+
+	public void OnClickForge()
+	{
+		CSingleton<GameQuestManager>.Instance.AddQuestSaveInfoCount(QuestDefine.TAP_COUNT, 1);
+		CSingleton<ProductManager>.Instance.OnClickAttack(CSingleton<ProductManager>.Instance.GetTapAttackPower());
+	}
+
+	void Update()
+	{
+		PlayTime.Update();
+		CSingleton<ProductManager>.Instance.Update();
+		CSingleton<GameQuestManager>.Instance.Update();
+		CSingleton<DungeonManager>.Instance.Update();
+
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			CSingleton<DlgManager>.Instance.LastDlgClose();
+		}
+	}
+}

@@ -1,0 +1,287 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LobbyTest
+{
+	static TestGame StartLobby()
+	{
+		TestGame game = TestGame.Start("Scenes/LobbyScene");
+		game.Run("wait 0.5");
+		return game;
+	}
+
+	/// <summary>Names the production row of one list, so a click can pick it out.</summary>
+	static void NameProductionRow(string title, string name)
+	{
+		foreach (ProductionSubList row in All<ProductionSubList>())
+			if (row.m_lbTitle.text == title) row.gameObject.name = name;
+	}
+
+	static T[] All<T>() where T : Component
+	{
+		return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<T>()).ToArray();
+	}
+
+	/// <summary>Names the rows of a list Row0, Row1 ... in their order, so a click can pick one out.</summary>
+	static void NameRows<T>(Component within = null) where T : Component
+	{
+		T[] rows = within == null ? All<T>() : within.GetComponentsInChildren<T>();
+		for (int i = 0; i < rows.Length; i++) rows[i].gameObject.name = "Row" + i;
+	}
+
+	/// <summary>The notices on screen (MessageManager's labels, outside any dialog).</summary>
+	static string Notices()
+	{
+		return string.Join("|", All<UILabel>().Where(l => l.gameObject.name.StartsWith("Message")).Select(l => l.text));
+	}
+
+	static bool SmallSmithShown()
+	{
+		return All<SmithyBackGroundDlg>()[0].m_listObejct[0].activeSelf;
+	}
+
+	static int InvenCount()
+	{
+		return CSingleton<InventoryManager>.Instance.GetSubInven(eINVEN_TYPE.WEAPON).Count + CSingleton<InventoryManager>.Instance.GetSubInven(eINVEN_TYPE.ARMOR).Count;
+	}
+
+	[Fact]
+	public void TappingTheForgeMakesItemsSoldOrKeptAndSmithsHammerAlone()
+	{
+		TestGame game = StartLobby();
+		Assert.Contains("CurProuctInfoDlg(Clone)/HPBar/LbNum = 30/30", game.Show());
+		Assert.Contains("HPBar/LbNum = 25/30", game.Run("click Forge", "show"));
+		bool sold = false, kept = false;
+		for (int i = 0; i < 200 && !(sold && kept); i++)
+		{
+			long money = CSingleton<PlayerRepository>.Instance.GetMoney();
+			int items = InvenCount();
+			string shown = game.Run("click Forge", "show");
+			if (CSingleton<PlayerRepository>.Instance.GetMoney() > money) sold = true;
+			if (InvenCount() > items) { kept = true; Assert.Contains("ProductResultDlg(Clone)/ItemSlot/LbName", shown); }
+		}
+		Assert.True(sold && kept);
+		CSingleton<ProductManager>.Instance.SetProductLevel(ePRODUCT_LIST.SMALL_SMITH, 1);
+		game.Run("wait 0.2");
+		long damage = CSingleton<PlayerRepository>.Instance.GetProductDamage();
+		game.Run("wait 3");
+		Assert.Equal(damage + 2, CSingleton<PlayerRepository>.Instance.GetProductDamage());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void EachTabShowsItsDialogAndHidesTheOthers()
+	{
+		TestGame game = StartLobby();
+		string[][] tabs = { new[] { "TabForge", "ProductionDlg" }, new[] { "TabInn", "InnDlg" }, new[] { "TabBarrack", "BarrackDlg" },
+			new[] { "TabDungeon", "DungeonDlg" }, new[] { "TabShop", "ShopDlg" } };
+		foreach (string[] tab in tabs)
+		{
+			string shown = game.Run("press " + tab[0], "show");
+			foreach (string[] other in tabs)
+				Assert.Equal(other == tab, shown.Contains("[UI Root/MiddleDlgManager/" + other[1] + "(Clone)]"));
+		}
+		Assert.DoesNotContain("ShopDlg(Clone)]", game.Run("press TabShop", "show"));
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void MoneyBuysForgeLevelsKeptInTheProductSaveAndShowsTheSmith()
+	{
+		TestGame game = StartLobby();
+		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
+		game.Run("press TabForge");
+		NameProductionRow("Apprentice smith", "SmallSmithRow");
+		NameProductionRow("Attack", "AttackRow");
+		Assert.False(SmallSmithShown());
+		string shown = game.Run("click SmallSmithRow/BtLevelUp", "click AttackRow/BtLevelUp", "show");
+		Assert.Contains("SmallSmithRow/LbLevel = Lv.1", shown);
+		Assert.Contains("AttackRow/LbValue = Attack 10", shown);
+		Assert.Equal(100, CSingleton<PlayerRepository>.Instance.GetMoney());
+		Assert.True(SmallSmithShown());
+		Assert.Contains("SmallSmithRow/LbLevel = Lv.1", game.Run("click SmallSmithRow/BtLevelUp", "show"));
+		game.Run("wait 1.5");
+		TestGame again = TestGame.Start("Scenes/LobbyScene", game.DataPath);
+		again.Run("wait 0.5");
+		Assert.Equal(1, CSingleton<ProductManager>.Instance.GetProductLevel(ePRODUCT_LIST.SMALL_SMITH));
+		Assert.Equal(2, CSingleton<ProductManager>.Instance.GetProductLevel(ePRODUCT_LIST.ATTACK_POWER));
+		Assert.True(SmallSmithShown());
+		Assert.Empty(game.Errors);
+		Assert.Empty(again.Errors);
+	}
+
+	[Fact]
+	public void GemsBuyBarracksAndInventoryRoom()
+	{
+		TestGame game = StartLobby();
+		CSingleton<PlayerRepository>.Instance.AddGem(50);
+		game.Run("press TabShop");
+		foreach (ShopSubList row in All<ShopSubList>())
+			row.gameObject.name = row.m_lbTitle.text == "Barracks room" ? "BarrackRow" : "InvenRow";
+		string shown = game.Run("click BarrackRow/BtLevelUp", "show");
+		Assert.Contains("BarrackRow/LbLevel = Lv.1", shown);
+		Assert.Equal(30, CSingleton<PlayerRepository>.Instance.GetGem());
+		Assert.Equal(4, CSingleton<PlayerRepository>.Instance.GetMaxEmployConut());
+		game.Run("click InvenRow/BtLevelUp", "click InvenRow/BtLevelUp");
+		Assert.Equal(1, CSingleton<ShopManager>.Instance.GetShopLevel(eSHOP_TYPE.INVENTORY));
+		Assert.Equal(10, CSingleton<PlayerRepository>.Instance.GetGem());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void GemsRefreshTheInnAndGoldEmploysWithinTheBarracksRoom()
+	{
+		TestGame game = StartLobby();
+		CSingleton<PlayerRepository>.Instance.AddGem(5);
+		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
+		Assert.Contains("InnDlg(Clone)/BtRefresh/LbRefreshGold = 5", game.Run("press TabInn", "show"));
+		CharBase first = CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0];
+		game.Run("click BtRefresh");
+		Assert.Equal(0, CSingleton<PlayerRepository>.Instance.GetGem());
+		Assert.NotSame(first, CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0]);
+		first = CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0];
+		game.Run("click BtRefresh");
+		Assert.Same(first, CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0]);
+		for (int i = 0; i < 3; i++)
+		{
+			NameRows<InnSubList>();
+			game.Run("click Row0/BtEmploy");
+		}
+		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierListCount());
+		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
+		NameRows<InnSubList>();
+		game.Run("click Row0/BtEmploy");
+		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierListCount());
+		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void BarracksLevelUpEquipAndEvolveASoldier()
+	{
+		TestGame game = StartLobby();
+		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
+		CSingleton<CharManager>.Instance.AddSoldier(CSingleton<CharManager>.Instance.GetCreateSol("knight", 2, 1));
+		CSingleton<CharManager>.Instance.AddSoldier(CSingleton<CharManager>.Instance.GetCreateSol("paladin", 1, 1));
+		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
+		CSingleton<InventoryManager>.Instance.AddInven(3002, 2);
+		game.Run("press TabBarrack");
+		NameRows<BarrackSubList>();
+		string shown = game.Run("click Row0/BtLevelUp", "click Row0/SoldierIcon", "show");
+		Assert.Contains("Row0/SoldierIcon/LbLevel = Lv.2", shown);
+		Assert.Contains("SoldierInfoDlg(Clone)/SoldierIcon/LbLevel = Lv.2", shown);
+		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
+		shown = game.Run("click SoldierInfoDlg(Clone)/WeaponSlot", "click InventoryDlg(Clone)/Grid/ItemSlot(Clone)", "show");
+		Assert.Contains("ItemInfoDlg(Clone)/BtEquip/LbEquip = Equip", shown);
+		Assert.Contains("SoldierInfoDlg(Clone)/WeaponSlot/LbName = Iron Sword", game.Run("click ItemInfoDlg(Clone)/BtEquip", "show"));
+		Assert.Empty(CSingleton<InventoryManager>.Instance.GetSubInven(eINVEN_TYPE.WEAPON));
+		shown = game.Run("click SoldierInfoDlg(Clone)/BtEvolution", "show");
+		Assert.Contains("SoldierEvolutionDlg(Clone)/Material1/LbNeed = 1 / 1", shown);
+		game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution");
+		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierList().Values.Single().m_grade);
+		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3002));
+		game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution");
+		Assert.Contains("Not enough evolution materials.", Notices());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void InventoryTabsItemActionsReinforceAndBulkBreakAndSell()
+	{
+		TestGame game = StartLobby();
+		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
+		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
+		CSingleton<InventoryManager>.Instance.AddInven(1002, 1);
+		CSingleton<InventoryManager>.Instance.AddInven(2001, 1);
+		CSingleton<InventoryManager>.Instance.AddInven(3001, 2);
+		CSingleton<InventoryManager>.Instance.AddInven(4002, 1);
+		InventoryDlg inven = CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG) as InventoryDlg;
+		Assert.Contains("InventoryDlg(Clone)/LbInventoryCount = 2/50", game.Run("show"));
+		Assert.Contains("Grid/ItemSlot(Clone)/LbIconOverLevel = 2", game.Run("press TabEtc", "show"));
+		NameRows<ItemSlotScript>(inven);
+		Assert.Contains("ItemInfoDlg(Clone)/BtUse (button)", game.Run("click Row1", "show"));
+		game.Run("click ItemInfoDlg(Clone)/BtUse");
+		Assert.Equal(1100, CSingleton<PlayerRepository>.Instance.GetMoney());
+		game.Run("press TabWeapon", "click Row0", "click ItemInfoDlg(Clone)/BtReinforce");
+		Assert.Contains("ItemReinforceDlg(Clone)/LbNeedGold = 100 Gold", game.Run("show"));
+		game.Run("click ItemReinforceDlg(Clone)/BtReinforce", "click ItemReinforceDlg(Clone)/BtReinforce", "click ItemReinforceDlg(Clone)/BtnClose");
+		Assert.Equal(1000, CSingleton<PlayerRepository>.Instance.GetMoney());
+		Assert.Equal(11, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1001).m_damage);
+		Assert.Equal(1, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001).m_itemCount);
+		game.Run("click Row1", "click ItemInfoDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtnClose");
+		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1002));
+		Assert.Equal(2, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001).m_itemCount);
+		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtSell", "click ItemBreakDlg(Clone)/BtNormal", "click ItemBreakDlg(Clone)/BtSell");
+		Assert.Equal(1055, CSingleton<PlayerRepository>.Instance.GetMoney());
+		Assert.Equal(0, InvenCount());
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void ALegendRecipeUsesItsMaterialsAndBecomesTheForgesProduct()
+	{
+		TestGame game = StartLobby();
+		CSingleton<InventoryManager>.Instance.AddInven(4001, 1);
+		CSingleton<InventoryManager>.Instance.AddInven(3001, 3);
+		CSingleton<InventoryManager>.Instance.AddInven(3002, 1);
+		InventoryDlg inven = CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG) as InventoryDlg;
+		game.Run("press TabEtc");
+		NameRows<ItemSlotScript>(inven);
+		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtUse", "click InventoryDlg(Clone)/BtnClose");
+		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.LEGEND_PRODUCT_LIST_DLG);
+		string shown = game.Run("wait 0.1", "click LegendProductSubList(Clone)", "show");
+		Assert.Contains("LegendProductDlg(Clone)/Material0/LbNeedCount = [ff0000]3/3", shown);
+		game.Run("click LegendProductDlg(Clone)/BtOK");
+		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001));
+		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3002));
+		for (int i = 0; i < 6; i++) shown = game.Run("click Forge", "show");
+		Assert.Contains("ProductResultDlg(Clone)/ItemSlot/LbName = Legend Blade", shown);
+		Assert.Equal(eITEM_GRADE.LEGEND, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1003).m_eItemGrade);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void QuestsShowMainAndContinuingCounts()
+	{
+		TestGame game = StartLobby();
+		game.Run("click Forge", "click Forge", "click Forge");
+		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.QUEST_DLG);
+		string shown = game.Run("show");
+		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Make 1 weapons (0/1)", shown);
+		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Employ 1 soldiers (0/1)", shown);
+		Assert.DoesNotContain("Tap 10 times", shown);
+		shown = game.Run("press TabContinue", "show");
+		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Tap 10 times (3/10)", shown);
+		Assert.DoesNotContain("Make 1 weapons", shown);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void GameSceneButtonsOpenTheInventoryTheLegendListAndTheQuests()
+	{
+		string briefing;
+		TestGame game = StageTest.StartStage(out briefing);
+		int errors = game.Errors.Count;
+		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
+		Assert.Contains("InventoryDlg(Clone)/Grid/ItemSlot(Clone)/LbName = Iron Sword", game.Run("click PlayBaseDlg(Clone)/BtnInven", "show"));
+		game.Run("click InventoryDlg(Clone)/BtnClose");
+		Assert.Contains("LegendProductListDlg(Clone)/Tabs/TabWeapon", game.Run("click PlayBaseDlg(Clone)/BtnProductionList", "show"));
+		game.Run("click LegendProductListDlg(Clone)/BtnClose");
+		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Make 1 weapons (0/1)", game.Run("click PlayBaseDlg(Clone)/BtnQuest", "show"));
+		Assert.Equal(errors, game.Errors.Count);
+	}
+
+	[Fact]
+	public void SellingTheLastItemSavesTheEmptiedInventory()
+	{
+		TestGame game = StartLobby();
+		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
+		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG);
+		game.Run("wait 0.1", "click InventoryDlg(Clone)/Grid/ItemSlot(Clone)", "click ItemInfoDlg(Clone)/BtSell", "click ItemBreakDlg(Clone)/BtSell");
+		TestGame again = TestGame.Start("Scenes/LobbyScene", game.DataPath);
+		again.Run("wait 0.5");
+		Assert.Equal(0, InvenCount());
+		Assert.Empty(game.Errors);
+	}
+}
