@@ -7,21 +7,14 @@ using UnityEngine;
 public class GameSceneRoot : MonoBehaviour
 {
 	static bool m_isInitialized = false;
+	static bool m_isBaseInitialized = false;
 
 	void Awake()
 	{
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		GameObject ground = CreateChild(uiRoot, "GroundManager");
-		ground.AddComponent<UIPanel>();
-		DG.Tweening.DOTweenAnimation shake = ground.AddComponent<DG.Tweening.DOTweenAnimation>();
+		GameObject uiRoot = CreateUIRoot();
+		DG.Tweening.DOTweenAnimation shake = GameObject.Find("GroundManager").AddComponent<DG.Tweening.DOTweenAnimation>();
 		shake.autoPlay = false;
 		shake.endValueV3 = new Vector3(10, 5, 0);
-		CreateChild(uiRoot, "LowDlgManager");
-		CreateChild(uiRoot, "MiddleDlgManager");
-		CreateChild(uiRoot, "TopDlgManager");
-		CreateChild(uiRoot, "EffectObjectManager");
-		CreateChild(uiRoot, "ObjectManager");
 		CreateChild(uiRoot, "CollectingEffectController").AddComponent<CollectingEffectController>();
 
 		if (m_isInitialized == false)
@@ -36,6 +29,22 @@ public class GameSceneRoot : MonoBehaviour
 		GameObject.Instantiate(logo);
 	}
 
+	/// <summary>
+	/// The objects the code of every scene finds by name.
+	/// </summary>
+	public static GameObject CreateUIRoot()
+	{
+		GameObject uiRoot = new GameObject("UI Root");
+		uiRoot.AddComponent<UIRoot>();
+		CreateChild(uiRoot, "GroundManager").AddComponent<UIPanel>();
+		CreateChild(uiRoot, "LowDlgManager");
+		CreateChild(uiRoot, "MiddleDlgManager");
+		CreateChild(uiRoot, "TopDlgManager");
+		CreateChild(uiRoot, "EffectObjectManager");
+		CreateChild(uiRoot, "ObjectManager");
+		return uiRoot;
+	}
+
 	static GameObject CreateChild(GameObject parent, string name)
 	{
 		GameObject obj = new GameObject(name);
@@ -43,13 +52,24 @@ public class GameSceneRoot : MonoBehaviour
 		return obj;
 	}
 
-	static void InitManagers()
+	/// <summary>
+	/// The managers every scene's dialogs use, once a run.
+	/// </summary>
+	public static void InitBaseManagers()
 	{
+		if (m_isBaseInitialized)
+			return;
+		m_isBaseInitialized = true;
 		PlayTime.Init();
 		CSingleton<LanguageManager>.Instance.Initialize();
 		CSingleton<TextManager>.Instance.Initialize();
 		CSingleton<DlgManager>.Instance.Initialize();
 		CSingleton<GameSoundManager>.Instance.Initialize();
+	}
+
+	static void InitManagers()
+	{
+		InitBaseManagers();
 		new Table_2048COMMON_DATA();
 		new TABLE_DailyAccessInfoDATA();
 		CSingleton<_2048TitleManager>.Instance.Initialize();

@@ -7,32 +7,15 @@ using UnityEngine;
 /// </summary>
 public class LobbySceneRoot : MonoBehaviour
 {
-	static bool m_isInitialized = false;
 	static bool m_isRpgInitialized = false;
 	static bool m_isProductInitialized = false;
 
 	void Awake()
 	{
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.AddComponent<UIRoot>();
-		CreateChild(uiRoot, "GroundManager").AddComponent<UIPanel>();
-		CreateChild(uiRoot, "LowDlgManager");
-		CreateChild(uiRoot, "MiddleDlgManager");
-		CreateChild(uiRoot, "TopDlgManager");
-		CreateChild(uiRoot, "EffectObjectManager");
-		CreateChild(uiRoot, "ObjectManager");
+		GameSceneRoot.CreateUIRoot();
 		// The notices of a scene loaded before are gone with it.
 		CSingleton<MessageManager>.Instance.Init();
-
-		if (m_isInitialized == false)
-		{
-			m_isInitialized = true;
-			PlayTime.Init();
-			CSingleton<LanguageManager>.Instance.Initialize();
-			CSingleton<TextManager>.Instance.Initialize();
-			CSingleton<DlgManager>.Instance.Initialize();
-			CSingleton<GameSoundManager>.Instance.Initialize();
-		}
+		GameSceneRoot.InitBaseManagers();
 
 		// Placed first: ProductManager's save reading shows the bought smiths on it.
 		GameObject smithy = GameObject.Instantiate(Resources.Load("Object/Dlg/SmithyBackGroundDlg") as GameObject);
@@ -48,13 +31,6 @@ public class LobbySceneRoot : MonoBehaviour
 		}
 		GameObject.Instantiate(Resources.Load("Object/Dlg/CurProuctInfoDlg") as GameObject);
 		GameObject.Instantiate(Resources.Load("Object/Dlg/BottomMenuDlg") as GameObject);
-	}
-
-	static GameObject CreateChild(GameObject parent, string name)
-	{
-		GameObject obj = new GameObject(name);
-		obj.transform.parent = parent.transform;
-		return obj;
 	}
 
 	/// <summary>

@@ -11,23 +11,14 @@ public class PlaySceneRoot : MonoBehaviour
 
 	void Awake()
 	{
-		GameObject uiRoot = new GameObject("UI Root");
-		UIRoot root = uiRoot.AddComponent<UIRoot>();
+		GameObject uiRoot = GameSceneRoot.CreateUIRoot();
 		// NGUI's UIRoot scales itself so that the screen height is 2 world units.
-		uiRoot.transform.localScale = Vector3.one * (2f / root.manualHeight);
-		CreateChild(uiRoot, "GroundManager").AddComponent<UIPanel>();
-		CreateChild(uiRoot, "LowDlgManager");
-		CreateChild(uiRoot, "MiddleDlgManager");
-		CreateChild(uiRoot, "TopDlgManager");
-		CreateChild(uiRoot, "EffectObjectManager");
-		CreateChild(uiRoot, "ObjectManager");
+		uiRoot.transform.localScale = Vector3.one * (2f / uiRoot.GetComponent<UIRoot>().manualHeight);
 
 		if (m_isInitialized == false)
 		{
 			m_isInitialized = true;
-			CSingleton<LanguageManager>.Instance.Initialize();
-			CSingleton<TextManager>.Instance.Initialize();
-			CSingleton<DlgManager>.Instance.Initialize();
+			GameSceneRoot.InitBaseManagers();
 			StageManager.Instance.Initialize(false);
 		}
 
@@ -35,12 +26,5 @@ public class PlaySceneRoot : MonoBehaviour
 		stage.transform.parent = uiRoot.transform;
 		stage.transform.localScale = Vector3.one;
 		GameObject.Instantiate(Resources.Load("Object/Dlg/EditorBaseDlg") as GameObject);
-	}
-
-	static GameObject CreateChild(GameObject parent, string name)
-	{
-		GameObject obj = new GameObject(name);
-		obj.transform.parent = parent.transform;
-		return obj;
 	}
 }
