@@ -7,44 +7,20 @@ public class BoardTest
 	static _2048User User { get { return CSingleton<_2048User>.Instance; } }
 	static _2048GridManager Grid { get { return CSingleton<_2048GridManager>.Instance; } }
 
-	static TestGame Stage()
-	{
-		string briefing;
-		return StageTest.StartStage(out briefing);
-	}
-
-	/// <summary>Puts the given numbers on the first cells and empties the rest.</summary>
-	static void SetBoard(TestGame game, params int[] nums)
-	{
-		for (int n = 0; n < 16; n++)
-		{
-			Grid.DestroyBlock(n / 4, n % 4);
-			if (n < nums.Length && nums[n] > 0) Grid.AddNewBlock(n, nums[n]);
-		}
-		game.Run("wait 0.2");
-	}
-
-	static string Board()
-	{
-		return string.Join(",", Grid.m_dicGrid.SelectMany(row => row).Select(b => b == null ? 0 : b.m_2048Num));
-	}
-
-	static bool Active(string path) { GameObject go = GameObject.Find(path); return go != null && go.activeInHierarchy; }
-
 	const string Play = "UI Root/MiddleDlgManager/PlayBaseDlg(Clone)/";
 
 	[Fact]
 	public void TheBombTakesAnItemOrGemsClearsSmallBlocksAndPaysGold()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 2, 4, 8, 32);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 2, 4, 8, 32);
 		User.SaveItemCount(eSAVE_ITEM.BOMB_ITEM, 1);
 		long gold = User.m_money.Get();
 		game.Run("click Skills/BtnBomb");
-		Assert.Equal("0,0,0,32" + string.Concat(Enumerable.Repeat(",0", 12)), Board());
+		Assert.Equal("0,0,0,32" + string.Concat(Enumerable.Repeat(",0", 12)), StageTest.Board());
 		Assert.Equal(0, User.GetItemCount(eSAVE_ITEM.BOMB_ITEM));
 		Assert.Equal(gold + 1 + 2 + 4, User.m_money.Get());
-		SetBoard(game, 2, 32);
+		StageTest.SetBoard(game, 2, 32);
 		User.m_gem.Set(25);
 		game.Run("click Skills/BtnBomb");
 		Assert.Equal(5, User.m_gem.Get());
@@ -55,8 +31,8 @@ public class BoardTest
 	[Fact]
 	public void WithTooFewGemsTheBombOffersTheShop()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 2, 32);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 2, 32);
 		User.SaveItemCount(eSAVE_ITEM.BOMB_ITEM, 0);
 		User.m_gem.Set(19);
 		string screen = game.Run("click Skills/BtnBomb", "show");
@@ -69,7 +45,7 @@ public class BoardTest
 	[Fact]
 	public void TheGameOverOfferBombsTheBoardAndPlayGoesOn()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		for (int n = 0; n < 16; n++) { Grid.DestroyBlock(n / 4, n % 4); Grid.AddNewBlock(n, n == 15 ? 32 : (n / 4 + n % 4) % 2 == 0 ? 2 : 4); }
 		User.SaveItemCount(eSAVE_ITEM.BOMB_ITEM, 1);
 		string screen = game.Run("swipe left", "show");
@@ -87,14 +63,14 @@ public class BoardTest
 	[Fact]
 	public void AutoPlayBuysTurnsAndMovesTheBoardUntilTheyRunOut()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.AUTO_PLAY_SKILL_ITEM, 0);
 		User.m_gem.Set(15);
 		string screen = game.Run("click Skills/BtnAutoPlay", "show");
 		Assert.Equal(5, User.m_gem.Get());
 		Assert.Contains("Skills/BtnAutoPlay/LbTurn = 10", screen);
 		game.Run("wait 1.2");
-		Assert.True(Active(Play + "Skills/BtnAutoPlay/Using"));
+		Assert.True(game.Active(Play + "Skills/BtnAutoPlay/Using"));
 		int moves = Grid.m_moveCount;
 		Assert.InRange(moves, 1, 3);
 		Assert.Equal(10 - moves, User.GetItemCount(eSAVE_ITEM.AUTO_PLAY_SKILL_TURN));
@@ -108,7 +84,7 @@ public class BoardTest
 	[Fact]
 	public void AutoPlayWithNoItemAndTooFewGemsDoesNothing()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.AUTO_PLAY_SKILL_ITEM, 0);
 		User.m_gem.Set(9);
 		game.Run("click Skills/BtnAutoPlay", "wait 2");
@@ -120,15 +96,15 @@ public class BoardTest
 	[Fact]
 	public void UpgradeDoublesAPressedBlockOnceForAnItem()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 4);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 4);
 		User.SaveItemCount(eSAVE_ITEM.UPGRADE_BUILDING_ITEM, 2);
 		game.Run("click Skills/BtnUpgrade");
-		Assert.True(Active(Play + "Skills/BtnUpgrade/Using"));
+		Assert.True(game.Active(Play + "Skills/BtnUpgrade/Using"));
 		game.Run("press BlockObj(Clone)");
 		Assert.Equal(8, Grid.m_dicGrid[0][0].m_2048Num);
 		Assert.Equal(1, User.GetItemCount(eSAVE_ITEM.UPGRADE_BUILDING_ITEM));
-		Assert.False(Active(Play + "Skills/BtnUpgrade/Using"));
+		Assert.False(game.Active(Play + "Skills/BtnUpgrade/Using"));
 		game.Run("click Skills/BtnUpgrade", "press BlockObj(Clone)");
 		Assert.Equal(8, Grid.m_dicGrid[0][0].m_2048Num);
 		Assert.Equal(1, User.GetItemCount(eSAVE_ITEM.UPGRADE_BUILDING_ITEM));
@@ -138,14 +114,14 @@ public class BoardTest
 	[Fact]
 	public void UpgradePaysGemsAndStopsBelowTheMissionsBiggestBlock()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.UPGRADE_BUILDING_ITEM, 0);
 		User.m_gem.Set(30);
-		SetBoard(game, 8);
+		StageTest.SetBoard(game, 8);
 		game.Run("click Skills/BtnUpgrade", "press BlockObj(Clone)");
 		Assert.Equal(8, Grid.m_dicGrid[0][0].m_2048Num);
 		Assert.Equal(30, User.m_gem.Get());
-		SetBoard(game, 2);
+		StageTest.SetBoard(game, 2);
 		game.Run("press BlockObj(Clone)");
 		Assert.Equal(4, Grid.m_dicGrid[0][0].m_2048Num);
 		Assert.Equal(0, User.m_gem.Get());
@@ -154,46 +130,46 @@ public class BoardTest
 	[Fact]
 	public void TheGoldBuffShowsItsIconWhileTurnsLastAndRaisesMergeGold()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.GOLD_EXP_BUFF_ITEM, 1);
-		SetBoard(game, 2, 2);
+		StageTest.SetBoard(game, 2, 2);
 		long gold = User.m_money.Get();
 		game.Run("swipe left", "wait 0.5");
 		long plain = User.m_money.Get() - gold;
 		string screen = game.Run("click Skills/BtnGoldBuff", "show");
 		Assert.Equal(0, User.GetItemCount(eSAVE_ITEM.GOLD_EXP_BUFF_ITEM));
 		Assert.Contains("Skills/BtnGoldBuff/LbTurn = 10", screen);
-		Assert.True(Active(Play + "GoldBuffIcon"));
-		SetBoard(game, 2, 2);
+		Assert.True(game.Active(Play + "GoldBuffIcon"));
+		StageTest.SetBoard(game, 2, 2);
 		gold = User.m_money.Get();
 		game.Run("swipe left", "wait 0.5");
 		Assert.Equal(2 * plain, User.m_money.Get() - gold);
 		User.SaveItemCount(eSAVE_ITEM.GOLD_EXP_BUFF_TURN, 1);
 		CSingleton<SkillManager2>.Instance.Init();
 		game.Run("swipe right", "wait 0.5");
-		Assert.False(Active(Play + "GoldBuffIcon"));
+		Assert.False(game.Active(Play + "GoldBuffIcon"));
 		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
 	public void WithNoItemABuffCostsGemsAfterYes()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.GOLD_EXP_BUFF_ITEM, 0);
 		User.m_gem.Set(60);
 		string screen = game.Run("click Skills/BtnGoldBuff", "show");
 		Assert.Contains("MessageBoxDlg(Clone)/LbNotify = Use 50 gems?", screen);
 		game.Run("click MessageBoxDlg(Clone)/ModeYesNo/BtnYes");
 		Assert.Equal(10, User.m_gem.Get());
-		Assert.True(Active(Play + "GoldBuffIcon"));
+		Assert.True(game.Active(Play + "GoldBuffIcon"));
 		User.SaveItemCount(eSAVE_ITEM.UPGRADE_BUILDING_ITEM, 0);
 		User.m_gem.Set(60);
 		game.Run("click Skills/BtnExpBuff", "click MessageBoxDlg(Clone)/ModeYesNo/BtnNo");
 		Assert.Equal(60, User.m_gem.Get());
-		Assert.False(Active(Play + "ExpBuffIcon"));
+		Assert.False(game.Active(Play + "ExpBuffIcon"));
 		game.Run("click Skills/BtnExpBuff", "click MessageBoxDlg(Clone)/ModeYesNo/BtnYes");
 		Assert.Equal(10, User.m_gem.Get());
-		Assert.True(Active(Play + "ExpBuffIcon"));
+		Assert.True(game.Active(Play + "ExpBuffIcon"));
 		User.m_gem.Set(49);
 		Assert.DoesNotContain("MessageBoxDlg", game.Run("click Skills/BtnGoldBuff", "show"));
 	}
@@ -201,8 +177,8 @@ public class BoardTest
 	[Fact]
 	public void AnAirshipComesEveryAirshipMoveCountAndTenPressesPayAPerfectBonus()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 2);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 2);
 		Grid.m_moveCount = Grid.AIRSHIP_MOVE_COUNT - 1;
 		game.Run("swipe right", "wait 0.5");
 		Assert.NotNull(GameObject.Find("UI Root/MiddleDlgManager/Airport(Clone)"));
@@ -218,8 +194,8 @@ public class BoardTest
 	[Fact]
 	public void EveryGemMoveCountTheAirshipPaysGemsInstead()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 2);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 2);
 		Grid.m_moveCount = Grid.AIRSHIP_GEM_MOVE_COUNT - 1;
 		long gem = User.m_gem.Get(), gold = User.m_money.Get();
 		game.Run("swipe right", "wait 0.5", "press Airport(Clone)", "press Airport(Clone)");
@@ -230,16 +206,16 @@ public class BoardTest
 	[Fact]
 	public void TheUfoAppearsAfterTheIntervalAndPaysGemsForAVideo()
 	{
-		TestGame game = Stage();
-		Assert.False(Active(Play + "UFO/Sheep"));
+		TestGame game = StageTest.StartStage();
+		Assert.False(game.Active(Play + "UFO/Sheep"));
 		GameObject.Find(Play + "UFO").GetComponent<_2048UFO>().m_waitTime.Set(5 * 60 + 1);
 		game.Run("wait 0.2");
-		Assert.True(Active(Play + "UFO/Sheep"));
+		Assert.True(game.Active(Play + "UFO/Sheep"));
 		long gem = User.m_gem.Get();
 		int videos = UnityEngine.Advertisements.Advertisement.shown.Count;
 		string screen = game.Run("press UFO", "show");
 		Assert.Contains("MessageBoxDlg(Clone)/LbNotify = Watch a video and get 30 gems?", screen);
-		Assert.False(Active(Play + "UFO/Sheep"));
+		Assert.False(game.Active(Play + "UFO/Sheep"));
 		game.Run("click MessageBoxDlg(Clone)/ModeYesNo/BtnYes");
 		Assert.Equal(videos + 1, UnityEngine.Advertisements.Advertisement.shown.Count);
 		Assert.Equal(gem + 30, User.m_gem.Get());
@@ -249,7 +225,7 @@ public class BoardTest
 	[Fact]
 	public void TheMenuRestartsTheStageForItsHeartsOrLeavesItAsFailed()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		string screen = game.Run("click BtnMenu", "show");
 		Assert.Contains("MenuDlg(Clone)/BtnRestart/LbRestartHeart = 1", screen);
 		Assert.DoesNotContain("MenuDlg", game.Run("click MenuDlg(Clone)/BtnClose", "show"));
@@ -267,7 +243,7 @@ public class BoardTest
 	[Fact]
 	public void WithTooFewHeartsTheMenuRestartOffersAVideoForHearts()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		User.m_heart.Set(0);
 		string screen = game.Run("click BtnMenu", "click MenuDlg(Clone)/BtnRestart", "show");
 		Assert.Contains("MessageBoxDlg(Clone)/LbNotify = Watch a video and get 3 hearts?", screen);
@@ -279,7 +255,7 @@ public class BoardTest
 	[Fact]
 	public void ResetClearsProgressAndReloads()
 	{
-		TestGame game = Stage();
+		TestGame game = StageTest.StartStage();
 		game.Run("swipe left", "swipe up", "wait 0.5");
 		User.m_money.Set(5000);
 		game.Run("click BtnReset", "wait 7");
@@ -314,8 +290,8 @@ public class BoardTest
 	[Fact]
 	public void BlockHelpShowsTheBlocksLevels()
 	{
-		TestGame game = Stage();
-		SetBoard(game, 2, 8);
+		TestGame game = StageTest.StartStage();
+		StageTest.SetBoard(game, 2, 8);
 		game.Run("click BtnBlockHelp");
 		Assert.True(Grid.m_dicGrid[0][1].m_spBlockLevelBg.gameObject.activeInHierarchy);
 		Assert.Equal("3", Grid.m_dicGrid[0][1].m_lbBlockLevel.text);

@@ -16,7 +16,6 @@ public class JumpRunTest
 	}
 
 	/// <summary>The scene's own loading errors: its common_constant reader names each 2048 row.</summary>
-	static void NoErrors(TestGame game) { Assert.DoesNotContain(game.Errors, e => !e.StartsWith("Error: COMMON_CONSTANT Error ")); }
 
 	static string MapObjects()
 	{
@@ -37,7 +36,7 @@ public class JumpRunTest
 		// The finish ends the run: the stage starts again from the start point.
 		Assert.InRange(Peak(game, 2.5f, true), 2140, 2160);
 		Assert.True(Pos().x < 500);
-		NoErrors(game);
+		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
@@ -51,7 +50,7 @@ public class JumpRunTest
 		Assert.Equal(hit, Pos().x);
 		game.Run("wait 1");
 		Assert.True(Pos().x < 0 && Pos().x > -200);
-		NoErrors(game);
+		Assert.Empty(game.Errors);
 	}
 
 	[Fact]
@@ -98,6 +97,6 @@ public class JumpRunTest
 		Assert.Equal(stage1, MapObjects());
 		game.Run("type InputStage 2", "click BtnLoad", "wait 0.1");
 		Assert.Equal("StartPoint@-100,Wall@450,Wall@1000,EndPoint@1600", MapObjects());
-		NoErrors(game);
+		Assert.Empty(game.Errors);
 	}
 }

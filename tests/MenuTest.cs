@@ -10,12 +10,6 @@ using Xunit;
 
 public class MenuTest
 {
-	static TestGame Board()
-	{
-		string briefing;
-		return StageTest.StartStage(out briefing);
-	}
-
 	static string Menu(TestGame game, string button)
 	{
 		return game.Run("click PlayBaseDlg(Clone)/BtnMenu", "click MenuDlg(Clone)/" + button, "show");
@@ -31,7 +25,7 @@ public class MenuTest
 	[Fact]
 	public void MailPaysAPostOnceAndMarksItRead()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		Assert.True(MailDot());
 		string list = game.Run("click PlayBaseDlg(Clone)/BtnMail", "show");
 		Assert.Contains("MailSubList(Clone)/LbTitle = Welcome!", list);
@@ -55,7 +49,7 @@ public class MenuTest
 	[Fact]
 	public void PostOfAnOpenEventAppearsOnlyAfterItsEventAndLightsTheDot()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		PostManager_ClientOnly post = CSingleton<PostManager_ClientOnly>.Instance;
 		post.m_saveReadPost.SetAutoOnly(1);
 		post.m_saveReadPost.SetAutoOnly(2);
@@ -73,7 +67,7 @@ public class MenuTest
 	[Fact]
 	public void TableCouponPaysOnceThenIsRefused()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		Menu(game, "BtnCoupon");
 		long gem = User.m_gem.Get(), money = User.m_money.Get();
 		string paid = game.Run("type CouponCodeDlg(Clone)/Input welcome2048", "click CouponCodeDlg(Clone)/BtnOK", "show");
@@ -89,7 +83,7 @@ public class MenuTest
 	[Fact]
 	public void CouponPastItsEndDateIsRefused()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		Menu(game, "BtnCoupon");
 		long gem = User.m_gem.Get();
 		string shown = game.Run("type CouponCodeDlg(Clone)/Input OLDCODE", "click CouponCodeDlg(Clone)/BtnOK", "show");
@@ -144,7 +138,7 @@ public class MenuTest
 					c.Response.Close();
 				}
 			});
-			TestGame game = Board();
+			TestGame game = StageTest.StartStage();
 			AllalorAppCounpon.COUPON_API_URL = "http://127.0.0.1:" + port + "/api/UseCoupon.php";
 			Menu(game, "BtnCoupon");
 			long gem = User.m_gem.Get(), money = User.m_money.Get();
@@ -168,7 +162,7 @@ public class MenuTest
 	[Fact]
 	public void SlashLinesRunGmCommands()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		Menu(game, "BtnCoupon");
 		string shown = game.Run("type CouponCodeDlg(Clone)/Input /money 5000", "click CouponCodeDlg(Clone)/BtnOK", "show");
 		Assert.Equal(5000, User.m_money.Get());
@@ -186,7 +180,7 @@ public class MenuTest
 	[Fact]
 	public void SettingsSaveVolumesAndANewLanguageReloadsTheScene()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		Menu(game, "BtnSetting");
 		game.Run("type SettingDlg(Clone)/SdBGM 0.3", "type SettingDlg(Clone)/SdSFX 0.6", "click SettingDlg(Clone)/BtnClose");
 		Assert.Equal(0.3f, PlayerPrefs.GetFloat("Audio_Volume[BGM]"));
@@ -205,7 +199,7 @@ public class MenuTest
 	[Fact]
 	public void BlockDictionaryHowToPlayRankingAndAchievements()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		string blocks = Menu(game, "BtnBlock");
 		Assert.Contains("BlockDicSubList(Clone)/LbLevel = Level 1", blocks);
 		Assert.Equal(CSingleton<_2048MapManager>.Instance.m_curStageMapInfo.Max_Wonder, blocks.Split('\n').Count(l => l.Contains("/LbLevel = Level ")));
@@ -222,7 +216,7 @@ public class MenuTest
 	[Fact]
 	public void BackClosesTheTopDialogThenAsksToQuit()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		game.Run("click PlayBaseDlg(Clone)/BtnMail", "click MailMainDlg(Clone)/Grid/MailSubList(Clone)", "back");
 		string shown = game.Show();
 		Assert.DoesNotContain("MailBoxPopupDlg", shown);

@@ -4,12 +4,6 @@ using Xunit;
 /// <summary>Challenges, titles, my info, spaceships and the gacha, played from the board.</summary>
 public class MetaTest
 {
-	static TestGame Board()
-	{
-		string briefing;
-		return StageTest.StartStage(out briefing);
-	}
-
 	/// <summary>Swipes until the board moves once.</summary>
 	static void Move(TestGame game)
 	{
@@ -20,26 +14,21 @@ public class MetaTest
 		Assert.Equal(moves + 1, CSingleton<_2048User>.Instance.m_moveCount.Get());
 	}
 
-	static bool Active(TestGame game, string path)
-	{
-		return game.Player.FindObject(path) != null;
-	}
-
 	[Fact]
 	public void RepeatChallengeDoneByAMovePaysItsGemsOnceAndReopensTheList()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		CSingleton<_2048ChallengeManager>.Instance.m_repeatChallangeCurCount.Set((int)eCHALLENGE_TYPE.BLOCK_MOVE, 199);
-		Assert.False(Active(game, "BtnChallenge/Noti"));
+		Assert.False(game.Active("BtnChallenge/Noti"));
 		Move(game);
 		Assert.Contains("_2048ChallengeCompleteDlg(Clone) (button)", game.Show());
-		Assert.True(Active(game, "BtnChallenge/Noti"));
+		Assert.True(game.Active("BtnChallenge/Noti"));
 
 		string list = game.Run("click _2048ChallengeCompleteDlg(Clone)", "click PlayBaseDlg(Clone)/BtnChallenge", "show");
 		Assert.DoesNotContain("_2048ChallengeCompleteDlg", list);
 		Assert.Contains("ChallengeDlg(Clone)/Tabs/BtnRepeatOn", list);
 		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 200/200", list);
-		Assert.True(Active(game, "Tabs/NotiRepeat"));
+		Assert.True(game.Active("Tabs/NotiRepeat"));
 		long gems = CSingleton<_2048User>.Instance.m_gem.Get();
 		string paid = game.Run("click ChallengeSubList(Clone)/BtnReward", "show");
 		Assert.Equal(gems + 5, CSingleton<_2048User>.Instance.m_gem.Get());
@@ -50,7 +39,7 @@ public class MetaTest
 		Assert.Contains("ChallengeDlg(Clone)/Tabs/BtnRepeatOn", reopened);
 		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 0/200", reopened);
 		Assert.DoesNotContain("BtnReward", reopened);
-		Assert.False(Active(game, "BtnChallenge/Noti"));
+		Assert.False(game.Active("BtnChallenge/Noti"));
 		Assert.Equal(gems + 5, CSingleton<_2048User>.Instance.m_gem.Get());
 		Assert.Empty(game.Errors);
 	}
@@ -58,7 +47,7 @@ public class MetaTest
 	[Fact]
 	public void GoldForTwoRepeatsAtOnceWaitsAsTwoRewardsAndTheRestCarriesOver()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		long start = CSingleton<_2048ChallengeManager>.Instance.m_repeatChallangeCurCount.Get((int)eCHALLENGE_TYPE.GET_COIN);
 		CSingleton<_2048User>.Instance.m_money.Add(100000 - start + 1234);
 		string list = game.Run("click PlayBaseDlg(Clone)/BtnChallenge", "show");
@@ -76,10 +65,10 @@ public class MetaTest
 	[Fact]
 	public void VideoCompletesTheFirstVideoChallengeAndItsNextGradeTakesItsPlace()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		game.Run("click PlayBaseDlg(Clone)/BtnGacha", "click GambleDlg(Clone)/BtnFree", "click MessageBoxDlg(Clone)/ModeYesNo/BtnYes", "wait 15");
 		game.Run("click CashItemResultDlg(Clone)/BtnOK", "click SpaceshipGetDlg(Clone)/BtnOK", "click GambleDlg(Clone)/BtnClose");
-		Assert.True(Active(game, "BtnChallenge/Noti"));
+		Assert.True(game.Active("BtnChallenge/Noti"));
 
 		string one = game.Run("click PlayBaseDlg(Clone)/BtnMenu", "click MenuDlg(Clone)/BtnChallenge", "click ChallengeDlg(Clone)/Tabs/BtnOne", "show");
 		Assert.Contains("Tabs/BtnOneOn", one);
@@ -103,7 +92,7 @@ public class MetaTest
 	[Fact]
 	public void TitleListShowsEveryTitleFromTheBoardTheMenuAndMyInfo()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		string titles = game.Run("click PlayBaseDlg(Clone)/BtnTitle", "show");
 		Assert.Contains("PlayTitleDlg(Clone)/Current/LbTitleName = Settler", titles);
 		Assert.Contains("PlayTitleSubList(Clone)/LbTitle = Village Chief", titles);
@@ -123,7 +112,7 @@ public class MetaTest
 	[Fact]
 	public void MyInfoFromTheMenuShowsLevelTitleShipBuffsAndSkills()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		string info = game.Run("click PlayBaseDlg(Clone)/BtnMenu", "click MenuDlg(Clone)/BtnMyInfo", "show");
 		Assert.Contains("MyInfoDlg(Clone)/LbLevel = 1", info);
 		Assert.Contains("MyInfoDlg(Clone)/ExpBar/LbExp = 0/", info);
@@ -147,7 +136,7 @@ public class MetaTest
 	[Fact]
 	public void SpaceshipListEquipsAnOwnedShipAndClosesBackToMyInfo()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		// Owns the miner too and flies it; the list selects the starter ship first.
 		CSingleton<_2048TitleManager>.Instance.m_listGotSpaceShip.Set(2, 1);
 		CSingleton<_2048User>.Instance.m_curSpaceShip.Set(2);
@@ -172,7 +161,7 @@ public class MetaTest
 	[Fact]
 	public void NewShipOpensTheGetDialogARepeatComposesAndBothRaiseTheBuff()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		PlayerPrefsSaveArray<int> ships = CSingleton<_2048TitleManager>.Instance.m_listGotSpaceShip;
 		// As the gacha's spaceship reward does.
 		ships.Set(2, ships.Get(2) + 1);
@@ -197,7 +186,7 @@ public class MetaTest
 	[Fact]
 	public void FreeSpinAfterAVideoPaysOnceThenWaitsForItsDelay()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		int videos = UnityEngine.Advertisements.Advertisement.shown.Count;
 		string box = game.Run("click PlayBaseDlg(Clone)/BtnGacha", "click GambleDlg(Clone)/BtnFree", "show");
 		Assert.Contains("MessageBoxDlg(Clone)/LbNotify = Watch a video for a free spin?", box);
@@ -228,7 +217,7 @@ public class MetaTest
 	[Fact]
 	public void GoldSpinTakesItsCostAndPaysAWeightedPick()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		long cost = _2048GachaManager.Instance.GOLD_GACHA_COST;
 		CSingleton<_2048User>.Instance.m_money.Set(cost + 1);
 		int before = Owned();
@@ -249,7 +238,7 @@ public class MetaTest
 	[Fact]
 	public void GemSpinAsksFirstAndTakesGemsOnlyOnYes()
 	{
-		TestGame game = Board();
+		TestGame game = StageTest.StartStage();
 		int cost = _2048GachaManager.Instance.GEM_GACHA_COST;
 		CSingleton<_2048User>.Instance.m_gem.Set(cost);
 		string box = game.Run("click PlayBaseDlg(Clone)/BtnGacha", "click GambleDlg(Clone)/BtnGem", "show");

@@ -15,10 +15,28 @@ public class StageTest
 		return game;
 	}
 
-	static string Board()
+	internal static TestGame StartStage()
+	{
+		string briefing;
+		return StartStage(out briefing);
+	}
+
+	internal static string Board()
 	{
 		_2048Block[][] grid = CSingleton<_2048GridManager>.Instance.m_dicGrid;
 		return string.Join(",", grid.SelectMany(row => row).Select(b => b == null ? 0 : b.m_2048Num));
+	}
+
+	/// <summary>Puts the given numbers on the first cells and empties the rest.</summary>
+	internal static void SetBoard(TestGame game, params int[] nums)
+	{
+		_2048GridManager grid = CSingleton<_2048GridManager>.Instance;
+		for (int n = 0; n < 16; n++)
+		{
+			grid.DestroyBlock(n / 4, n % 4);
+			if (n < nums.Length && nums[n] > 0) grid.AddNewBlock(n, nums[n]);
+		}
+		game.Run("wait 0.2");
 	}
 
 	[Fact]
@@ -42,8 +60,7 @@ public class StageTest
 	[Fact]
 	public void SwipeMovesMergesAndCountsOrShakesTheBoard()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		FieldInfo elapsed = typeof(DG.Tweening.ABSAnimationComponent).GetField("m_elapsed", BindingFlags.Instance | BindingFlags.NonPublic);
 		DG.Tweening.DOTweenAnimation shake = GameObject.Find("GroundManager").GetComponent<DG.Tweening.DOTweenAnimation>();
 		bool moved = false, stuck = false;
@@ -73,8 +90,7 @@ public class StageTest
 	[Fact]
 	public void LeavingMidStageAndStartingAgainReturnsToTheSameBoard()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		game.Run("swipe left", "swipe up", "wait 0.5");
 		string board = Board();
 		int moves = CSingleton<_2048User>.Instance.m_moveCount.Get();
@@ -88,8 +104,7 @@ public class StageTest
 	[Fact]
 	public void HeartsComeBackOneEachHeartTimeUpToTheMaximum()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		Assert.Contains("Top/HeartTime/LbHeartTime = 9 : 5", game.Show());
 		int period = CSingleton<_2048HeartManager>.Instance.GET_HEART_TIME_PER_SEC;
 		CSingleton<_2048User>.Instance.m_heartLastTime.Set(System.DateTime.Now.AddSeconds(-period - 1).Ticks);
@@ -119,8 +134,7 @@ public class StageTest
 	[Fact]
 	public void ClearingTheMissionShowsTheResultAndOpensTheNextMission()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		string screen = PlayToTheResult(game);
 		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", screen);
 		Assert.Contains("Reward/LbGold = 100", screen);
@@ -147,8 +161,7 @@ public class StageTest
 	[Fact]
 	public void MergesPayGoldExpAndPopulationThatOpenTheLevelUpAndTheTitle()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		_2048User user = CSingleton<_2048User>.Instance;
 		user.m_exp = 49;
 		user.m_totalPopulation.Set(499);
@@ -171,8 +184,7 @@ public class StageTest
 	[Fact]
 	public void AChainOfMergesCountsAComboAndPaysItsBonusWhenItBreaks()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		_2048User user = CSingleton<_2048User>.Instance;
 		string[] turns = { "down", "left", "down", "left", "down", "right", "up" };
 		string screen = "";
@@ -200,14 +212,8 @@ public class StageTest
 	[Fact]
 	public void AFullBoardWithNoMergeEndsThroughTheBombOfferAndTheGameOverInTheResult()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
-		_2048GridManager grid = CSingleton<_2048GridManager>.Instance;
-		for (int n = 0; n < 16; n++)
-		{
-			grid.DestroyBlock(n / 4, n % 4);
-			grid.AddNewBlock(n, (n / 4 + n % 4) % 2 == 0 ? 2 : 4);
-		}
+		TestGame game = StartStage();
+		SetBoard(game, 2, 4, 2, 4, 4, 2, 4, 2, 2, 4, 2, 4, 4, 2, 4, 2);
 		string screen = game.Run("swipe left", "show");
 		Assert.Contains("BombMessageDlg(Clone)/BtnGiveUp", screen);
 		screen = game.Run("click BombMessageDlg(Clone)/BtnGiveUp", "show");
@@ -225,8 +231,7 @@ public class StageTest
 	[Fact]
 	public void TheHintTickerShowsAHelpLineEveryCycle()
 	{
-		string briefing;
-		TestGame game = StartStage(out briefing);
+		TestGame game = StartStage();
 		string screen = "";
 		for (int i = 0; i < 12 && !screen.Contains("HelpTextBar/LbText"); i++)
 			screen = game.Run("wait 10", "show");

@@ -29,14 +29,24 @@ public class TestGame
 		PlayerLoop.Reset();
 		ResetStatics();
 		TestGame game = new TestGame(dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
-		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log" && !JumpRunKeys.Any(k => text == "_2048COMMON_DATA Key " + k)) game.Errors.Add(kind + ": " + text); };
+		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log" && !OtherGamesConstant(text)) game.Errors.Add(kind + ": " + text); };
 		UnityEngine.Random.InitState(1);
 		game.Player.Start(scene);
 		return game;
 	}
 
-	/// <summary>common_constant also holds the jump-run's rows, which GameScene's reader logs as unknown keys.</summary>
-	static readonly string[] JumpRunKeys = { "JUMP_POWER", "SPRING_POWER", "SPEED", "BASE_CHARNAME" };
+	/// <summary>
+	/// common_constant holds the constants of both the 2048 game and the jump-run, and each scene's reader logs the
+	/// other's rows as unknown keys.
+	/// </summary>
+	static bool OtherGamesConstant(string text)
+	{
+		string[] jumpRun = { "JUMP_POWER", "SPRING_POWER", "SPEED", "BASE_CHARNAME" };
+		if (text.StartsWith("_2048COMMON_DATA Key ")) return jumpRun.Contains(text.Substring(21));
+		if (!text.StartsWith("COMMON_CONSTANT Error ")) return false;
+		string key = text.Substring(22);
+		return !jumpRun.Contains(key) && File.ReadLines(Path.Combine(Resources.root, "GameData/DataTable/common_constant.txt")).Any(l => l.StartsWith(key + "\t"));
+	}
 
 	static List<KeyValuePair<FieldInfo, object>> s_startValues;
 
@@ -63,4 +73,7 @@ public class TestGame
 	}
 
 	public string Show() { return Player.Show(); }
+
+	/// <summary>Whether the object at that path (or path end) is active.</summary>
+	public bool Active(string path) { return Player.FindObject(path) != null; }
 }

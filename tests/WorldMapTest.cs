@@ -21,8 +21,6 @@ public class WorldMapTest
 		return game;
 	}
 
-	static bool Active(TestGame game, string path) { return game.Player.FindObject(path) != null; }
-
 	[Fact]
 	public void BrowsingShowsEachPlanetOpenOrLockedWithItsCostAndEachMissionsHeartsRewardsAndStars()
 	{
@@ -32,9 +30,9 @@ public class WorldMapTest
 		Assert.Contains(Page + "Grid/3_Star/SelectedStage/LbStageNum = 1-3", screen);
 		Assert.Contains("Grid/3_Star/Reward/LbReward = 400", screen);
 		Assert.Contains("Grid/3_Star/Reward/LbRewardExp = 40", screen);
-		Assert.True(Active(game, Page + "Grid/1_Star/StageImg/StarAll/Star3"));
-		Assert.False(Active(game, Page + "Grid/2_Star/StageImg/StarAll/Star3"));
-		Assert.True(Active(game, Page + "Grid/2_Star/StageImg/StarAll/Star2"));
+		Assert.True(game.Active(Page + "Grid/1_Star/StageImg/StarAll/Star3"));
+		Assert.False(game.Active(Page + "Grid/2_Star/StageImg/StarAll/Star3"));
+		Assert.True(game.Active(Page + "Grid/2_Star/StageImg/StarAll/Star2"));
 		screen = game.Run("click " + Page + "BtnRight", "wait 1", "show");
 		Assert.Contains(Page + "LbWorldName = Mars", screen);
 		Assert.Contains(Page + "WorldLock/MustClearLastMap/LbMapCost = 5,000", screen);
@@ -103,7 +101,7 @@ public class WorldMapTest
 		Assert.Contains("CashItemResultDlg", screen);
 		Assert.Equal(1000, user.m_money.Get());
 		Assert.Equal(10, user.m_gem.Get());
-		Assert.False(Active(game, Page + "BtnStarReward/Noti"));
+		Assert.False(game.Active(Page + "BtnStarReward/Noti"));
 		screen = game.Run("click " + Page + "BtnStarReward", "show");
 		Assert.DoesNotContain("StarResultDlg(Clone)/BtnOK (button)", screen);
 		Assert.Contains("StarResultDlg(Clone)/BtnOKOff", screen);
@@ -153,7 +151,7 @@ public class WorldMapTest
 		Assert.Contains("MissionStartDlg(Clone)/LbRewardExp = 10", screen);
 		GameObject building = game.Player.FindObject("MissionStartDlg(Clone)/Mission/Slot1/SpBuilding");
 		Assert.Equal("moon_" + CSingleton<_2048MapManager>.Instance.GetBuildingData_ByLevel(4).TileValue, building.GetComponent<UISprite>().spriteName);
-		Assert.False(Active(game, "MissionStartDlg(Clone)/Mission/Slot2"));
+		Assert.False(game.Active("MissionStartDlg(Clone)/Mission/Slot2"));
 		Assert.Empty(game.Errors);
 	}
 
