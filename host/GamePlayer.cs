@@ -16,6 +16,7 @@ public class GamePlayer
 	public GamePlayer(string dataPath, TextWriter output)
 	{
 		m_out = output;
+		StandInLog.output = line => m_out.WriteLine("> " + line);
 		Directory.CreateDirectory(dataPath);
 		Application.persistentDataPath = dataPath;
 	}
@@ -96,12 +97,10 @@ public class GamePlayer
 		if (go != null) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
 	}
 
-	/// <summary>An active object by its full path, or by the end of its path.</summary>
+	/// <summary>An active object by its full path, or by the end of its path, as PathOf writes them.</summary>
 	public GameObject FindObject(string path)
 	{
-		GameObject go = GameObject.Find(path);
-		if (go == null)
-			go = AllActive().FirstOrDefault(g => PathOf(g) == path || PathOf(g).EndsWith("/" + path));
+		GameObject go = AllActive().FirstOrDefault(g => PathOf(g) == path) ?? AllActive().FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
 		if (go == null) m_out.WriteLine("no active object " + path);
 		return go;
 	}
@@ -113,12 +112,23 @@ public class GamePlayer
 
 	public static string PathOf(GameObject go)
 	{
-		string path = go.name;
-		for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+		string path = NameOf(go.transform);
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = NameOf(t) + "/" + path;
 		return path;
 	}
 
-	/// <summary>The active dialogs: each with its active labels' text and its active buttons, by path.</summary>
+	/// <summary>The object's name; the nth of same-named siblings (n > 1) gets "#n" (`ShopSubList(Clone)#2`).</summary>
+	static string NameOf(Transform t)
+	{
+		IEnumerable<Transform> siblings = t.parent != null ? t.parent.Cast<Transform>() : PlayerLoop.Roots().Select(g => g.transform);
+		int before = siblings.TakeWhile(s => s != t).Count(s => s.name == t.name);
+		return before == 0 ? t.name : t.name + "#" + (before + 1);
+	}
+
+	/// <summary>
+	/// The active dialogs: each with its active labels' text and its active buttons, by path; then the notices
+	/// (MessageManager's labels under TopDlgManager) and the jump-and-run's runner.
+	/// </summary>
 	public string Show()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -134,6 +144,18 @@ public class GamePlayer
 				if (t.GetComponent<UIButton>() != null || t.GetComponent<BoxCollider>() != null)
 					sb.AppendLine("  " + PathOf(t.gameObject) + " (button)");
 			}
+		}
+		foreach (GameObject go in AllActive().Where(g => g.transform.parent != null && g.transform.parent.name == "TopDlgManager"))
+			if (go.GetComponent<DlgBase>() == null && go.GetComponent<UILabel>() != null)
+				sb.AppendLine("notice: " + go.GetComponent<UILabel>().text);
+		foreach (JumpRunPlayer runner in AllActive().SelectMany(g => g.GetComponents<JumpRunPlayer>()))
+		{
+			Spine.TrackEntry animation = runner.m_animation.state != null ? runner.m_animation.state.GetCurrent(0) : null;
+			string state = animation != null && animation.animationName == "die1" ? "dead"
+				: !StageManager.Instance.m_isStart ? "stopped"
+				: runner.GetComponent<Rigidbody>().velocity.y != 0 ? "in the air" : "runs";
+			Vector3 at = runner.transform.localPosition;
+			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "runner: {0:0}, {1:0} {2}", at.x, at.y, state));
 		}
 		return sb.ToString();
 	}

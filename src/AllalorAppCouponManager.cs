@@ -34,7 +34,7 @@ public class AllalorAppCounpon : CSingleton<AllalorAppCounpon>
 {
     const string TAG = "COUPON_API";
     public const string COUPON_API_KEY = "YOUR_COUPON_API_KEY";       // 쿠폰 개발 KEY
-    public static string COUPON_API_URL = "http://couponsystems.kr/api/UseCoupon.php";   // a test points it at its own server
+    public static string COUPON_API_URL = "http://couponsystems.kr/api/UseCoupon.php";   // a setting: the host's --coupon-server or a test points it at a server of its own
 
     private string m_gameID = string.Empty;
 

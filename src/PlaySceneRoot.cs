@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Root of the jump-and-run scene (DefinePath.PlayScenePath): creates the objects the code finds by
 /// name, loads the jump values and stage tables, and places the stage (camera, backdrop, ground,
-/// jump button) and the stage editor, whose Start builds stage 1.
+/// jump button) and the stage editor, whose Start builds stage 1; ticks the game's timers.
 /// </summary>
 public class PlaySceneRoot : MonoBehaviour
 {
@@ -26,5 +26,11 @@ public class PlaySceneRoot : MonoBehaviour
 		stage.transform.parent = uiRoot.transform;
 		stage.transform.localScale = Vector3.one;
 		GameObject.Instantiate(Resources.Load("Object/Dlg/EditorBaseDlg") as GameObject);
+	}
+
+	void Update()
+	{
+		// Runs the game's timers, e.g. the one that takes a notice off the screen.
+		PlayTime.Update();
 	}
 }

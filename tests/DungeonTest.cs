@@ -51,7 +51,7 @@ public class DungeonTest
 		TestGame game = OpenDungeons(out knight);
 		string list = game.Show();
 		Assert.Contains("DungeonSubList(Clone)/LbDungeonName = Goblin Cave", list);
-		Assert.Contains("DungeonSubList(Clone)/LbComment = The orc king's fortress", list);
+		Assert.Contains("DungeonSubList(Clone)#2/LbComment = The orc king's fortress", list);
 		Assert.Contains("SoldierSubList(Clone)/Slot/LbName = Knight", game.Run("click DungeonSubList(Clone)/BtnSoldier", "show"));
 		string room = game.Run("click SoldierSubList(Clone)/BtnSelect", "wait 0.3", "show");
 		Assert.DoesNotContain("SoldierListDlg", room);

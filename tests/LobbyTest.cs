@@ -249,7 +249,7 @@ public class LobbyTest
 		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.QUEST_DLG);
 		string shown = game.Run("show");
 		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Make 1 weapons (0/1)", shown);
-		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Employ 1 soldiers (0/1)", shown);
+		Assert.Contains("QuestSubList(Clone)#2/LbTextMsg = Employ 1 soldiers (0/1)", shown);
 		Assert.DoesNotContain("Tap 10 times", shown);
 		shown = game.Run("press TabContinue", "show");
 		Assert.Contains("QuestSubList(Clone)/LbTextMsg = Tap 10 times (3/10)", shown);

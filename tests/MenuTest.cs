@@ -29,7 +29,7 @@ public class MenuTest
 		Assert.True(MailDot());
 		string list = game.Run("click PlayBaseDlg(Clone)/BtnMail", "show");
 		Assert.Contains("MailSubList(Clone)/LbTitle = Welcome!", list);
-		Assert.Contains("MailSubList(Clone)/LbTitle = Thank you", list);
+		Assert.Contains("MailSubList(Clone)#2/LbTitle = Thank you", list);
 		Assert.DoesNotContain("First Purchase Bonus", list);
 		long gem = User.m_gem.Get(), money = User.m_money.Get();
 		string popup = game.Run("click MailMainDlg(Clone)/Grid/MailSubList(Clone)", "show");
@@ -60,7 +60,7 @@ public class MenuTest
 		Assert.True(post.SetPostOpenEvent("FIRST_PAYMENT_BUNUS"));
 		Assert.False(post.SetPostOpenEvent("FIRST_PAYMENT_BUNUS"));
 		Assert.True(MailDot());
-		Assert.Contains("MailSubList(Clone)/LbTitle = First Purchase Bonus", game.Run("click PlayBaseDlg(Clone)/BtnMail", "show"));
+		Assert.Contains("MailSubList(Clone)#3/LbTitle = First Purchase Bonus", game.Run("click PlayBaseDlg(Clone)/BtnMail", "show"));
 		Assert.Empty(game.Errors);
 	}
 

@@ -51,12 +51,12 @@ public class MetaTest
 		long start = CSingleton<_2048ChallengeManager>.Instance.m_repeatChallangeCurCount.Get((int)eCHALLENGE_TYPE.GET_COIN);
 		CSingleton<_2048User>.Instance.m_money.Add(100000 - start + 1234);
 		string list = game.Run("click PlayBaseDlg(Clone)/BtnChallenge", "show");
-		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 101,234/50,000", list);
+		Assert.Contains("ChallengeSubList(Clone)#4/Gauge/LbNum = 101,234/50,000", list);
 		long gems = CSingleton<_2048User>.Instance.m_gem.Get();
-		string once = game.Run("click ChallengeSubList(Clone)/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
-		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 51,234/50,000", once);
-		string twice = game.Run("click ChallengeSubList(Clone)/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
-		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 1,234/50,000", twice);
+		string once = game.Run("click ChallengeSubList(Clone)#4/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
+		Assert.Contains("ChallengeSubList(Clone)#4/Gauge/LbNum = 51,234/50,000", once);
+		string twice = game.Run("click ChallengeSubList(Clone)#4/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
+		Assert.Contains("ChallengeSubList(Clone)#4/Gauge/LbNum = 1,234/50,000", twice);
 		Assert.DoesNotContain("BtnReward", twice);
 		Assert.Equal(gems + 10, CSingleton<_2048User>.Instance.m_gem.Get());
 		Assert.Empty(game.Errors);
@@ -72,20 +72,20 @@ public class MetaTest
 
 		string one = game.Run("click PlayBaseDlg(Clone)/BtnMenu", "click MenuDlg(Clone)/BtnChallenge", "click ChallengeDlg(Clone)/Tabs/BtnOne", "show");
 		Assert.Contains("Tabs/BtnOneOn", one);
-		Assert.Contains("ChallengeSubList(Clone)/LbTitle = Watch 1 videos", one);
+		Assert.Contains("ChallengeSubList(Clone)#6/LbTitle = Watch 1 videos", one);
 		Assert.DoesNotContain("Watch 5 videos", one);
-		Assert.Contains("ChallengeSubList(Clone)/BtnReward", one);
+		Assert.Contains("ChallengeSubList(Clone)#6/BtnReward", one);
 		long gems = CSingleton<_2048User>.Instance.m_gem.Get();
-		string next = game.Run("click ChallengeSubList(Clone)/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
+		string next = game.Run("click ChallengeSubList(Clone)#6/BtnReward", "click CashItemResultDlg(Clone)/BtnOK", "show");
 		Assert.Equal(gems + 10, CSingleton<_2048User>.Instance.m_gem.Get());
 		Assert.Contains("Tabs/BtnOneOn", next);
-		Assert.Contains("ChallengeSubList(Clone)/LbTitle = Watch 5 videos", next);
+		Assert.Contains("ChallengeSubList(Clone)#6/LbTitle = Watch 5 videos", next);
 		Assert.DoesNotContain("Watch 1 videos", next);
 		Assert.DoesNotContain("BtnReward", next);
 
 		string repeat = game.Run("click ChallengeDlg(Clone)/Tabs/BtnRepeat", "show");
 		Assert.Contains("Watch 3 videos", repeat);
-		Assert.Contains("ChallengeSubList(Clone)/Gauge/LbNum = 1/3", repeat);
+		Assert.Contains("ChallengeSubList(Clone)#3/Gauge/LbNum = 1/3", repeat);
 		Assert.Empty(game.Errors);
 	}
 
@@ -95,10 +95,10 @@ public class MetaTest
 		TestGame game = StageTest.StartStage();
 		string titles = game.Run("click PlayBaseDlg(Clone)/BtnTitle", "show");
 		Assert.Contains("PlayTitleDlg(Clone)/Current/LbTitleName = Settler", titles);
-		Assert.Contains("PlayTitleSubList(Clone)/LbTitle = Village Chief", titles);
-		Assert.Contains("PlayTitleSubList(Clone)/LbValue = 2,000,000", titles);
-		Assert.Contains("PlayTitleSubList(Clone)/LbCash = 200", titles);
-		Assert.Equal(8, titles.Split("PlayTitleSubList(Clone)/LbTitle").Length - 1);
+		Assert.Contains("PlayTitleSubList(Clone)#2/LbTitle = Village Chief", titles);
+		Assert.Contains("PlayTitleSubList(Clone)#8/LbValue = 2,000,000", titles);
+		Assert.Contains("PlayTitleSubList(Clone)#8/LbCash = 200", titles);
+		Assert.DoesNotContain("PlayTitleSubList(Clone)#9", titles);
 
 		string menu = game.Run("click PlayTitleDlg(Clone)/BtnClose", "click PlayBaseDlg(Clone)/BtnMenu", "click MenuDlg(Clone)/BtnPlayerTitle", "show");
 		Assert.DoesNotContain("MenuDlg(Clone)", menu);

@@ -24,9 +24,9 @@ public class ShopTest
 		TestGame game = OpenShop();
 		string cash = game.Show();
 		Assert.Contains("Grid/_2048ShopSubList(Clone)/LbTitle = Level-up Pack", cash);
-		Assert.Contains("Grid/_2048ShopSubList(Clone)/LbInfo = x500 + 50", cash);
+		Assert.Contains("Grid/_2048ShopSubList(Clone)#6/LbInfo = x500 + 50", cash);
 		Assert.Contains("BtnBuy/LbCost = 0.99$", cash);
-		Assert.Contains("PromotionGrid/_2048ShopSubPromotionList(Clone)/LbName = Starter Pack", cash);
+		Assert.Contains("PromotionGrid/_2048ShopSubPromotionList(Clone)#2/LbName = Starter Pack", cash);
 		Assert.DoesNotContain("5,000 Gold", cash);
 		string gem = game.Run("click _2048ShopDlg(Clone)/Tabs/BtnGem", "show");
 		Assert.Contains("LbTitle = 5,000 Gold", gem);
@@ -112,7 +112,7 @@ public class ShopTest
 		string pack = game.Run("click CashItemResultDlg(Clone)/BtnOK", "click _2048ShopDlg(Clone)/BtnClose", "click PlayBaseDlg(Clone)/BtnLevelUpPack", "show");
 		Assert.Contains("LevelPackDlg(Clone)/BtnOK (button)", pack);
 		Assert.Equal(2, pack.Split('\n').Count(l => l.EndsWith("/BtnGet (button)")));
-		string claimed = game.Run("click LevelPackSubList(Clone)/BtnGet", "click CashItemResultDlg(Clone)/BtnOK", "click LevelPackSubList(Clone)/BtnGet", "show");
+		string claimed = game.Run("click LevelPackSubList(Clone)/BtnGet", "click CashItemResultDlg(Clone)/BtnOK", "click LevelPackSubList(Clone)#2/BtnGet", "show");
 		Assert.Equal(gem + 50 + 100, User.m_gem.Get());
 		Assert.DoesNotContain("/BtnGet (button)", claimed);
 		Assert.Equal(2, claimed.Split('\n').Count(l => l.EndsWith("/LbGot = Claimed")));

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) Unity plugin, GoogleMobileAds.Api: banners and
 // interstitials load at once (OnAdLoaded), and a shown interstitial closes at once (OnAdClosed).
+// What is shown or hidden is printed (StandInLog).
 // AdPosition and the client interfaces are in src/GoogleMobileAds.
 using System;
 
@@ -33,10 +34,11 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdClosed;
 		public bool isVisible = true;
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
-		public void LoadAd(AdRequest request) { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }
-		public void Show() { isVisible = true; }
-		public void Hide() { isVisible = false; }
+		readonly string m_adUnitId;
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { m_adUnitId = adUnitId; }
+		public void LoadAd(AdRequest request) { Show(); if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }
+		public void Show() { isVisible = true; UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' shown"); }
+		public void Hide() { isVisible = false; UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' hidden"); }
 		public void Destroy() { isVisible = false; }
 	}
 
@@ -61,6 +63,7 @@ namespace GoogleMobileAds.Api
 			if (!m_loaded) return;
 			m_loaded = false;
 			shown.Add(m_adUnitId);
+			UnityEngine.StandInLog.output("AdMob: interstitial '" + m_adUnitId + "' shown");
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 		}
 		public void Destroy() { m_loaded = false; }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames): sign-in fails; scores, achievement
-// progress and the leaderboard/achievement screens are only recorded in PlayGamesPlatform.calls,
+// progress and the leaderboard/achievement screens are only recorded in PlayGamesPlatform.calls (and printed),
 // and each report answers false (not signed in). src/GooglePlayGames holds the plugin's interfaces.
 using System;
 using System.Collections.Generic;
@@ -14,12 +14,12 @@ namespace GooglePlayGames
 		public static PlayGamesPlatform Instance { get { return s_instance ?? (s_instance = new PlayGamesPlatform()); } }
 		public static PlayGamesPlatform Activate() { return Instance; }
 
-		public void Authenticate(Action<bool> callback) { calls.Add("Authenticate"); callback(false); }
+		public void Authenticate(Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "Authenticate"); callback(false); }
 		public bool IsAuthenticated() { return false; }
-		public void ReportScore(long score, string board, Action<bool> callback) { calls.Add("ReportScore " + board + " " + score); if (callback != null) callback(false); }
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { calls.Add("ReportProgress " + achievementID + " " + progress); if (callback != null) callback(false); }
-		public void ShowLeaderboardUI() { calls.Add("ShowLeaderboardUI"); }
-		public void ShowAchievementsUI() { calls.Add("ShowAchievementsUI"); }
+		public void ReportScore(long score, string board, Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "ReportScore " + board + " " + score); if (callback != null) callback(false); }
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "ReportProgress " + achievementID + " " + progress); if (callback != null) callback(false); }
+		public void ShowLeaderboardUI() { UnityEngine.StandInLog.Record(calls, "Play Games", "ShowLeaderboardUI"); }
+		public void ShowAchievementsUI() { UnityEngine.StandInLog.Record(calls, "Play Games", "ShowAchievementsUI"); }
 	}
 }
 

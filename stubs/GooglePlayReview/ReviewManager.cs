@@ -1,5 +1,5 @@
 // Stand-in for the Play In-App Review plugin (Google.Play.Review): a review request is only recorded
-// in ReviewManager.requests; the flow completes at once without showing anything.
+// in ReviewManager.requests and printed; the flow completes at once without showing anything.
 using System;
 using System.Collections.Generic;
 
@@ -25,12 +25,12 @@ namespace Google.Play.Review
 		public static readonly List<string> requests = new List<string>();
 		public PlayAsyncOperation<PlayReviewInfo, ReviewErrorCode> RequestReviewFlow()
 		{
-			requests.Add("RequestReviewFlow");
+			UnityEngine.StandInLog.Record(requests, "Play Review", "RequestReviewFlow");
 			return new PlayAsyncOperation<PlayReviewInfo, ReviewErrorCode>(new PlayReviewInfo(), ReviewErrorCode.NoError);
 		}
 		public PlayAsyncOperation<VoidResult, ReviewErrorCode> LaunchReviewFlow(PlayReviewInfo info)
 		{
-			requests.Add("LaunchReviewFlow");
+			UnityEngine.StandInLog.Record(requests, "Play Review", "LaunchReviewFlow");
 			return new PlayAsyncOperation<VoidResult, ReviewErrorCode>(new VoidResult(), ReviewErrorCode.NoError);
 		}
 	}

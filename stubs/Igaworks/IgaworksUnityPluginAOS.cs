@@ -1,5 +1,5 @@
 // Stand-in for the IGAWorks / adbrix Android plugin (IgaworksUnityAOS): every call is only recorded
-// in IgaworksUnityPluginAOS.calls; no coupon answer ever comes back.
+// in IgaworksUnityPluginAOS.calls and printed; no coupon answer ever comes back.
 using System.Collections.Generic;
 
 namespace IgaworksUnityAOS
@@ -8,7 +8,7 @@ namespace IgaworksUnityAOS
 	{
 		/// <summary>Each call as "name arg1 arg2 ...", for a test to read.</summary>
 		public static readonly List<string> calls = new List<string>();
-		static void Record(params object[] call) { calls.Add(string.Join(" ", call)); }
+		static void Record(params object[] call) { UnityEngine.StandInLog.Record(calls, "Igaworks", string.Join(" ", call)); }
 
 		public delegate void SendCouponSucceedDelegate(string msg, int itemKey, string itemName, long quantity);
 		public delegate void SendCouponFailedDelegate(string msg);

@@ -50,6 +50,8 @@ namespace Spine
 			return entry;
 		}
 
+		public TrackEntry GetCurrent(int trackIndex) { TrackEntry entry; return m_tracks.TryGetValue(trackIndex, out entry) ? entry : null; }
+
 		public void Update(float delta)
 		{
 			foreach (TrackEntry entry in new List<TrackEntry>(m_tracks.Values))

@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a video is always ready, and a shown one is
-// reported at once as watched to the end (ShowResult.Finished). Shown placements are recorded.
+// reported at once as watched to the end (ShowResult.Finished). Shown placements are recorded
+// and printed (StandInLog).
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions options)
 		{
 			shown.Add(placementId);
+			StandInLog.output("Unity Ads: video '" + placementId + "' watched to the end");
 			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
 		}
 	}

@@ -26,6 +26,16 @@ namespace UnityEngine
 		public static void LogException(Exception e) { handler("Error", e.ToString()); }
 	}
 
+	/// <summary>
+	/// Not Unity's: what the plug-in stand-ins did (an ad shown, a purchase answered, a score reported), kept in
+	/// a list for a test and handed, one line each, to the host's output as it happens.
+	/// </summary>
+	public static class StandInLog
+	{
+		public static Action<string> output = line => { };
+		public static void Record(List<string> list, string plugin, string call) { list.Add(call); output(plugin + ": " + call); }
+	}
+
 	/// <summary>PlayerPrefs kept as JSON in Application.persistentDataPath/PlayerPrefs.json.</summary>
 	public static class PlayerPrefs
 	{
@@ -200,11 +210,11 @@ namespace UnityEngine.UI
 namespace UnityEngine.Analytics
 {
 	public enum AnalyticsResult { Ok }
-	/// <summary>Analytics stand-in: the events are only recorded.</summary>
+	/// <summary>Analytics stand-in: the events are only recorded and printed.</summary>
 	public static class Analytics
 	{
 		public static readonly List<string> events = new List<string>();
-		public static AnalyticsResult CustomEvent(string name) { events.Add(name); return AnalyticsResult.Ok; }
-		public static AnalyticsResult CustomEvent(string name, IDictionary<string, object> data) { events.Add(name); return AnalyticsResult.Ok; }
+		public static AnalyticsResult CustomEvent(string name) { StandInLog.Record(events, "Analytics", name); return AnalyticsResult.Ok; }
+		public static AnalyticsResult CustomEvent(string name, IDictionary<string, object> data) { return CustomEvent(name); }
 	}
 }

@@ -81,6 +81,7 @@ namespace UnityEngine.Purchasing
 			public void InitiatePurchase(Product product)
 			{
 				StandardPurchasingModule.purchases.Add(product.definition.id);
+				UnityEngine.StandInLog.output("Unity IAP: purchase '" + product.definition.id + "' answered " + (StandardPurchasingModule.payNextPurchase ? "paid" : "unpaid"));
 				if (!StandardPurchasingModule.payNextPurchase)
 				{
 					m_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
