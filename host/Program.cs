@@ -18,6 +18,7 @@ public static class Program
 		string line;
 		while (!player.Quit && (line = Console.ReadLine()) != null)
 			player.Run(line);
+		UnityEngine.Application.Quit();
 		return 0;
 	}
 }

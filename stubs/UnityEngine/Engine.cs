@@ -79,8 +79,13 @@ namespace UnityEngine
 		public static string dataPath { get { return Path.GetDirectoryName(Resources.root); } }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static bool isQuitting { get; private set; }
-		/// <summary>Asks the host to end.</summary>
-		public static void Quit() { isQuitting = true; }
+		/// <summary>Ends the player: the behaviours get OnApplicationPause(true) and OnApplicationQuit once, and the host stops.</summary>
+		public static void Quit()
+		{
+			if (isQuitting) return;
+			isQuitting = true;
+			PlayerLoop.Quit();
+		}
 	}
 
 	public static class Screen

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's frame loop: the host (or a test) calls Tick(dt) once a frame.
 // Start before a behaviour's first Update, Update, coroutines, LateUpdate, then the frame's
-// Destroy calls (OnDestroy) and a pending scene load, as Unity orders them.
+// Destroy calls (OnDestroy) and a pending scene load, as Unity orders them; at the player's end
+// (Application.Quit), OnApplicationPause(true) and OnApplicationQuit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -149,6 +150,15 @@ namespace UnityEngine
 			}
 			c.m_destroyed = true;
 			if (mb != null) s_behaviours.Remove(mb);
+		}
+
+		/// <summary>The player's end (Application.Quit, the host's input over): OnApplicationPause(true), then OnApplicationQuit, to every live behaviour.</summary>
+		internal static void Quit()
+		{
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed) mb.InvokeMessage("OnApplicationPause", true);
+			foreach (MonoBehaviour mb in s_behaviours.ToArray())
+				if (!mb.m_destroyed) mb.InvokeMessage("OnApplicationQuit", null);
 		}
 
 		/// <summary>Drops every object without messages and restarts the clock: a new player, for a test.</summary>
