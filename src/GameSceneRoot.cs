@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Root of GameScene: creates the scene objects the code finds by name, initialises the singletons in
-/// the order their code needs, places the company logo and ticks the non-MonoBehaviour managers.
+/// the order their code needs, places the company logo, ticks the non-MonoBehaviour managers and
+/// saves the RPG of its dialogs when the application pauses or quits.
 /// </summary>
 public class GameSceneRoot : MonoBehaviour
 {
@@ -69,6 +70,7 @@ public class GameSceneRoot : MonoBehaviour
 
 	static void InitManagers()
 	{
+		CSingleton<PlatformManager>.Instance.Initialize();
 		InitBaseManagers();
 		new Table_2048COMMON_DATA();
 		new TABLE_DailyAccessInfoDATA();
@@ -102,5 +104,16 @@ public class GameSceneRoot : MonoBehaviour
 		{
 			CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.GAME_END_DLG);
 		}
+	}
+
+	void OnApplicationPause(bool pause)
+	{
+		if (pause)
+			LobbySceneRoot.SaveRpg();
+	}
+
+	void OnApplicationQuit()
+	{
+		LobbySceneRoot.SaveRpg();
 	}
 }

@@ -11,8 +11,6 @@ class Inventory
 {
     private Dictionary<eINVEN_TYPE,Dictionary<int,Item>> m_inventory = new Dictionary<eINVEN_TYPE,Dictionary<int,Item>>();
 
-    public int m_MaxCount = 20;
-
     public Inventory()
     {
         // The categories are taken to be enum values 0 to 4; Init and the XML methods loop over
@@ -118,9 +116,10 @@ class Inventory
         Dictionary<int,Item> subInven = GetSubInven(invenType);
         if(subInven==null) return -1;
 
-        // Empty-slot search stops at m_MaxCount (20), while IsValidIndex allows up to 49, so
-        // loaded items may sit at keys 20 to 49.
-        for(int i=0; i<m_MaxCount; i++)
+        // Empty-slot search stops at the room bought in the shop (its INVENTORY value), while
+        // IsValidIndex allows up to 49.
+        int maxCount = CSingleton<ShopManager>.Instance.GetShopCostData(eSHOP_TYPE.INVENTORY).Value[(int)eSHOP_TYPE.INVENTORY];
+        for(int i=0; i<maxCount; i++)
         {
             if(subInven.ContainsKey(i)==false)
             {

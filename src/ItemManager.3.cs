@@ -48,11 +48,17 @@ public class ItemManager : CSingleton<ItemManager>
     }
 
     /// <summary>
-    /// Pre-increments, so the first ID is 1 and IDs are unique only within this session's counter.
+    /// Pre-increments from the highest ID loaded, so the first ID of a new save is 1.
     /// </summary>
     public long GetLastItemID()
     {
         return ++m_lastItemID;
+    }
+
+    public void SetLoadedItemID(long itemID)
+    {
+        if (m_lastItemID < itemID)
+            m_lastItemID = itemID;
     }
 
     public Item GetCreateItem(int itemUnique, int itemCount = 1, bool isRandomItemRank = false, bool isRandomOption = false)

@@ -97,6 +97,7 @@ public class Item : ItemBase
     public Item(XmlNode ItemElement)
     {
         ReadXML(ItemElement);
+        CSingleton<ItemManager>.Instance.SetLoadedItemID(m_itemID);
         // m_data must be set before CalState, which reads base stats from it; an unknown unique
         // leaves it null.
         ITEM_INFO iteminfo = CSingleton<ItemManager>.Instance.GetItemInfoData(m_itemUnique);

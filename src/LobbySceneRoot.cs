@@ -3,12 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Root of LobbyScene (the RPG): creates the scene objects the dialogs find by name, initialises
 /// the RPG singletons, places the smithy, the tab bar and the product info, ticks the
-/// non-MonoBehaviour managers and hands a tap on the forge to ProductManager.
+/// non-MonoBehaviour managers, hands a tap on the forge to ProductManager and saves the RPG when
+/// the application pauses or quits.
 /// </summary>
 public class LobbySceneRoot : MonoBehaviour
 {
 	static bool m_isRpgInitialized = false;
-	static bool m_isProductInitialized = false;
 
 	void Awake()
 	{
@@ -22,21 +22,14 @@ public class LobbySceneRoot : MonoBehaviour
 		smithy.GetComponentInChildren<UIButton>().onClick.Add(new EventDelegate(this, "OnClickForge"));
 
 		InitRpgManagers();
-		// The forge only here: picking its first product draws from Random, which GameScene's
-		// board shares.
-		if (m_isProductInitialized == false)
-		{
-			m_isProductInitialized = true;
-			CSingleton<ProductManager>.Instance.Initialize();
-		}
 		GameObject.Instantiate(Resources.Load("Object/Dlg/CurProuctInfoDlg") as GameObject);
 		GameObject.Instantiate(Resources.Load("Object/Dlg/BottomMenuDlg") as GameObject);
 	}
 
 	/// <summary>
 	/// Battle constants and attack types before the char and item tables, items before the saved
-	/// soldiers and inventory that hold them. GameScene calls it too for its inventory, crafting
-	/// and quest buttons.
+	/// soldiers and inventory that hold them, the forge last. GameScene calls it too for its
+	/// inventory, crafting and quest buttons.
 	/// </summary>
 	public static void InitRpgManagers()
 	{
@@ -57,6 +50,30 @@ public class LobbySceneRoot : MonoBehaviour
 		CSingleton<PlayerRepository>.Instance.GetMoney();
 		CSingleton<PlayerRepository>.Instance.GetGem();
 		CSingleton<InventoryManager>.Instance.Load();
+		CSingleton<ProductManager>.Instance.Initialize();
+	}
+
+	/// <summary>
+	/// Writes what the RPG holds only in memory: items, soldiers with their level and equipment,
+	/// quest counts and the forge's product.
+	/// </summary>
+	public static void SaveRpg()
+	{
+		CSingleton<InventoryManager>.Instance.Save();
+		CSingleton<CharManager>.Instance.Save();
+		CSingleton<GameQuestManager>.Instance.WriteXML();
+		CSingleton<ProductManager>.Instance.WriteXML();
+	}
+
+	void OnApplicationPause(bool pause)
+	{
+		if (pause)
+			SaveRpg();
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveRpg();
 	}
 
 	public void OnClickForge()

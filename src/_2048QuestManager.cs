@@ -210,9 +210,9 @@ public class _2048QuestManager : CSingleton<_2048QuestManager>
         // The best move count is kept before the map check, so it is the lowest move count seen; 0
         // means none saved yet.
         int iClearMoveCount = GetClearMoveCount(curMission);
-        if (iClearMoveCount == 0 || iClearMoveCount > CSingleton<_2048User>.Instance.m_moveCount.Get())
+        if (iClearMoveCount == 0 || iClearMoveCount > CSingleton<_2048GridManager>.Instance.m_moveCount)
         {
-            PlayerPrefs.SetInt(GetClearMoveCount_SaveString(curMission), CSingleton<_2048User>.Instance.m_moveCount.Get());
+            PlayerPrefs.SetInt(GetClearMoveCount_SaveString(curMission), CSingleton<_2048GridManager>.Instance.m_moveCount);
         }
 
         if (curMission == null || curMission.Map_Code != mapCode)

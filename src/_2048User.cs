@@ -180,6 +180,7 @@ public class _2048User : CSingleton<_2048User>
                 {
                     heartRecovery = m_curLevel_Exp.MaxHeartCount;
                 }
+                m_heartLastTime.Set(lastTime.AddSeconds(heartRecovery * CSingleton<_2048HeartManager>.Instance.GET_HEART_TIME_PER_SEC).Ticks);
                 CSingleton<_2048User>.Instance.m_heart.Add(heartRecovery);
             }
         }

@@ -101,6 +101,7 @@ public class DungeonTest
 		string row = game.Run("wait 0.2", "show");
 		Assert.Equal(20, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.Equal(10, knight.m_exp);
+		Assert.Equal(1, knight.GetLevel());
 		Assert.NotSame(first, Monster(1));
 		Assert.Contains("Soldier/ExpBar/LbNum = 10/100", row);
 		Assert.Contains("Enemy/HPBar/LbNum = 50/50", row);

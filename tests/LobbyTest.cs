@@ -41,6 +41,15 @@ public class LobbyTest
 		return All<SmithyBackGroundDlg>()[0].m_listObejct[0].activeSelf;
 	}
 
+	/// <summary>Ends the player as the host does when its input ends, then starts the scene on the same data.</summary>
+	static TestGame Restart(TestGame game, string scene, string wait)
+	{
+		Application.Quit();
+		TestGame again = TestGame.Start(scene, game.DataPath);
+		again.Run(wait);
+		return again;
+	}
+
 	static int InvenCount()
 	{
 		return CSingleton<InventoryManager>.Instance.GetSubInven(eINVEN_TYPE.WEAPON).Count + CSingleton<InventoryManager>.Instance.GetSubInven(eINVEN_TYPE.ARMOR).Count;
@@ -126,6 +135,8 @@ public class LobbyTest
 		game.Run("click InvenRow/BtLevelUp", "click InvenRow/BtLevelUp");
 		Assert.Equal(1, CSingleton<ShopManager>.Instance.GetShopLevel(eSHOP_TYPE.INVENTORY));
 		Assert.Equal(10, CSingleton<PlayerRepository>.Instance.GetGem());
+		for (int i = 0; i < 21; i++) CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
+		Assert.Equal(21, InvenCount());
 		Assert.Empty(game.Errors);
 	}
 
@@ -219,25 +230,46 @@ public class LobbyTest
 	}
 
 	[Fact]
-	public void ALegendRecipeUsesItsMaterialsAndBecomesTheForgesProduct()
+	public void ALegendRecipeUsedInGameSceneIsTheLobbyForgesProductAfterARestart()
 	{
 		TestGame game = StartLobby();
 		CSingleton<InventoryManager>.Instance.AddInven(4001, 1);
 		CSingleton<InventoryManager>.Instance.AddInven(3001, 3);
 		CSingleton<InventoryManager>.Instance.AddInven(3002, 1);
-		InventoryDlg inven = CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG) as InventoryDlg;
-		game.Run("press TabEtc");
-		NameRows<ItemSlotScript>(inven);
-		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtUse", "click InventoryDlg(Clone)/BtnClose");
-		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.LEGEND_PRODUCT_LIST_DLG);
+		CSingleton<ProductManager>.Instance.SetProductLevel(ePRODUCT_LIST.SMALL_SMITH, 1);
+		game = Restart(game, "GameScene", "wait 7");
+		game.Run("click PlayBaseDlg(Clone)/BtnInven", "press TabEtc");
+		NameRows<ItemSlotScript>(CSingleton<DlgManager>.Instance.GetDlg(eDLG_TYPE.INVENTORY_DLG));
+		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtUse", "click InventoryDlg(Clone)/BtnClose", "click PlayBaseDlg(Clone)/BtnProductionList");
 		string shown = game.Run("wait 0.1", "click LegendProductSubList(Clone)", "show");
 		Assert.Contains("LegendProductDlg(Clone)/Material0/LbNeedCount = [ff0000]3/3", shown);
 		game.Run("click LegendProductDlg(Clone)/BtOK");
 		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001));
 		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3002));
+		game = Restart(game, "Scenes/LobbyScene", "wait 0.5");
+		Assert.True(SmallSmithShown());
 		for (int i = 0; i < 6; i++) shown = game.Run("click Forge", "show");
 		Assert.Contains("ProductResultDlg(Clone)/ItemSlot/LbName = Legend Blade", shown);
 		Assert.Equal(eITEM_GRADE.LEGEND, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1003).m_eItemGrade);
+		Assert.Empty(game.Errors);
+	}
+
+	[Fact]
+	public void QuittingKeepsItemsSoldiersAndQuestCountsAndLaterItemsGetNewIds()
+	{
+		TestGame game = StartLobby();
+		PlayerSoldier knight = new PlayerSoldier("knight", 1, 1);
+		CSingleton<CharManager>.Instance.AddSoldier(knight);
+		knight.AddExp(100);
+		CSingleton<InventoryManager>.Instance.AddInven(CSingleton<ItemManager>.Instance.GetCreateItem(1001));
+		game.Run("click Forge");
+		game = Restart(game, "Scenes/LobbyScene", "wait 0.5");
+		Assert.Equal(2, CSingleton<CharManager>.Instance.GetSoldierList().Values.Single().GetLevel());
+		Assert.Equal(1, CSingleton<GameQuestManager>.Instance.GetQuestSaveInfo(QuestDefine.TAP_COUNT).count);
+		for (int i = 0; i < 3; i++) CSingleton<InventoryManager>.Instance.AddInven(1002, 1);
+		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG);
+		game.Run("wait 0.1", "click InventoryDlg(Clone)/Grid/ItemSlot(Clone)", "click ItemInfoDlg(Clone)/BtSell", "click ItemBreakDlg(Clone)/BtNormal", "click ItemBreakDlg(Clone)/BtSell");
+		Assert.Equal(0, InvenCount());
 		Assert.Empty(game.Errors);
 	}
 

@@ -5,11 +5,13 @@ using Xunit;
 
 public class StageTest
 {
-	/// <summary>Boots to the world map, starts mission 1-1 and closes the daily reward and the briefing.</summary>
+	/// <summary>Boots to the world map, starts mission 1-1 on a board from a fixed seed and closes the daily reward and the briefing.</summary>
 	internal static TestGame StartStage(out string briefing)
 	{
 		TestGame game = TestGame.Start();
-		game.Run("wait 7", "click WorldMapSubDlg(Clone)/BtnStart", "wait 1.5");
+		game.Run("wait 7");
+		Random.InitState(1);
+		game.Run("click WorldMapSubDlg(Clone)/BtnStart", "wait 1.5");
 		briefing = game.Show();
 		game.Run("click DailyAccessDlg(Clone)/BtnReceive", "click MissionStartDlg(Clone)/BtnClose");
 		return game;
@@ -115,6 +117,16 @@ public class StageTest
 		Assert.Equal(5, CSingleton<_2048User>.Instance.m_heart.Get());
 	}
 
+	[Fact]
+	public void HeartsEarnedWhileAwayAreAddedOnce()
+	{
+		TestGame game = TestGame.Start();
+		CSingleton<_2048User>.Instance.m_heart.Set(1);
+		CSingleton<_2048User>.Instance.m_heartLastTime.Set(System.DateTime.Now.AddMinutes(-10.5).Ticks);
+		game = TestGame.Start(dataPath: game.DataPath);
+		Assert.Contains("WorldMapDlg(Clone)/LbHeart = 2 / 5", game.Run("wait 7", "show"));
+	}
+
 	/// <summary>Swipes in a fixed pattern, closing the level-up and title dialogs, until the result screen shows.</summary>
 	static string PlayToTheResult(TestGame game)
 	{
@@ -137,6 +149,7 @@ public class StageTest
 		TestGame game = StartStage();
 		string screen = PlayToTheResult(game);
 		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", screen);
+		Assert.Equal(CSingleton<_2048User>.Instance.m_moveCount.Get(), PlayerPrefs.GetInt("MISSION_moon1"));
 		Assert.Contains("Reward/LbGold = 100", screen);
 		Assert.Contains("GameEndDlg(Clone)/LbPlayTime = 00:0", screen);
 		Assert.Contains("ReportScore YOUR_LEADERBOARD_ID 1", GooglePlayGames.PlayGamesPlatform.calls);
@@ -155,6 +168,7 @@ public class StageTest
 		Assert.Contains("GameEndDlg(Clone)/LbTitle = Mission Clear!", PlayToTheResult(game));
 		game.Run("click GameEndDlg(Clone)/BtnOK", "wait 3");
 		Assert.Equal(interstitials + 1, GoogleMobileAds.Api.InterstitialAd.shown.Count);
+		Assert.Equal(VersionInfo.android_full_banner_id, GoogleMobileAds.Api.InterstitialAd.shown.Last());
 		Assert.Empty(game.Errors);
 	}
 
