@@ -11,34 +11,9 @@ public class LobbyTest
 		return game;
 	}
 
-	/// <summary>Names the production row of one list, so a click can pick it out.</summary>
-	static void NameProductionRow(string title, string name)
-	{
-		foreach (ProductionSubList row in All<ProductionSubList>())
-			if (row.m_lbTitle.text == title) row.gameObject.name = name;
-	}
-
-	static T[] All<T>() where T : Component
-	{
-		return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<T>()).ToArray();
-	}
-
-	/// <summary>Names the rows of a list Row0, Row1 ... in their order, so a click can pick one out.</summary>
-	static void NameRows<T>(Component within = null) where T : Component
-	{
-		T[] rows = within == null ? All<T>() : within.GetComponentsInChildren<T>();
-		for (int i = 0; i < rows.Length; i++) rows[i].gameObject.name = "Row" + i;
-	}
-
-	/// <summary>The notices on screen (MessageManager's labels, outside any dialog).</summary>
-	static string Notices()
-	{
-		return string.Join("|", All<UILabel>().Where(l => l.gameObject.name.StartsWith("Message")).Select(l => l.text));
-	}
-
 	static bool SmallSmithShown()
 	{
-		return All<SmithyBackGroundDlg>()[0].m_listObejct[0].activeSelf;
+		return PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<SmithyBackGroundDlg>()).First().m_listObejct[0].activeSelf;
 	}
 
 	/// <summary>Ends the player as the host does when its input ends, then starts the scene on the same data.</summary>
@@ -101,15 +76,13 @@ public class LobbyTest
 		TestGame game = StartLobby();
 		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
 		game.Run("press TabForge");
-		NameProductionRow("Apprentice smith", "SmallSmithRow");
-		NameProductionRow("Attack", "AttackRow");
 		Assert.False(SmallSmithShown());
-		string shown = game.Run("click SmallSmithRow/BtLevelUp", "click AttackRow/BtLevelUp", "show");
-		Assert.Contains("SmallSmithRow/LbLevel = Lv.1", shown);
-		Assert.Contains("AttackRow/LbValue = Attack 10", shown);
+		string shown = game.Run("click ProductionSubList(Clone)#7/BtLevelUp", "click ProductionSubList(Clone)#2/BtLevelUp", "show");
+		Assert.Contains("ProductionSubList(Clone)#7/LbLevel = Lv.1", shown);
+		Assert.Contains("ProductionSubList(Clone)#2/LbValue = Attack 10", shown);
 		Assert.Equal(100, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.True(SmallSmithShown());
-		Assert.Contains("SmallSmithRow/LbLevel = Lv.1", game.Run("click SmallSmithRow/BtLevelUp", "show"));
+		Assert.Contains("ProductionSubList(Clone)#7/LbLevel = Lv.1", game.Run("click ProductionSubList(Clone)#7/BtLevelUp", "show"));
 		game.Run("wait 1.5");
 		TestGame again = TestGame.Start("Scenes/LobbyScene", game.DataPath);
 		again.Run("wait 0.5");
@@ -126,13 +99,12 @@ public class LobbyTest
 		TestGame game = StartLobby();
 		CSingleton<PlayerRepository>.Instance.AddGem(50);
 		game.Run("press TabShop");
-		foreach (ShopSubList row in All<ShopSubList>())
-			row.gameObject.name = row.m_lbTitle.text == "Barracks room" ? "BarrackRow" : "InvenRow";
-		string shown = game.Run("click BarrackRow/BtLevelUp", "show");
-		Assert.Contains("BarrackRow/LbLevel = Lv.1", shown);
+		string shown = game.Run("click ShopSubList(Clone)/BtLevelUp", "show");
+		Assert.Contains("ShopSubList(Clone)/LbTitle = Barracks room", shown);
+		Assert.Contains("ShopSubList(Clone)/LbLevel = Lv.1", shown);
 		Assert.Equal(30, CSingleton<PlayerRepository>.Instance.GetGem());
 		Assert.Equal(4, CSingleton<PlayerRepository>.Instance.GetMaxEmployConut());
-		game.Run("click InvenRow/BtLevelUp", "click InvenRow/BtLevelUp");
+		game.Run("click ShopSubList(Clone)#2/BtLevelUp", "click ShopSubList(Clone)#2/BtLevelUp");
 		Assert.Equal(1, CSingleton<ShopManager>.Instance.GetShopLevel(eSHOP_TYPE.INVENTORY));
 		Assert.Equal(10, CSingleton<PlayerRepository>.Instance.GetGem());
 		for (int i = 0; i < 21; i++) CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
@@ -154,15 +126,10 @@ public class LobbyTest
 		first = CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0];
 		game.Run("click BtRefresh");
 		Assert.Same(first, CSingleton<SolEmployManager>.Instance.GetCanEmployList()[0]);
-		for (int i = 0; i < 3; i++)
-		{
-			NameRows<InnSubList>();
-			game.Run("click Row0/BtEmploy");
-		}
+		for (int i = 0; i < 3; i++) game.Run("click InnSubList(Clone)/BtEmploy");
 		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierListCount());
 		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
-		NameRows<InnSubList>();
-		game.Run("click Row0/BtEmploy");
+		game.Run("click InnSubList(Clone)/BtEmploy");
 		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierListCount());
 		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.Empty(game.Errors);
@@ -178,9 +145,8 @@ public class LobbyTest
 		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
 		CSingleton<InventoryManager>.Instance.AddInven(3002, 2);
 		game.Run("press TabBarrack");
-		NameRows<BarrackSubList>();
-		string shown = game.Run("click Row0/BtLevelUp", "click Row0/SoldierIcon", "show");
-		Assert.Contains("Row0/SoldierIcon/LbLevel = Lv.2", shown);
+		string shown = game.Run("click BarrackSubList(Clone)/BtLevelUp", "click BarrackSubList(Clone)/SoldierIcon", "show");
+		Assert.Contains("BarrackSubList(Clone)/SoldierIcon/LbLevel = Lv.2", shown);
 		Assert.Contains("SoldierInfoDlg(Clone)/SoldierIcon/LbLevel = Lv.2", shown);
 		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
 		shown = game.Run("click SoldierInfoDlg(Clone)/WeaponSlot", "click InventoryDlg(Clone)/Grid/ItemSlot(Clone)", "show");
@@ -192,8 +158,7 @@ public class LobbyTest
 		game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution");
 		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierList().Values.Single().m_grade);
 		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3002));
-		game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution");
-		Assert.Contains("Not enough evolution materials.", Notices());
+		Assert.Contains("Not enough evolution materials.", game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution", "show"));
 		Assert.Empty(game.Errors);
 	}
 
@@ -207,23 +172,22 @@ public class LobbyTest
 		CSingleton<InventoryManager>.Instance.AddInven(2001, 1);
 		CSingleton<InventoryManager>.Instance.AddInven(3001, 2);
 		CSingleton<InventoryManager>.Instance.AddInven(4002, 1);
-		InventoryDlg inven = CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG) as InventoryDlg;
+		CSingleton<DlgManager>.Instance.LoadDlg(eDLG_TYPE.INVENTORY_DLG);
 		Assert.Contains("InventoryDlg(Clone)/LbInventoryCount = 2/50", game.Run("show"));
 		Assert.Contains("Grid/ItemSlot(Clone)/LbIconOverLevel = 2", game.Run("press TabEtc", "show"));
-		NameRows<ItemSlotScript>(inven);
-		Assert.Contains("ItemInfoDlg(Clone)/BtUse (button)", game.Run("click Row1", "show"));
+		Assert.Contains("ItemInfoDlg(Clone)/BtUse (button)", game.Run("click Grid/ItemSlot(Clone)#2", "show"));
 		game.Run("click ItemInfoDlg(Clone)/BtUse");
 		Assert.Equal(1100, CSingleton<PlayerRepository>.Instance.GetMoney());
-		game.Run("press TabWeapon", "click Row0", "click ItemInfoDlg(Clone)/BtReinforce");
+		game.Run("press TabWeapon", "click Grid/ItemSlot(Clone)", "click ItemInfoDlg(Clone)/BtReinforce");
 		Assert.Contains("ItemReinforceDlg(Clone)/LbNeedGold = 100 Gold", game.Run("show"));
 		game.Run("click ItemReinforceDlg(Clone)/BtReinforce", "click ItemReinforceDlg(Clone)/BtReinforce", "click ItemReinforceDlg(Clone)/BtnClose");
 		Assert.Equal(1000, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.Equal(11, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1001).m_damage);
 		Assert.Equal(1, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001).m_itemCount);
-		game.Run("click Row1", "click ItemInfoDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtnClose");
+		game.Run("click Grid/ItemSlot(Clone)#2", "click ItemInfoDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtBreak", "click ItemBreakDlg(Clone)/BtnClose");
 		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(1002));
 		Assert.Equal(2, CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3001).m_itemCount);
-		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtSell", "click ItemBreakDlg(Clone)/BtNormal", "click ItemBreakDlg(Clone)/BtSell");
+		game.Run("click Grid/ItemSlot(Clone)", "click ItemInfoDlg(Clone)/BtSell", "click ItemBreakDlg(Clone)/BtNormal", "click ItemBreakDlg(Clone)/BtSell");
 		Assert.Equal(1055, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.Equal(0, InvenCount());
 		Assert.Empty(game.Errors);
@@ -238,9 +202,7 @@ public class LobbyTest
 		CSingleton<InventoryManager>.Instance.AddInven(3002, 1);
 		CSingleton<ProductManager>.Instance.SetProductLevel(ePRODUCT_LIST.SMALL_SMITH, 1);
 		game = Restart(game, "GameScene", "wait 7");
-		game.Run("click PlayBaseDlg(Clone)/BtnInven", "press TabEtc");
-		NameRows<ItemSlotScript>(CSingleton<DlgManager>.Instance.GetDlg(eDLG_TYPE.INVENTORY_DLG));
-		game.Run("click Row0", "click ItemInfoDlg(Clone)/BtUse", "click InventoryDlg(Clone)/BtnClose", "click PlayBaseDlg(Clone)/BtnProductionList");
+		game.Run("click PlayBaseDlg(Clone)/BtnInven", "press TabEtc", "click Grid/ItemSlot(Clone)", "click ItemInfoDlg(Clone)/BtUse", "click InventoryDlg(Clone)/BtnClose", "click PlayBaseDlg(Clone)/BtnProductionList");
 		string shown = game.Run("wait 0.1", "click LegendProductSubList(Clone)", "show");
 		Assert.Contains("LegendProductDlg(Clone)/Material0/LbNeedCount = [ff0000]3/3", shown);
 		game.Run("click LegendProductDlg(Clone)/BtOK");
