@@ -8,13 +8,11 @@ public class ShopTest
 	static _2048User User { get { return CSingleton<_2048User>.Instance; } }
 	static bool Ended(eEVENT_TYPE type) { return CSingleton<_2048EventManager>.Instance.IsEndEvent(type); }
 
-	/// <summary>Boots to the world map, marks the given shop bits as bought and opens the shop there.</summary>
-	static TestGame OpenShop(params int[] boughtBits)
+	/// <summary>Boots to the world map and opens the shop there.</summary>
+	static TestGame OpenShop()
 	{
 		TestGame game = TestGame.Start();
-		game.Run("wait 7");
-		foreach (int bit in boughtBits) _2048EventManager.m_shopBuySave.Save(bit);
-		game.Run("click WorldMapDlg(Clone)/BtnShop");
+		game.Run("wait 7", "click WorldMapDlg(Clone)/BtnShop");
 		return game;
 	}
 
@@ -123,8 +121,8 @@ public class ShopTest
 	[Fact]
 	public void PackageBannerOpensTheDetailAndAPaidBuyGrantsItsItems()
 	{
-		TestGame game = OpenShop(4);
-		string detail = game.Run("click PromotionGrid/_2048ShopSubPromotionList(Clone)", "show");
+		TestGame game = OpenShop();
+		string detail = game.Run("click PromotionGrid/_2048ShopSubPromotionList(Clone)#2", "show");
 		Assert.Contains("ShopPackageDlg(Clone)/LbTitle = Starter Pack", detail);
 		Assert.Contains("ShopPackageDlg(Clone)/Grid/ShopPackageSubList(Clone)/LbDescript = Gems x300", detail);
 		Assert.Contains("ShopPackageDlg(Clone)/BtnBuy/LbCost = 2.99$", detail);
@@ -141,15 +139,15 @@ public class ShopTest
 	[Fact]
 	public void PaidAdsRemoveAndAdPassSaveTheirMarks()
 	{
-		TestGame game = OpenShop(3, 4);
-		string comment = game.Run("click _2048ShopSubList(Clone)/BtnComment", "show");
+		TestGame game = OpenShop();
+		string comment = game.Run("click _2048ShopSubList(Clone)#3/BtnComment", "show");
 		Assert.DoesNotContain("LevelPackDlg", comment); // only the level-up pack has a comment
 		StandardPurchasingModule.payNextPurchase = true;
-		string ads = game.Run("click _2048ShopSubList(Clone)/BtnDetail", "show", "click ShopAdsRemoveDlg(Clone)/BtnBuy", "click CashItemResultDlg(Clone)/BtnOK");
+		string ads = game.Run("click _2048ShopSubList(Clone)#3/BtnDetail", "show", "click ShopAdsRemoveDlg(Clone)/BtnBuy", "click CashItemResultDlg(Clone)/BtnOK");
 		Assert.Contains("ShopAdsRemoveDlg(Clone)/LbTitle = Remove Ads", ads);
 		Assert.True(Ended(eEVENT_TYPE.ADS_REMOVE));
 		StandardPurchasingModule.payNextPurchase = true;
-		string pass = game.Run("click _2048ShopSubList(Clone)/BtnDetail", "show", "click ShopRewardAdsPassDlg(Clone)/BtnBuy");
+		string pass = game.Run("click _2048ShopSubList(Clone)#3/BtnDetail", "show", "click ShopRewardAdsPassDlg(Clone)/BtnBuy");
 		Assert.Contains("ShopRewardAdsPassDlg(Clone)/LbTitle = Ad Pass", pass);
 		Assert.True(Ended(eEVENT_TYPE.REWARD_ADS_PASS));
 		Assert.True(CSingleton<AdsManager>.Instance.m_bIsPass_byFinish);
