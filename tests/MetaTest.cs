@@ -126,35 +126,25 @@ public class MetaTest
 		Assert.Empty(game.Errors);
 	}
 
-	/// <summary>The first row of the spaceship list as show prints it.</summary>
-	static string FirstRow(string screen)
-	{
-		string rest = screen.Substring(screen.IndexOf("SpaceShipSubList(Clone)]"));
-		return rest.Substring(0, rest.IndexOf("[", 1));
-	}
-
 	[Fact]
 	public void SpaceshipListEquipsAnOwnedShipAndClosesBackToMyInfo()
 	{
 		TestGame game = StageTest.StartStage();
-		// Owns the miner too and flies it; the list selects the starter ship first.
-		CSingleton<_2048TitleManager>.Instance.m_listGotSpaceShip.Set(2, 1);
-		CSingleton<_2048User>.Instance.m_curSpaceShip.Set(2);
+		CSingleton<_2048TitleManager>.Instance.m_listGotSpaceShip.Set(2, 1); // owns the miner too
 		string list = game.Run("click SpaceshipGetDlg(Clone)/BtnOK", "click PlayBaseDlg(Clone)/BtnSpaceShip", "show");
 		Assert.Contains("SpaceShipDlg(Clone)/LbSpaceShipCount = 2 / 8", list);
 		Assert.Contains("SpaceShipDlg(Clone)/Detail/LbSpaceShipName = Starter Ship", list);
 		Assert.Contains("SpaceShipDlg(Clone)/Detail/LbDesc = Merge gold +5%", list);
-		Assert.Contains("SpaceshipFrame/Cursor = >", FirstRow(list));
-		Assert.DoesNotContain("SpaceshipFrame/Check", FirstRow(list));
-		Assert.Contains("SpaceshipFrame/Check = v", list);
+		Assert.Contains("SpaceShipSubList(Clone)/SpaceshipFrame/Check = v", list);
 
-		string equipped = game.Run("click SpaceShipDlg(Clone)/Detail/BtnSelect", "show");
-		Assert.Equal(1, CSingleton<_2048User>.Instance.m_curSpaceShip.Get());
-		Assert.Contains("SpaceshipFrame/Check = v", FirstRow(equipped));
+		string equipped = game.Run("click SpaceShipSubList(Clone)#2", "click SpaceShipDlg(Clone)/Detail/BtnSelect", "show");
+		Assert.Equal(2, CSingleton<_2048User>.Instance.m_curSpaceShip.Get());
+		Assert.Contains("SpaceShipDlg(Clone)/Detail/LbSpaceShipName = Gold Miner", equipped);
+		Assert.Contains("SpaceShipSubList(Clone)#2/SpaceshipFrame/Check = v", equipped);
 		Assert.Equal(2, equipped.Split("Check = v").Length);
 		string back = game.Run("click SpaceShipDlg(Clone)/BtnClose", "show");
 		Assert.DoesNotContain("SpaceShipDlg", back);
-		Assert.Contains("MyInfoDlg(Clone)/Ship/LbSpaceName = Starter Ship", back);
+		Assert.Contains("MyInfoDlg(Clone)/Ship/LbSpaceName = Gold Miner", back);
 		Assert.Empty(game.Errors);
 	}
 
