@@ -53,13 +53,18 @@ namespace UnityEngine
 			if (newParent == m_parent) return;
 			GameObject go = gameObject;
 			bool was = go.activeInHierarchy;
-			Vector3 world = position;
+			Vector3 world = position, scale = lossyScale;
 			if (m_parent != null) m_parent.m_children.Remove(this);
 			else PlayerLoop.RemoveRoot(go);
 			m_parent = newParent;
 			if (newParent != null) newParent.m_children.Add(this);
 			else if (!go.m_isAsset) PlayerLoop.AddRoot(go);
-			if (worldPositionStays) position = world;
+			if (worldPositionStays)
+			{
+				Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
+				position = world;
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
 			bool now = go.activeInHierarchy;
 			if (!was && now) PlayerLoop.Activate(go);
 			else if (was && !now) PlayerLoop.Deactivate(go);
