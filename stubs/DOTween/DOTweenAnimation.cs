@@ -23,7 +23,6 @@ namespace DG.Tweening
 			m_elapsed = -1f;
 			onComplete.Invoke();
 		}
-		public void DOPlay() { if (m_elapsed < 0f) DORestart(); }
 		public void DORestart(bool fromHere = false) { m_elapsed = 0f; }
 		public void DORewind() { m_elapsed = -1f; }
 	}

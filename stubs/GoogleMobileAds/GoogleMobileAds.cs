@@ -15,15 +15,10 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
-		public int Width, Height;
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public static readonly AdSize Banner = new AdSize();
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class CustomNativeEventArgs : EventArgs { }
 
@@ -32,12 +27,11 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdClosed;
-		public bool isVisible = true;
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 		public void LoadAd(AdRequest request) { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }
-		public void Show() { isVisible = true; }
-		public void Hide() { isVisible = false; }
-		public void Destroy() { isVisible = false; }
+		public void Show() { }
+		public void Hide() { }
+		public void Destroy() { }
 	}
 
 	public class InterstitialAd

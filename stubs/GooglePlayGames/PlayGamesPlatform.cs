@@ -15,7 +15,6 @@ namespace GooglePlayGames
 		public static PlayGamesPlatform Activate() { return Instance; }
 
 		public void Authenticate(Action<bool> callback) { calls.Add("Authenticate"); callback(false); }
-		public bool IsAuthenticated() { return false; }
 		public void ReportScore(long score, string board, Action<bool> callback) { calls.Add("ReportScore " + board + " " + score); if (callback != null) callback(false); }
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { calls.Add("ReportProgress " + achievementID + " " + progress); if (callback != null) callback(false); }
 		public void ShowLeaderboardUI() { calls.Add("ShowLeaderboardUI"); }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Google.Play.Review
 {
-	public enum ReviewErrorCode { NoError = 0, ErrorRequestingFlow }
+	public enum ReviewErrorCode { NoError }
 	public class PlayReviewInfo { }
 	public class VoidResult { }
 

@@ -36,14 +36,12 @@ public class UIButton : UIButtonColor
 {
 	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	[SerializeField] bool mIsEnabled = true;
 	[SerializeField] string mNormalSprite;
-	public bool isEnabled { get { return mIsEnabled; } set { mIsEnabled = value; } }
 	public string normalSprite { get { return mNormalSprite; } set { mNormalSprite = value; } }
 
 	void OnClick()
 	{
-		if (current != null || !enabled || !mIsEnabled) return;
+		if (current != null || !enabled) return;
 		current = this;
 		try { EventDelegate.Execute(onClick); }
 		finally { current = null; }

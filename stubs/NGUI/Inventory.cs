@@ -7,29 +7,26 @@ using UnityEngine;
 
 public class InvBaseItem
 {
-	public enum Slot { None, Weapon, Shield, Body, Shoulder, Bracers, Boots, Trinket }
+	public enum Slot { None, Weapon }
 
 	public int id16;
 	public string name;
-	public Slot slot = Slot.None;
-	public int minItemLevel = 1;
-	public int maxItemLevel = 50;
+	public Slot slot;
+	public int minItemLevel;
+	public int maxItemLevel;
 	public GameObject attachment;
 }
 
 public class InvGameItem
 {
-	public enum Quality { Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary }
+	/// <summary>The callers roll 0..11 into it.</summary>
+	public enum Quality { }
 
-	public Quality quality = Quality.Sturdy;
-	public int itemLevel = 1;
-	readonly int mBaseItemID;
-	readonly InvBaseItem mBaseItem;
+	public Quality quality;
+	public int itemLevel;
+	public readonly InvBaseItem baseItem;
 
-	public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
-	public int baseItemID { get { return mBaseItemID; } }
-	public InvBaseItem baseItem { get { return mBaseItem; } }
-	public string name { get { return mBaseItem == null ? null : quality + " " + mBaseItem.name; } }
+	public InvGameItem(int id, InvBaseItem bi) { baseItem = bi; }
 }
 
 /// <summary>A database of items; an item's ID is the database's id in its high 16 bits and the item's id16 below.</summary>
@@ -82,14 +79,12 @@ public class InvEquipment : MonoBehaviour
 
 public class UIItemStorage : MonoBehaviour
 {
-	public int maxItemCount = 8;
 	readonly List<InvGameItem> mItems = new List<InvGameItem>();
 
 	public InvGameItem GetItem(int slot) { return slot >= 0 && slot < mItems.Count ? mItems[slot] : null; }
 
 	public InvGameItem Replace(int slot, InvGameItem item)
 	{
-		if (slot < 0 || slot >= maxItemCount) return item;
 		while (mItems.Count <= slot) mItems.Add(null);
 		InvGameItem prev = mItems[slot];
 		mItems[slot] = item;
@@ -97,19 +92,13 @@ public class UIItemStorage : MonoBehaviour
 	}
 }
 
-/// <summary>A slot shows the name of its item; a click swaps the item held by the cursor with the slot's.</summary>
+/// <summary>A click on a slot swaps the item held by the cursor with the slot's.</summary>
 public abstract class UIItemSlot : MonoBehaviour
 {
 	public static InvGameItem held;
-	public UILabel label;
 
 	protected abstract InvGameItem observedItem { get; }
 	protected abstract InvGameItem Replace(InvGameItem item);
 
 	void OnClick() { held = Replace(held); }
-
-	void Update()
-	{
-		if (label != null) label.text = observedItem != null ? observedItem.name : "";
-	}
 }

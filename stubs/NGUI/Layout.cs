@@ -9,7 +9,6 @@ public class UIGrid : UIWidgetContainer
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	/// <summary>Places the children, in child order, cell by cell from the grid's origin.</summary>
 	public void Reposition()
@@ -17,7 +16,7 @@ public class UIGrid : UIWidgetContainer
 		int x = 0, y = 0;
 		foreach (Transform t in transform)
 		{
-			if (hideInactive && !t.gameObject.activeSelf) continue;
+			if (!t.gameObject.activeSelf) continue;
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
@@ -38,7 +37,7 @@ public class UITable : UIWidgetContainer
 		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeSelf) continue;
-			UIWidget w = t.GetComponentInChildren<UIWidget>();
+			UIWidget w = t.gameObject.GetComponentInChildren<UIWidget>();
 			t.localPosition = new Vector3(x + padding.x, y - padding.y, t.localPosition.z);
 			x += (w != null ? w.width : 0) + padding.x * 2f;
 			rowHeight = Mathf.Max(rowHeight, (w != null ? w.height : 0) + padding.y * 2f);
@@ -54,16 +53,11 @@ public class UIScrollView : MonoBehaviour
 
 public class SpringPanel : MonoBehaviour
 {
-	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-
 	/// <summary>Moves go's content to pos at once (the spring is not animated).</summary>
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
 	{
 		SpringPanel sp = go.GetComponent<SpringPanel>();
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
 		go.transform.localPosition = pos;
 		return sp;
 	}

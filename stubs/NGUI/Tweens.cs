@@ -1,21 +1,17 @@
 // Stand-in for NGUI's tweens: linear, driven by Update from Time.deltaTime after the delay. A Once
-// tween ends on its last value, disables itself and runs onFinished; Loop and PingPong go on.
-using System;
+// tween ends on its last value, disables itself and runs onFinished; a PingPong one goes on.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float mFactor, mDirection = 1f, mStartTime;
 	bool mStarted;
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor); } }
 
 	void Start() { Update(); }
 	void OnDisable() { mStarted = false; }
@@ -26,8 +22,7 @@ public abstract class UITweener : MonoBehaviour
 		if (!mStarted) { delta = 0f; mStarted = true; mStartTime = Time.time + delay; }
 		if (Time.time < mStartTime) return;
 		mFactor += duration == 0f ? mDirection : mDirection * delta / duration;
-		if (style == Style.Loop && (mFactor > 1f || mFactor < 0f)) mFactor -= (float)Math.Floor(mFactor);
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
+		if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
 		{
 			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
 			mDirection = -mDirection;
@@ -48,14 +43,6 @@ public abstract class UITweener : MonoBehaviour
 	protected static float Lerp(float from, float to, float f) { return from * (1f - f) + to * f; }
 
 	public void ResetToBeginning() { mStarted = false; mFactor = mDirection < 0f ? 1f : 0f; Sample(mFactor); }
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
-	public void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		if (!enabled) { enabled = true; mStarted = false; }
-		Update();
-	}
 }
 
 public class TweenAlpha : UITweener

@@ -1,6 +1,4 @@
 // Stand-in for NGUI's widgets, panel, root, atlas and font: plain holders of what the game sets and reads.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -39,12 +37,8 @@ public class UISprite : UIBasicSprite
 	[SerializeField] string mSpriteName;
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
-	/// <summary>Sizes the widget to the sprite's size in its atlas, when the atlas lists it.</summary>
-	public void MakePixelPerfect()
-	{
-		UISpriteData sd = mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
-		if (sd != null) { mWidth = sd.width; mHeight = sd.height; }
-	}
+	/// <summary>The atlases are blank placeholders without sprite sizes: the widget keeps its size.</summary>
+	public void MakePixelPerfect() { }
 }
 
 public class UITexture : UIBasicSprite
@@ -68,18 +62,6 @@ public class UIRoot : MonoBehaviour
 	public int manualHeight = 1280;
 }
 
-[Serializable]
-public class UISpriteData
-{
-	public string name = "Sprite";
-	public int width, height;
-}
-
-public class UIAtlas : MonoBehaviour
-{
-	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
-	public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value; } }
-	public UISpriteData GetSprite(string name) { return mSprites.Find(s => s.name == name); }
-}
+public class UIAtlas : MonoBehaviour { }
 
 public class UIFont : MonoBehaviour { }

@@ -30,7 +30,6 @@ namespace Spine
 
 	public class TrackEntry
 	{
-		public string animationName;
 		public bool loop;
 		public float timeScale = 1f;
 		public float trackTime;
@@ -45,7 +44,7 @@ namespace Spine
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
-			TrackEntry entry = new TrackEntry { animationName = animationName, loop = loop };
+			TrackEntry entry = new TrackEntry { loop = loop };
 			m_tracks[trackIndex] = entry;
 			return entry;
 		}

@@ -65,7 +65,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
+	public enum SystemLanguage { Chinese, English, French, German, Indonesian, Japanese, Korean, Portuguese, Russian, Spanish, Thai, Vietnamese }
 
 	public static class Application
 	{
@@ -94,7 +94,7 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13, Mouse0 = 323 }
+	public enum KeyCode { Escape }
 
 	/// <summary>What the host or a test sets each frame: the mouse (one touch) and the keys down.</summary>
 	public static class Input
@@ -112,7 +112,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { s_keys.Add(key); }
 		/// <summary>Called by the host after each frame: one-frame edges end.</summary>
 		public static void EndFrame() { s_down = s_up = false; s_keys.Clear(); }
-		public static bool GetMouseButton(int button) { return button == 0 && s_button; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_up; }
 		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
@@ -177,7 +176,7 @@ namespace UnityEngine
 		public void Clear() { }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieControlMode { Hidden }
 	/// <summary>Movies are not played: the call returns at once, as after the movie's end.</summary>
 	public static class Handheld
 	{

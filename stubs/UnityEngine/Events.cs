@@ -1,13 +1,11 @@
 // Stand-in for UnityEngine.Events: a UnityEvent holds persistent calls (a prefab description
-// writes them as {"m_calls": ["#path:Method"]}) and listeners added by code.
+// writes them as {"m_calls": ["#path:Method"]}).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	[Serializable]
 	public class PersistentCall
 	{
@@ -26,14 +24,6 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		[SerializeField] List<PersistentCall> m_calls = new List<PersistentCall>();
-		[NonSerialized] List<UnityAction> m_listeners = new List<UnityAction>();
-		public void AddListener(UnityAction call) { m_listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { m_listeners.Remove(call); }
-		public void RemoveAllListeners() { m_listeners.Clear(); }
-		public void Invoke()
-		{
-			foreach (PersistentCall c in m_calls.ToArray()) c.Invoke();
-			foreach (UnityAction a in m_listeners.ToArray()) a();
-		}
+		public void Invoke() { foreach (PersistentCall c in m_calls.ToArray()) c.Invoke(); }
 	}
 }

@@ -1,13 +1,13 @@
 // Stand-in for Unity's physics: world-space boxes (a BoxCollider's size, a MeshCollider's unit cube,
 // both scaled), Rigidbody gravity and impulse, blocking contact that pushes a body out, and
-// OnTriggerEnter / OnCollisionEnter sent once per new contact. Physics.Simulate runs once a frame
+// OnTriggerEnter sent once per new trigger contact. Physics.Simulate runs once a frame
 // from PlayerLoop.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public class Collider : Component
 	{
@@ -35,25 +35,14 @@ namespace UnityEngine
 	public class MeshCollider : Collider { }
 	public class Collider2D : Component { public bool enabled = true; public bool isTrigger; }
 
-	public class Collision
-	{
-		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-	}
-
 	public class Rigidbody : Component
 	{
 		internal static readonly List<Rigidbody> s_all = new List<Rigidbody>();
 		internal Vector3 m_lastPos;
 		internal bool m_placed;
 		public Vector3 velocity;
-		public bool useGravity = true;
-		public bool isKinematic;
 		public Rigidbody() { s_all.Add(this); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			velocity = velocity + (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force : force * Time.deltaTime);
-		}
+		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force; }
 	}
 
 	public static class Physics
@@ -74,17 +63,14 @@ namespace UnityEngine
 			foreach (Rigidbody rb in bodies)
 			{
 				if (!rb.m_placed) { rb.m_lastPos = rb.transform.position; rb.m_placed = true; }
-				if (!rb.isKinematic)
-				{
-					if (rb.useGravity) rb.velocity = rb.velocity + gravity * dt;
-					rb.transform.position = rb.transform.position + rb.velocity * dt;
-				}
+				rb.velocity = rb.velocity + gravity * dt;
+				rb.transform.position = rb.transform.position + rb.velocity * dt;
 				Collider[] own = rb.GetComponentsInChildren<Collider>().Where(c => c.enabled).ToArray();
 				Collider[] others = all.Where(c => !own.Contains(c)).ToArray();
 				// Blocking boxes first, so that triggers see where the body ends up.
 				foreach (Collider c in own.Where(c => !c.isTrigger))
 					foreach (Collider o in others.Where(o => !o.isTrigger))
-						if (Overlap(c.bounds, o.bounds)) { PushOut(rb, c, o); Touch(c, o, now, entered); }
+						if (Overlap(c.bounds, o.bounds)) PushOut(rb, c, o);
 				foreach (Collider c in own)
 					foreach (Collider o in others)
 						if ((c.isTrigger || o.isTrigger) && Overlap(c.bounds, o.bounds)) Touch(c, o, now, entered);
@@ -95,16 +81,8 @@ namespace UnityEngine
 			foreach (KeyValuePair<Collider, Collider> p in entered)
 			{
 				if (p.Key.m_destroyed || p.Value.m_destroyed) continue;
-				if (p.Key.isTrigger || p.Value.isTrigger)
-				{
-					p.Key.gameObject.SendMessage("OnTriggerEnter", p.Value, SendMessageOptions.DontRequireReceiver);
-					p.Value.gameObject.SendMessage("OnTriggerEnter", p.Key, SendMessageOptions.DontRequireReceiver);
-				}
-				else
-				{
-					p.Key.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = p.Value }, SendMessageOptions.DontRequireReceiver);
-					p.Value.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = p.Key }, SendMessageOptions.DontRequireReceiver);
-				}
+				p.Key.gameObject.SendMessage("OnTriggerEnter", p.Value, SendMessageOptions.DontRequireReceiver);
+				p.Value.gameObject.SendMessage("OnTriggerEnter", p.Key, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

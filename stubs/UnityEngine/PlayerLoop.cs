@@ -193,12 +193,10 @@ namespace UnityEngine.SceneManagement
 	/// </summary>
 	public static class SceneManager
 	{
-		public static string activeScene { get; private set; }
 		public static void LoadScene(string sceneName) { PlayerLoop.s_pendingScene = sceneName; }
 		internal static void Build(string sceneName)
 		{
 			PlayerLoop.UnloadScene();
-			activeScene = sceneName;
 			string name = sceneName.Substring(sceneName.LastIndexOf('/') + 1);
 			Type root = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name + "Root")).FirstOrDefault(t => t != null);
 			if (root == null) throw new ArgumentException("No root script for scene " + sceneName);
