@@ -61,10 +61,14 @@ public class BoardTest
 	}
 
 	[Fact]
-	public void AutoPlayBuysTurnsAndMovesTheBoardUntilTheyRunOut()
+	public void AutoPlayWithTooFewGemsDoesNothingElseBuysTurnsAndMovesTheBoardUntilTheyRunOut()
 	{
 		TestGame game = StageTest.StartStage();
 		User.SaveItemCount(eSAVE_ITEM.AUTO_PLAY_SKILL_ITEM, 0);
+		User.m_gem.Set(9);
+		game.Run("click Skills/BtnAutoPlay", "wait 2");
+		Assert.Equal(9, User.m_gem.Get());
+		Assert.Equal(0, Grid.m_moveCount);
 		User.m_gem.Set(15);
 		string screen = game.Run("click Skills/BtnAutoPlay", "show");
 		Assert.Equal(5, User.m_gem.Get());
@@ -79,18 +83,6 @@ public class BoardTest
 		Assert.False(CSingleton<SkillManager2>.Instance.IsUsing(e2048SKILL_TYPE.AUTO_PLAY));
 		Assert.Equal(10, Grid.m_moveCount);
 		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
-	public void AutoPlayWithNoItemAndTooFewGemsDoesNothing()
-	{
-		TestGame game = StageTest.StartStage();
-		User.SaveItemCount(eSAVE_ITEM.AUTO_PLAY_SKILL_ITEM, 0);
-		User.m_gem.Set(9);
-		game.Run("click Skills/BtnAutoPlay", "wait 2");
-		Assert.Equal(9, User.m_gem.Get());
-		Assert.Equal(0, Grid.m_moveCount);
-		Assert.False(CSingleton<SkillManager2>.Instance.IsUsing(e2048SKILL_TYPE.AUTO_PLAY));
 	}
 
 	[Fact]

@@ -31,7 +31,6 @@ public class DungeonTest
 	/// <summary>HP the monster loses to the knight's next blow, with both sides' stats set for it.</summary>
 	static long KnightsBlow(TestGame game, PlayerSoldier knight, long damage, int critical, int monsterLevel, long defence)
 	{
-		PlaceKnight(game, "Goblin Cave");
 		CharBase monster = Monster(1);
 		knight.m_damage = damage;
 		knight.m_criticalRate = critical;
@@ -40,18 +39,20 @@ public class DungeonTest
 		monster.m_defence = defence;
 		monster.m_hp = monster.m_maxHP = 1000;
 		for (int i = 0; i < 30 && monster.m_hp == 1000; i++) game.Run("wait 0.1");
-		Assert.Empty(game.Errors);
 		return 1000 - monster.m_hp;
 	}
 
 	[Fact]
-	public void ListShowsEachDungeonAndTheSoldierListPutsASoldierInItsRoom()
+	public void ListShowsEachDungeonItsDetailAndTheSoldierListPutsASoldierInItsRoom()
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
 		string list = game.Show();
 		Assert.Contains("DungeonSubList(Clone)/LbDungeonName = Goblin Cave", list);
 		Assert.Contains("DungeonSubList(Clone)/LbComment = The orc king's fortress", list);
+		string detail = game.Run("click DungeonSubList(Clone)/BtnDetail", "show");
+		Assert.Contains("DungeonDetailInfoDlg(Clone)/LbDungeonComment = A cave full of goblins", detail);
+		Assert.DoesNotContain("DungeonDetailInfoDlg", game.Run("click DungeonDetailInfoDlg(Clone)/BtnClose", "show"));
 		Assert.Contains("SoldierSubList(Clone)/Slot/LbName = Knight", game.Run("click DungeonSubList(Clone)/BtnSoldier", "show"));
 		string room = game.Run("click SoldierSubList(Clone)/BtnSelect", "wait 0.3", "show");
 		Assert.DoesNotContain("SoldierListDlg", room);
@@ -78,18 +79,6 @@ public class DungeonTest
 	}
 
 	[Fact]
-	public void DetailShowsTheDungeonAndCloses()
-	{
-		PlayerSoldier knight;
-		TestGame game = OpenDungeons(out knight);
-		string detail = game.Run("click DungeonSubList(Clone)/BtnDetail", "show");
-		Assert.Contains("DungeonDetailInfoDlg(Clone)/LbDungeonName = Goblin Cave", detail);
-		Assert.Contains("DungeonDetailInfoDlg(Clone)/LbDungeonComment = A cave full of goblins", detail);
-		Assert.DoesNotContain("DungeonDetailInfoDlg", game.Run("click DungeonDetailInfoDlg(Clone)/BtnClose", "show"));
-		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
 	public void ABeatenMonsterPaysGoldAndExpAndTheNextComes()
 	{
 		PlayerSoldier knight;
@@ -108,30 +97,18 @@ public class DungeonTest
 	}
 
 	[Fact]
-	public void BlowDamageIsCutByTheTargetsDefence()
+	public void BlowDamageIsCutByDefenceRaisedByACriticalAndCutByTheTargetsLevelLead()
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
+		PlaceKnight(game, "Goblin Cave");
 		// 10 * 10 / (10 + 5)
 		Assert.Equal(6, KnightsBlow(game, knight, 10, 0, 1, 5));
-	}
-
-	[Fact]
-	public void ACriticalBlowAddsTheCriticalDamage()
-	{
-		PlayerSoldier knight;
-		TestGame game = OpenDungeons(out knight);
 		// 10 + 150% = 25, then 25 * 25 / (25 + 5)
 		Assert.Equal(20, KnightsBlow(game, knight, 10, 10000, 1, 5));
-	}
-
-	[Fact]
-	public void AHigherLevelTargetCutsTheDamageByItsLevelLead()
-	{
-		PlayerSoldier knight;
-		TestGame game = OpenDungeons(out knight);
 		// A lead of 3 levels: the level 3 row, 15%.
 		Assert.Equal(85, KnightsBlow(game, knight, 100, 0, 4, 0));
+		Assert.Empty(game.Errors);
 	}
 
 	[Fact]

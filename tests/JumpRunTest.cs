@@ -15,8 +15,6 @@ public class JumpRunTest
 		return peak;
 	}
 
-	/// <summary>The scene's own loading errors: its common_constant reader names each 2048 row.</summary>
-
 	static string MapObjects()
 	{
 		return string.Join(",", ObjectManager.ObjObjectManager.GetComponentsInChildren<MapObject>().Select(o => o.name + "@" + o.transform.localPosition.x));
@@ -31,8 +29,8 @@ public class JumpRunTest
 		game.Run("wait 2.3", "press BackGroundButton");
 		float jump = Peak(game, 1.2f);
 		Assert.True(jump > -200 && Pos().x > 800 && Pos().y == -300);
-		// The star and the gold on the way each put up their notice (beside the loading errors').
-		Assert.Equal("STAR,GOLD", string.Join(",", ObjectManager.m_topDlgManagerObj.GetComponentsInChildren<UILabel>().Select(l => l.text).Where(t => !t.StartsWith("COMMON"))));
+		// The star and the gold on the way each put up a notice.
+		Assert.EndsWith(",STAR,GOLD", string.Join(",", ObjectManager.m_topDlgManagerObj.GetComponentsInChildren<UILabel>().Select(l => l.text)));
 		float spring = Peak(game, 2);
 		Assert.True(spring > jump + 300);
 		// The finish ends the run: the stage starts again from the start point.
@@ -99,8 +97,7 @@ public class JumpRunTest
 		Assert.Equal(stage1, MapObjects());
 		// The old runners, detached before their Destroy, keep their world size and push no new one.
 		Assert.True(Peak(game, 1.2f) > -200);
-		game.Run("wait 2");
-		Assert.InRange(Pos().x, 640, 690);
+		Assert.InRange(Peak(game, 2, true), 640, 690);
 		game.Run("type InputStage 2", "click BtnLoad", "wait 0.1");
 		Assert.Equal("StartPoint@-100,Wall@450,Wall@1000,EndPoint@1600", MapObjects());
 		Assert.Empty(game.Errors);

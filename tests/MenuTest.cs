@@ -65,7 +65,7 @@ public class MenuTest
 	}
 
 	[Fact]
-	public void TableCouponPaysOnceThenIsRefused()
+	public void TableCouponPaysOnceThenIsRefusedAndOnePastItsEndDateNotAtAll()
 	{
 		TestGame game = StageTest.StartStage();
 		Menu(game, "BtnCoupon");
@@ -76,20 +76,11 @@ public class MenuTest
 		Assert.Contains("CashItemResultDlg(Clone)/Reward/Item1/LbValue = x100", paid);
 		string again = game.Run("click CashItemResultDlg(Clone)/BtnOK", "click CouponCodeDlg(Clone)/BtnOK", "show");
 		Assert.Contains("CouponCodeDlg(Clone)/LbResult = This coupon has already been used.", again);
+		string old = game.Run("type CouponCodeDlg(Clone)/Input OLDCODE", "click CouponCodeDlg(Clone)/BtnOK", "show");
+		Assert.Contains("CouponCodeDlg(Clone)/LbResult = This coupon is not available.", old);
 		Assert.Equal(gem + 100, User.m_gem.Get());
-		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
-	public void CouponPastItsEndDateIsRefused()
-	{
-		TestGame game = StageTest.StartStage();
-		Menu(game, "BtnCoupon");
-		long gem = User.m_gem.Get();
-		string shown = game.Run("type CouponCodeDlg(Clone)/Input OLDCODE", "click CouponCodeDlg(Clone)/BtnOK", "show");
-		Assert.Contains("CouponCodeDlg(Clone)/LbResult = This coupon is not available.", shown);
-		Assert.Equal(gem, User.m_gem.Get());
 		Assert.False(_2048EventManager.m_couponSave.IsSave(2));
+		Assert.Empty(game.Errors);
 	}
 
 	static int FreePort()

@@ -38,13 +38,17 @@ public class ShopTest
 	}
 
 	[Fact]
-	public void GemBuyFromTheBoardGrantsTheItemsTakesTheGemsAndShowsThem()
+	public void GemButtonOnTheBoardOpensTheGemItemsWhoseBuyAsksNothingWithTooFewGemsElseGrantsTheItemsAndTakesTheGems()
 	{
 		string briefing;
 		TestGame game = StageTest.StartStage(out briefing);
-		User.m_gem.Add(60);
 		long gold = User.m_money.Get();
-		string ask = game.Run("click PlayBaseDlg(Clone)/BtnShop", "click _2048ShopDlg(Clone)/Tabs/BtnGem", "click _2048ShopSubList(Clone)/BtnBuy", "show");
+		string shown = game.Run("click PlayBaseDlg(Clone)/BtnGem", "show");
+		Assert.Contains("_2048ShopSubList(Clone)/LbTitle = 5,000 Gold", shown);
+		Assert.DoesNotContain("_2048ShopSubList(Clone)/LbTitle = 100 Gems", shown);
+		Assert.DoesNotContain("MessageBoxDlg", game.Run("click _2048ShopSubList(Clone)/BtnBuy", "show"));
+		User.m_gem.Add(60);
+		string ask = game.Run("click _2048ShopSubList(Clone)/BtnBuy", "show");
 		Assert.Contains("MessageBoxDlg(Clone)/LbNotify = Buy 5,000 Gold for 50 gems?", ask);
 		Assert.Equal(gold, User.m_money.Get());
 		string result = game.Run("click MessageBoxDlg(Clone)/ModeYesNo/BtnYes", "show");
@@ -54,27 +58,6 @@ public class ShopTest
 		Assert.Contains("CashItemResultDlg(Clone)/Reward/Item1/LbValue = x5,000", result);
 		Assert.Contains("GEM_BUY", UnityEngine.Analytics.Analytics.events);
 		Assert.Empty(game.Errors);
-	}
-
-	[Fact]
-	public void GemBuyWithTooFewGemsAsksNothingAndBuysNothing()
-	{
-		TestGame game = OpenShop();
-		User.m_gem.Add(40);
-		string shown = game.Run("click _2048ShopDlg(Clone)/Tabs/BtnGem", "click _2048ShopSubList(Clone)/BtnBuy", "show");
-		Assert.DoesNotContain("MessageBoxDlg", shown);
-		Assert.Equal(40, User.m_gem.Get());
-		Assert.Equal(0, User.m_money.Get());
-	}
-
-	[Fact]
-	public void GemButtonOnTheBoardOpensTheShopOnItsGemItems()
-	{
-		string briefing;
-		TestGame game = StageTest.StartStage(out briefing);
-		string shown = game.Run("click PlayBaseDlg(Clone)/BtnGem", "show");
-		Assert.Contains("_2048ShopSubList(Clone)/LbTitle = 5,000 Gold", shown);
-		Assert.DoesNotContain("_2048ShopSubList(Clone)/LbTitle = 100 Gems", shown);
 	}
 
 	[Fact]

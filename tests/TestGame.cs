@@ -28,6 +28,10 @@ public class TestGame
 	{
 		PlayerLoop.Reset();
 		ResetStatics();
+		// The game's FrameTimer finalizer calls TimerManager.Instance: the old game's timers are finalized
+		// now, not on the finalizer thread while the new game makes its singletons.
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
 		TestGame game = new TestGame(dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
 		UnityEngine.Debug.handler = (kind, text) => { if (kind != "Log" && !OtherGamesConstant(text)) game.Errors.Add(kind + ": " + text); };
 		UnityEngine.Random.InitState(1);

@@ -135,7 +135,10 @@ public class WorldMapTest
 		_2048User user = CSingleton<_2048User>.Instance;
 		user.m_heart.Set(0);
 		user.m_heartLastTime.Set(System.DateTime.Now.Ticks);
-		CSingleton<_2048EventManager>.Instance.SetEndEvent(eEVENT_TYPE.ADS_REMOVE);
+		UnityEngine.Purchasing.StandardPurchasingModule.payNextPurchase = true;
+		CompleteProject._2048Purchaser.kProductIDConsumable = "ads_remove";
+		CSingleton<CompleteProject._2048Purchaser>.Instance.BuyConsumable();
+		game.Run("click CashItemResultDlg(Clone)/BtnOK");
 		string screen = game.Run("click " + Page + "BtnStart", "wait 1.5", "show");
 		Assert.DoesNotContain("MessageBoxDlg", screen);
 		Assert.DoesNotContain("WorldMapDlg", screen);
