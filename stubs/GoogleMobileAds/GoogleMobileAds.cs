@@ -16,15 +16,10 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
-		public int Width, Height;
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public static readonly AdSize Banner = new AdSize();
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class CustomNativeEventArgs : EventArgs { }
 
@@ -33,13 +28,12 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<EventArgs> OnAdClosed;
-		public bool isVisible = true;
 		readonly string m_adUnitId;
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { m_adUnitId = adUnitId; }
 		public void LoadAd(AdRequest request) { Show(); if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }
-		public void Show() { isVisible = true; UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' shown"); }
-		public void Hide() { isVisible = false; UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' hidden"); }
-		public void Destroy() { isVisible = false; }
+		public void Show() { UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' shown"); }
+		public void Hide() { UnityEngine.StandInLog.output("AdMob: banner '" + m_adUnitId + "' hidden"); }
+		public void Destroy() { }
 	}
 
 	public class InterstitialAd

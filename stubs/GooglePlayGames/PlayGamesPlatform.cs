@@ -15,7 +15,6 @@ namespace GooglePlayGames
 		public static PlayGamesPlatform Activate() { return Instance; }
 
 		public void Authenticate(Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "Authenticate"); callback(false); }
-		public bool IsAuthenticated() { return false; }
 		public void ReportScore(long score, string board, Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "ReportScore " + board + " " + score); if (callback != null) callback(false); }
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { UnityEngine.StandInLog.Record(calls, "Play Games", "ReportProgress " + achievementID + " " + progress); if (callback != null) callback(false); }
 		public void ShowLeaderboardUI() { UnityEngine.StandInLog.Record(calls, "Play Games", "ShowLeaderboardUI"); }
