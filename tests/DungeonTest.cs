@@ -1,5 +1,3 @@
-using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class DungeonTest
@@ -15,12 +13,10 @@ public class DungeonTest
 		return game;
 	}
 
-	/// <summary>Puts the knight in the named dungeon's room through its soldier list.</summary>
-	static void PlaceKnight(TestGame game, string dungeon)
+	/// <summary>Puts the knight in the room of the dungeon on that row ("" the first, "#2" the second) through its soldier list.</summary>
+	static void PlaceKnight(TestGame game, string row = "")
 	{
-		foreach (DungeonSubList row in PlayerLoop.Roots().SelectMany(r => r.GetComponentsInChildren<DungeonSubList>()))
-			if (row.m_lbDungeonName.text == dungeon) row.gameObject.name = "Row";
-		game.Run("click Row/BtnSoldier", "click SoldierSubList(Clone)/BtnSelect", "wait 0.3");
+		game.Run("click DungeonSubList(Clone)" + row + "/BtnSoldier", "click SoldierSubList(Clone)/BtnSelect", "wait 0.3");
 	}
 
 	static CharBase Monster(int dungeon)
@@ -72,7 +68,7 @@ public class DungeonTest
 		game.Run("click DungeonSubList(Clone)/BtnLevelUp");
 		Assert.Equal(2, CSingleton<PlayerRepository>.Instance.GetDungeonLevel(1));
 		Assert.Equal(50, CSingleton<PlayerRepository>.Instance.GetMoney());
-		PlaceKnight(game, "Goblin Cave");
+		PlaceKnight(game);
 		Assert.Equal(2, Monster(1).GetLevel());
 		Assert.Equal(100, Monster(1).m_maxHP);
 		Assert.Empty(game.Errors);
@@ -83,7 +79,7 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
-		PlaceKnight(game, "Goblin Cave");
+		PlaceKnight(game);
 		CharBase first = Monster(1);
 		first.m_hp = 1;
 		for (int i = 0; i < 30 && !first.IsDie(); i++) game.Run("wait 0.1");
@@ -102,7 +98,7 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
-		PlaceKnight(game, "Goblin Cave");
+		PlaceKnight(game);
 		// 10 * 10 / (10 + 5)
 		Assert.Equal(6, KnightsBlow(game, knight, 10, 0, 1, 5));
 		// 10 + 150% = 25, then 25 * 25 / (25 + 5)
@@ -117,14 +113,14 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
-		PlaceKnight(game, "Goblin Cave");
+		PlaceKnight(game);
 		CharBase monster = Monster(1);
 		knight.m_hp = 1;
 		game.Run("wait 1");
 		Assert.True(knight.IsDie());
 		Assert.Equal(0, CSingleton<DungeonManager>.Instance.GetBattleRoom(1).m_playerBatch.GetCharCount());
 		Assert.Same(monster, Monster(1));
-		Assert.Contains("SoldierSubList(Clone)/Slot/LbName = Knight", game.Run("click Row/BtnSoldier", "show"));
+		Assert.Contains("SoldierSubList(Clone)/Slot/LbName = Knight", game.Run("click DungeonSubList(Clone)/BtnSoldier", "show"));
 		Assert.Empty(game.Errors);
 	}
 
@@ -133,7 +129,7 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
-		PlaceKnight(game, "Orc Fortress");
+		PlaceKnight(game, "#2");
 		CharBase orc = Monster(2);
 		// Thick hide: level 3 defence 18 + 20%.
 		Assert.Equal(21, orc.m_defence);
@@ -156,7 +152,7 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
-		PlaceKnight(game, "Goblin Cave");
+		PlaceKnight(game);
 		knight.m_mp = 0;
 		knight.m_hp = 5000;
 		knight.m_recoveryTime.SetEndTime();

@@ -30,7 +30,7 @@ public class JumpRunTest
 		float jump = Peak(game, 1.2f);
 		Assert.True(jump > -200 && Pos().x > 800 && Pos().y == -300);
 		// The star and the gold on the way each put up a notice.
-		Assert.EndsWith(",STAR,GOLD", string.Join(",", ObjectManager.m_topDlgManagerObj.GetComponentsInChildren<UILabel>().Select(l => l.text)));
+		Assert.Matches("notice: STAR\\s+notice: GOLD", game.Show());
 		float spring = Peak(game, 2);
 		Assert.True(spring > jump + 300);
 		// The finish ends the run: the stage starts again from the start point.
