@@ -56,11 +56,13 @@ public class GamePlayer
 			case "press": Send(arg, "OnPress", true); Frame(); Send(arg, "OnPress", false); break;
 			case "type":
 				{
-					int cut = arg.IndexOf(' ');
-					string path = cut < 0 ? arg : arg.Substring(0, cut);
-					GameObject go = FindObject(path);
-					if (go == null) return true;
-					string text = cut < 0 ? "" : arg.Substring(cut + 1);
+					// A path may hold spaces ("UI Root/..."): the longest start of the line that names an object is the path.
+					GameObject go = null;
+					int cut = arg.Length;
+					for (; cut > 0; cut = arg.LastIndexOf(' ', cut - 1))
+						if ((go = Find(arg.Substring(0, cut))) != null) break;
+					if (go == null) return FindObject(arg) != null;
+					string text = cut < arg.Length ? arg.Substring(cut + 1) : "";
 					// A slider is dragged to a value, a popup list picks an item, an input gets the text.
 					if (go.GetComponent<UISlider>() != null) go.GetComponent<UISlider>().value = float.Parse(text, CultureInfo.InvariantCulture);
 					else if (go.GetComponent<UIPopupList>() != null) go.GetComponent<UIPopupList>().value = text;
@@ -100,9 +102,14 @@ public class GamePlayer
 	/// <summary>An active object by its full path, or by the end of its path, as PathOf writes them.</summary>
 	public GameObject FindObject(string path)
 	{
-		GameObject go = AllActive().FirstOrDefault(g => PathOf(g) == path) ?? AllActive().FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
+		GameObject go = Find(path);
 		if (go == null) m_out.WriteLine("no active object " + path);
 		return go;
+	}
+
+	static GameObject Find(string path)
+	{
+		return AllActive().FirstOrDefault(g => PathOf(g) == path) ?? AllActive().FirstOrDefault(g => PathOf(g).EndsWith("/" + path));
 	}
 
 	static IEnumerable<GameObject> AllActive()
@@ -126,7 +133,7 @@ public class GamePlayer
 	}
 
 	/// <summary>
-	/// The active dialogs: each with its active labels' text and its active buttons, by path; then the notices
+	/// The active dialogs: each with its active labels' text, its active buttons and inputs, by path; then the notices
 	/// (MessageManager's labels under TopDlgManager) and the jump-and-run's runner.
 	/// </summary>
 	public string Show()
@@ -143,6 +150,8 @@ public class GamePlayer
 					sb.AppendLine("  " + PathOf(t.gameObject) + " = " + label.text.Replace("\n", " / "));
 				if (t.GetComponent<UIButton>() != null || t.GetComponent<BoxCollider>() != null)
 					sb.AppendLine("  " + PathOf(t.gameObject) + " (button)");
+				if (t.GetComponent<UIInput>() != null || t.GetComponent<UISlider>() != null || t.GetComponent<UIPopupList>() != null)
+					sb.AppendLine("  " + PathOf(t.gameObject) + " (input)");
 			}
 		}
 		foreach (GameObject go in AllActive().Where(g => g.transform.parent != null && g.transform.parent.name == "TopDlgManager"))
