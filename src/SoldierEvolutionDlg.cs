@@ -118,13 +118,12 @@ public class SoldierEvolutionDlg : DlgBase {
     }
 
     /// <summary>
-    /// Grade used by the check and the spend: one lower, floored at 0. Unlike SetSoldier, grade 1
-    /// gives 0 here, so the shown counts and the check can disagree at grade 1.
+    /// Grade used by the check and the spend: one lower, kept at 1 or above, as SetSoldier shows.
     /// </summary>
     byte GetMaterialSolGrade()
     {
         byte grade = m_soldier.m_grade;
-        if (grade > 0)
+        if (grade > 1)
         {
             --grade;
         }

@@ -140,15 +140,24 @@ public class LobbyTest
 	{
 		TestGame game = StartLobby();
 		CSingleton<PlayerRepository>.Instance.AddMoney(1000);
-		CSingleton<CharManager>.Instance.AddSoldier(CSingleton<CharManager>.Instance.GetCreateSol("knight", 2, 1));
-		CSingleton<CharManager>.Instance.AddSoldier(CSingleton<CharManager>.Instance.GetCreateSol("paladin", 1, 1));
+		CSingleton<PlayerRepository>.Instance.AddGem(100);
+		CSingleton<ProductManager>.Instance.SetProductLevel(ePRODUCT_LIST.INN, 2);
+		game.Run("press TabInn");
+		foreach (string charCode in new[] { "knight", "paladin" })
+		{
+			// The inn's rows stand in the order of its list's keys; a hired row's key is gone.
+			while (!CSingleton<SolEmployManager>.Instance.GetCanEmployList().Values.Any(c => c.m_kindInfoData.CharCode == charCode)) game.Run("click BtRefresh");
+			var offered = CSingleton<SolEmployManager>.Instance.GetCanEmployList();
+			int row = offered.Keys.Count(k => k < offered.First(p => p.Value.m_kindInfoData.CharCode == charCode).Key);
+			game.Run("click InnSubList(Clone)" + (row == 0 ? "" : "#" + (row + 1)) + "/BtEmploy");
+		}
 		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
 		CSingleton<InventoryManager>.Instance.AddInven(3002, 2);
 		game.Run("press TabBarrack");
 		string shown = game.Run("click BarrackSubList(Clone)/BtLevelUp", "click BarrackSubList(Clone)/SoldierIcon", "show");
-		Assert.Contains("BarrackSubList(Clone)/SoldierIcon/LbLevel = Lv.2", shown);
-		Assert.Contains("SoldierInfoDlg(Clone)/SoldierIcon/LbLevel = Lv.2", shown);
-		Assert.Equal(700, CSingleton<PlayerRepository>.Instance.GetMoney());
+		Assert.Contains("BarrackSubList(Clone)#2/SoldierIcon/LbName = Paladin", shown);
+		Assert.Contains("SoldierInfoDlg(Clone)/SoldierIcon/LbLevel = Lv.3", shown);
+		Assert.Equal(400, CSingleton<PlayerRepository>.Instance.GetMoney());
 		shown = game.Run("click SoldierInfoDlg(Clone)/WeaponSlot", "click InventoryDlg(Clone)/Grid/ItemSlot(Clone)", "show");
 		Assert.Contains("ItemInfoDlg(Clone)/BtEquip/LbEquip = Equip", shown);
 		Assert.Contains("SoldierInfoDlg(Clone)/WeaponSlot/LbName = Iron Sword", game.Run("click ItemInfoDlg(Clone)/BtEquip", "show"));
@@ -156,7 +165,7 @@ public class LobbyTest
 		shown = game.Run("click SoldierInfoDlg(Clone)/BtEvolution", "show");
 		Assert.Contains("SoldierEvolutionDlg(Clone)/Material1/LbNeed = 1 / 1", shown);
 		game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution");
-		Assert.Equal(3, CSingleton<CharManager>.Instance.GetSoldierList().Values.Single().m_grade);
+		Assert.Equal(2, CSingleton<CharManager>.Instance.GetSoldierList().Values.Single().m_grade);
 		Assert.Null(CSingleton<InventoryManager>.Instance.GetInvenItemByUnique(3002));
 		Assert.Contains("Not enough evolution materials.", game.Run("click SoldierEvolutionDlg(Clone)/BtEvolution", "show"));
 		Assert.Empty(game.Errors);
