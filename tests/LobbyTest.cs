@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -143,13 +144,11 @@ public class LobbyTest
 		CSingleton<PlayerRepository>.Instance.AddGem(100);
 		CSingleton<ProductManager>.Instance.SetProductLevel(ePRODUCT_LIST.INN, 2);
 		game.Run("press TabInn");
-		foreach (string charCode in new[] { "knight", "paladin" })
+		foreach (string name in new[] { "Knight", "Paladin" })
 		{
-			// The inn's rows stand in the order of its list's keys; a hired row's key is gone.
-			while (!CSingleton<SolEmployManager>.Instance.GetCanEmployList().Values.Any(c => c.m_kindInfoData.CharCode == charCode)) game.Run("click BtRefresh");
-			var offered = CSingleton<SolEmployManager>.Instance.GetCanEmployList();
-			int row = offered.Keys.Count(k => k < offered.First(p => p.Value.m_kindInfoData.CharCode == charCode).Key);
-			game.Run("click InnSubList(Clone)" + (row == 0 ? "" : "#" + (row + 1)) + "/BtEmploy");
+			Match row;
+			while (!(row = Regex.Match(game.Show(), @"(InnSubList\(Clone\)[^/]*)/LbName = " + name)).Success) game.Run("click BtRefresh");
+			game.Run("click " + row.Groups[1].Value + "/BtEmploy");
 		}
 		CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
 		CSingleton<InventoryManager>.Instance.AddInven(3002, 2);
