@@ -259,19 +259,20 @@ public class BackGround : MonoBehaviour
 
     public int CompareRendereList(SpriteRenderer x, SpriteRenderer y)
     {
-        if (x.transform.localPosition.x == x.transform.localPosition.x)
+        if (x.transform.localPosition.x == y.transform.localPosition.x)
             return 0;
-        else if (x.transform.localPosition.x < x.transform.localPosition.x)
-            return 1;
-        else
+        else if (x.transform.localPosition.x < y.transform.localPosition.x)
             return -1;
+        else
+            return 1;
     }
 
     public void SetBGMoveLeft()
     {
-        // Recycles the last tile by moving it one tile width to the left, then reorders the list.
+        // Recycles the last tile by placing it just past the left edge of the first tile, then
+        // reorders the list.
         SpriteRenderer render = m_listSprite[m_listSprite.Count - 1];
-        render.transform.localPosition = new Vector3(render.transform.localPosition.x - render.sprite.bounds.size.x, render.transform.localPosition.y, render.transform.localPosition.z);
+        render.transform.localPosition = new Vector3(m_listSprite[0].transform.localPosition.x - render.sprite.bounds.size.x, render.transform.localPosition.y, render.transform.localPosition.z);
         m_listSprite.Sort(CompareRendereList);
     }
 
@@ -305,7 +306,7 @@ public class BackGround : MonoBehaviour
         if (m_listSprite.Count <= 0)
             return;
 
-        if (cameraLeftLocalPosX > GetLeftLocalPosX() - 50f)
+        if (cameraLeftLocalPosX < GetLeftLocalPosX() + 50f)
             SetBGMoveLeft();
     }
 }
