@@ -211,7 +211,7 @@ public class CharBase : CharBaseStat
 		if(!m_skillSlot.ContainsKey(slotNum)) m_skillSlot.Add(slotNum, new SkillInfo());
 		m_skillSlot[slotNum].SetSkill(skillBaseData, level);
 		// Passive skills go straight into the buff list when slotted.
-		if(m_skillSlot[slotNum].SkillBaseData.eActiveType == eSKILL_ACTIVE_TYPE.PASSIVE) m_listBuff.Add(m_skillSlot[slotNum]);
+		if(m_skillSlot[slotNum].SkillBaseData.eActiveType == eSKILL_ACTIVE_TYPE.PASSIVE && !m_listBuff.Contains(m_skillSlot[slotNum])) m_listBuff.Add(m_skillSlot[slotNum]);
 
 
 		m_charUI.SetDlg_SkllInfo(slotNum);
