@@ -40,7 +40,7 @@ public class CurProuctInfoDlg : DlgBase
 		{
 			PRODUCT_ITEM productItem = CSingleton<ProductManager>.Instance.GetCurProductItemData();
 			
-			if(m_lbName != null)
+			if(m_lbName != null && productItem != null)
 			{
 				m_lbName.text = CSingleton<TextManager>.Instance.GetText(eTEXT.INTERFASE, 15, "count", productItem.Level);
 			}
