@@ -81,14 +81,16 @@ public class DlgManager : CSingleton<DlgManager>
 	
 	public void RemoveDlg(DlgBase dlg)
 	{
-		m_dlgList.Remove(dlg.GetDlgType());
+		DlgBase registered;
+		if(m_dlgList.TryGetValue(dlg.GetDlgType(), out registered) && registered == dlg)
+			m_dlgList.Remove(dlg.GetDlgType());
 		
 		// BlckKey 라면 당연히 오더리스트에서도 지워줘야한다
 		if(dlg.m_bBackKeyClose)
 		{
 			for(int i = 0; i <m_listOrder.Count; i++)
 			{
-				if(dlg.GetDlgType() == m_listOrder[i].GetDlgType())
+				if(dlg == m_listOrder[i])
 				{
 					m_listOrder.RemoveAt(i);
 					break;
