@@ -54,6 +54,13 @@ public class DungeonDetailInfoDlg : DlgBase
                 
         m_dungeonRoom = CSingleton<DungeonManager>.Instance.GetBattleRoom_NoGrid( stageData.Index );
 
+        foreach ( UILabel oldLabel in m_listLog )
+        {
+            oldLabel.transform.parent = null;
+            Destroy( oldLabel.gameObject );
+        }
+        m_listLog.Clear();
+
         if ( m_dungeonRoom == null ) return;
 
         SetSolder( m_dungeonRoom.GetFirstPlayerChar() );
@@ -133,6 +140,6 @@ public class DungeonDetailInfoDlg : DlgBase
 
         // The dialog is put back at the origin after each log is added.
         gameObject.transform.localPosition = new Vector3( 0 , 0 , 0 );
-        gameObject.transform.localRotation = new Quaternion( 0 , 0 , 0 , 0 );
+        gameObject.transform.localRotation = Quaternion.identity;
     }
 }
