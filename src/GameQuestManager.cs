@@ -185,9 +185,8 @@ public class GameQuestManager : CSingleton<GameQuestManager>
   
         foreach ( KeyValuePair<int, QuestSaveInfo> saveInfo in m_listQuestCount )
         {
-            // Entries with index 0 or count 0 are not saved, so zero-count progress is lost on
-            // reload.
-            if ( saveInfo.Value.index == 0 || saveInfo.Value.count == 0 ) continue;            
+            // Entries with index 0 are not saved.
+            if ( saveInfo.Value.index == 0 ) continue;            
 
             saveInfo.Value.WriteXML( writer, subRootElement );
         }
