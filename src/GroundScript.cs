@@ -90,8 +90,8 @@ public class GroundScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves the rightmost tile back by its own width, then re-sorts so index 0 and the last index
-	/// stay the left and right ends.
+	/// Moves the rightmost tile to just left of the leftmost one, then re-sorts so index 0 and the
+	/// last index stay the left and right ends.
 	/// </summary>
 	public void SetBGMoveLeft()
 	{
@@ -100,7 +100,7 @@ public class GroundScript : MonoBehaviour {
 
 
 		// 카메라가 바닥 왼쪽으로 가는 경우.
-		pRight.transform.localPosition = new Vector3(pRight.transform.localPosition.x-pRight.with,
+		pRight.transform.localPosition = new Vector3(pLeft.transform.localPosition.x-pRight.with,
 		                                             pRight.transform.localPosition.y,
 		                                             pRight.transform.localPosition.z);
 
@@ -141,7 +141,7 @@ public class GroundScript : MonoBehaviour {
 			return;
 		}
 		
-		if( cameraLeftLocalPosX > GetLeftLocalPosX() - 100 )
+		if( cameraLeftLocalPosX < GetLeftLocalPosX() + 100 )
 		{
 			SetBGMoveLeft();
 		}
