@@ -168,8 +168,13 @@ class Inventory
         // gives 98 and stacks, while adding 9 gives 99 and does not.
         if( item.IsValid() && item.GetMaxCount() > ovelapCount )  // 벡터중첩이 다 찾는지 특과해서 아이템 카운트를 추가한다.
         {
-            // A successful stack changes only the count in memory; nothing here writes XML.
+            // A successful stack changes only the count in memory; XML is written only when an
+            // emptied stack is removed.
             item.m_itemCount += count;
+            if( item.m_itemCount <= 0 )
+            {
+                RemoveItem(item);
+            }
             return true;
         }
         // An item already at zero or below is dropped from its slot, and the method still returns
