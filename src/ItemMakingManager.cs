@@ -34,9 +34,8 @@ public class ItemMakingManager : CSingleton<ItemMakingManager>
 
     public bool AddItemMakingList(ITEM_MAKINGLIST data)
     {
-        // Duplicates are checked by ItemUnique but the first dictionary is keyed by Index, so a
-        // repeated Index with a new ItemUnique makes Add throw.
-        if (m_listItemMakingData.ContainsKey(data.ItemUnique))
+        // Duplicates are checked by Index and by ItemUnique, each against the dictionary keyed by it.
+        if (m_listItemMakingData.ContainsKey(data.Index) || m_listItemMakingData_ByItemUnique.ContainsKey(data.ItemUnique))
         {
             MessageManager.LogError(string.Format("AddItemMakingList  Already Exist ITEM_MAKINGLIST index {0}", data.ItemUnique));
             return false;
