@@ -112,8 +112,7 @@ public class ItemManager : CSingleton<ItemManager>
         }
 
         // Each picked option's rate is taken out of the total, so later draws range only over what
-        // is left. If the drawn entry is already on the item, the loop moves on to the next entry,
-        // and that entry takes the pick.
+        // is left. Entries already on the item are skipped and take no share of the roll.
         int totalOptionRate = optionInfo.m_totalRate;
         // The number of draws comes from the item's grade. If a draw finds nothing that can be
         // added, it adds nothing, so the item can end with fewer options.
@@ -124,6 +123,11 @@ public class ItemManager : CSingleton<ItemManager>
             int rand = UnityEngine.Random.Range(0, totalOptionRate);            
             for(int j = 0; j < optionInfo.m_listOptioninfo.Count; ++j)
             {
+                if (item.IsExistOption(optionInfo.m_listOptioninfo[j].eOptionType))
+                {
+                    continue;
+                }
+
                 if (optionInfo.m_listOptioninfo[j].Rate < rand)
                 {
                     rand -= optionInfo.m_listOptioninfo[j].Rate;
