@@ -117,6 +117,8 @@ public class Item : ItemBase
         m_itemID         = item.m_itemID;
         m_itemCount      = item.m_itemCount;
         m_itemUnique     = item.m_itemUnique;
+        m_level          = item.m_level;
+        bIsLock          = item.bIsLock;
         // The option list is shared with the source item, not copied, so adding an option to one
         // adds it to both.
         m_listOption     = item.m_listOption;
