@@ -80,6 +80,7 @@ public class ItemReinforceDlg : DlgBase
             m_lbNeedGold.text = string.Format("{0} Gold", StringTool.GetCommaNum(m_reinforceData.NeedGold));
             m_lbNeedItemNameLabel[0].text = CSingleton<ItemManager>.Instance.GetItemNameByUnique(m_reinforceData.NeedItemUnique);
             m_lbNeedItemCountLabel[0].text = m_reinforceData.NeedItemCount.ToString();
+            m_btReinforce.enabled = true;
             m_btReinforce.gameObject.SetActive(true);
         }
         else
@@ -98,6 +99,7 @@ public class ItemReinforceDlg : DlgBase
 
         // Rows are filled in order only for stats that are non-zero. A row index beyond a label
         // list is skipped by SetBaseOptionLabel.
+        InitOption();
         int optionIndex = 0;
         if (item.m_damage != 0)
         {
