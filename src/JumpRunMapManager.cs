@@ -177,6 +177,7 @@ public class JumpRunMapManager : CSingleton<JumpRunMapManager>
 		SetPlayer();
 		m_curStage = curStage;
 		m_curStageType = curStageType;
+		m_isSetStartPos = false;
 
 		if (m_listMapObjData.ContainsKey(curStage, curStageType) == false)
 		{
@@ -194,12 +195,13 @@ public class JumpRunMapManager : CSingleton<JumpRunMapManager>
 
 			if (data.eObjType == eMAP_OBJ_TYPE.CHAR_START_POINT)
 			{
-				// The leftmost start point wins, but this is only while m_isSetStartPos is false;
-				// it is never set here, so each start point with a smaller X replaces the last.
+				// The leftmost start point wins; the first one found is always taken, and after that
+				// only a start point with a smaller X replaces it.
 				if (m_isSetStartPos == false || m_startPosX > data.PosX)
 				{
 					m_startPosX = data.PosX;
 					m_startPosY = data.PosY;
+					m_isSetStartPos = true;
 				}
 			}
 
