@@ -177,7 +177,7 @@ public class JumpRunPlayer : MonoBehaviour {
 		{
 			SetJump(1f);
 		}
-		else
+		else if (isCanJump)
 		{
 			SetAnimation(eACTION_STATE.RUN, true, 1f);
 		}
