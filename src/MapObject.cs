@@ -18,8 +18,9 @@ public class MapObject : MapObjectBase {
 		data.eObjType = this.m_eObjType;
 		data.PosX = gameObject.transform.localPosition.x;
 		data.PosY = gameObject.transform.localPosition.y;
-		// Stores only the raw z of the rotation quaternion; SetData rebuilds it with w fixed at 1.
-		data.RotationZ = gameObject.transform.localRotation.z;
+		// Stores only the z of the rotation quaternion (sign taken with w kept non-negative); SetData rebuilds w from it.
+		Quaternion rot = gameObject.transform.localRotation;
+		data.RotationZ = rot.w < 0f ? -rot.z : rot.z;
 		data.fParam = m_fParam;
 		data.strParam = m_strParam;
 		data.ObjName = gameObject.name;
@@ -68,7 +69,7 @@ public class MapObject : MapObjectBase {
 
 
 		gameObject.transform.localPosition = new Vector3(data.PosX, data.PosY, 0f);
-		gameObject.transform.localRotation = new Quaternion(0f, 0f, data.RotationZ, 1f);
+		gameObject.transform.localRotation = new Quaternion(0f, 0f, data.RotationZ, Mathf.Sqrt(Mathf.Max(0f, 1f - data.RotationZ * data.RotationZ)));
 
 		if (data.eTexType == eMAP_OBJ_TEXTURE_TYPE.NGUI_SPRITE)
 		{
