@@ -122,7 +122,7 @@ public class MultiKeyDictionary<K1,K2,K3,V> {
 		// When key3 is the last entry under key2, the whole key2 entry is removed, which also
 		// cleans key1 if it becomes empty.
 		if (this[key1, key2].Count <= 1) {
-			DIC[key1].Remove(key2);
+			Remove(key1, key2);
 		} else {
 			DIC[key1].Remove(key2, key3);
 		}
