@@ -24,6 +24,7 @@ public class	PlatformManager : CSingleton<PlatformManager> {
 		ios_line_banner_id = VersionInfo.ios_line_banner_id;
 		
 		android_full_banner_id = VersionInfo.android_full_banner_id;
+		ios_full_banner_id = VersionInfo.ios_full_banner_id;
 		
 		android_banner_resume_quit_id = VersionInfo.android_banner_resume_quit_id;
 		ios_banner_resume_quit_id = VersionInfo.ios_banner_resume_quit_id;
