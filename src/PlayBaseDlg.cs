@@ -129,10 +129,10 @@ public class PlayBaseDlg : DlgBase
             nMaxExp = nextLevelInfo.Exp - currLevelInfo.Exp;
         }
 
-        // currLevelInfo is dereferenced here even when the null check above failed, leaving
-        // nMaxExp at 0. Example: total 1500 with the current level at 1000 and the next at 2000
+        // When currLevelInfo is missing, no level base is subtracted and nMaxExp stays at 0.
+        // Example: total 1500 with the current level at 1000 and the next at 2000
         // shows 500 of 1000.
-        long exp = CSingleton<_2048User>.Instance.GetExp() - currLevelInfo.Exp;
+        long exp = CSingleton<_2048User>.Instance.GetExp() - (currLevelInfo != null ? currLevelInfo.Exp : 0);
         m_expBar.UpdateNum(exp, nMaxExp);                              // 경험치 갱신.
     }
 
