@@ -10,10 +10,13 @@ public	static class	PlayTime {
 	private static float	m_playTime = 0f;
 	private static float	m_realPlayTime = 0f;
 	private static float	m_lastPlayTime = 0f;
+	private static float	m_savedRealPlayTime = 0f;
 
 	public	static void	Init() {
 		m_playTime = 0f;
 		m_realPlayTime = 0f;
+		m_lastPlayTime = 0f;
+		m_savedRealPlayTime = 0f;
 		// Reads the total saved under "TotalRealPlayTime", which SaveTime stores as a string.
 		SaveTool.PlayerPrefsGet( "TotalRealPlayTime", out m_totalRealPlayTime );
 	}
@@ -23,10 +26,12 @@ public	static class	PlayTime {
 		m_playTime += Time.deltaTime * m_speedRate;
 		CSingleton<TimerManager>.Instance.Update();
 
-		if( m_lastPlayTime >= m_playTime + 1f ) {
+		if( m_playTime >= m_lastPlayTime + 1f ) {
 			m_lastPlayTime = m_playTime;
-			// Adds the whole session real time, truncated to seconds, each time this runs.
-			m_totalRealPlayTime += (int)m_realPlayTime;
+			// Adds the whole seconds of real time elapsed since the last save, keeping the remainder.
+			int elapsed = (int)( m_realPlayTime - m_savedRealPlayTime );
+			m_totalRealPlayTime += elapsed;
+			m_savedRealPlayTime += elapsed;
 			SaveTime();
 		}
 	}
