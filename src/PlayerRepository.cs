@@ -116,7 +116,7 @@ public class PlayerRepository : CSingleton<PlayerRepository>
 	{
 		// Rejects any change that would go negative and leaves the balance unchanged; the result
 		// is saved right away.
-		if (m_money + money < 0)
+		if (GetMoney() + money < 0)
 			return false;
 
 		m_money += money;
@@ -144,7 +144,7 @@ public class PlayerRepository : CSingleton<PlayerRepository>
 	public bool AddGem(long gem)
 	{
 		// Same rule as money: no negative balance, and each change is written to PlayerPrefs.
-		if (m_gem + gem < 0)
+		if (GetGem() + gem < 0)
 			return false;
 
 		m_gem += gem;
