@@ -467,7 +467,7 @@ public class PlayerSoldier : CharBase
 
     public bool SetEquip(Item item, eEQUIP_TYPE eEquipType, bool bIsInven = true)
     {
-        if (eCAN_EQUIP_LOG.OK != IsCanEquip(item, item.GetItemTypeInfoData().eEquipType1))
+        if (eCAN_EQUIP_LOG.OK != IsCanEquip(item, eEquipType))
             return false;
 
         //인벤토리에서 삭제를 먼저 설정
