@@ -182,8 +182,13 @@ public class ProductionSubList : MonoBehaviour {
         // AddMoney with a negative amount is the spend path.
         CSingleton<PlayerRepository>.Instance.AddMoney(-needGold);
 
-        // May be null at max level; SetInfo then reads a null entry for the cost label.
+        // Null at max level; the current entry then stands in, as in SetBaseData.
         m_nextBaseData = CSingleton<ProductManager>.Instance.GetNextProductBaseData(m_listType);
+        if (m_nextBaseData == null)
+        {
+            m_nextBaseData = CSingleton<ProductManager>.Instance.GetCurProductBaseData(m_listType);
+            m_btLevelUp.enabled = false;
+        }
 
         SetInfo();
 

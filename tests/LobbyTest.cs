@@ -90,6 +90,11 @@ public class LobbyTest
 		Assert.Equal(1, CSingleton<ProductManager>.Instance.GetProductLevel(ePRODUCT_LIST.SMALL_SMITH));
 		Assert.Equal(2, CSingleton<ProductManager>.Instance.GetProductLevel(ePRODUCT_LIST.ATTACK_POWER));
 		Assert.True(SmallSmithShown());
+		CSingleton<PlayerRepository>.Instance.AddMoney(38000);
+		again.Run("press TabForge");
+		for (int i = 0; i < 9; i++) again.Run("click ProductionSubList(Clone)#2/BtLevelUp");
+		Assert.Contains("ProductionSubList(Clone)#2/LbLevel = Lv.10", again.Show());
+		Assert.Equal(100, CSingleton<PlayerRepository>.Instance.GetMoney());
 		Assert.Empty(game.Errors);
 		Assert.Empty(again.Errors);
 	}
