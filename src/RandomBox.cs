@@ -80,7 +80,7 @@ public class RandomBox
         foreach (RandomBoxData randData in m_listRandData.Values)
         {
             totalvalue += randData.m_rate;
-            if (totalvalue >= value)
+            if (totalvalue > value)
             {
                 return randData.m_obj;
             }
