@@ -54,6 +54,7 @@ public class ResourceLoad
             return null;
         // Only the bundle's main asset is considered.
         TextAsset retRes = loadObject.mainAsset as TextAsset;
+        loadObject.Unload(false);
         if (retRes == null)
         {
             MessageManager.LogError(string.Format("{0}{1}", filePath, " - TextAsset Fail"));

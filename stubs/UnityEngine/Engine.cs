@@ -146,7 +146,7 @@ namespace UnityEngine
 	public class Font : Object { }
 	public class AudioClip : Object { }
 	public class Material : Object { public int renderQueue { get; set; } }
-	public class AssetBundle : Object { public Object mainAsset { get; set; } }
+	public class AssetBundle : Object { public Object mainAsset { get; set; } public void Unload(bool unloadAllLoadedObjects) { } }
 
 	public class Renderer : Component
 	{
