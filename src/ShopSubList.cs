@@ -33,6 +33,10 @@ public class ShopSubList : MonoBehaviour {
 
         // Null at max level; the row then shows 0 gain and 0 cost and buying does nothing.
         m_nextCostData = CSingleton<ShopManager>.Instance.GetShopCostData(data.eShopType, m_costData.Level + 1);
+        if (m_nextCostData != null && m_nextCostData.Level != m_costData.Level + 1)
+        {
+            m_nextCostData = null;
+        }
         GameTool.SetSprite(m_spIcon.gameObject, "Atlas/PlayAtlas", data.ShopIcon, true );
         m_lbTitle.text = CSingleton<TextManager>.Instance.GetText(eTEXT.INTERFASE, data.ShopTitle);
         m_lbValue.text = CSingleton<TextManager>.Instance.GetText(eTEXT.INTERFASE, data.ValueTextCode);

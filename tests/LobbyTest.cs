@@ -115,6 +115,10 @@ public class LobbyTest
 		Assert.Equal(10, CSingleton<PlayerRepository>.Instance.GetGem());
 		for (int i = 0; i < 21; i++) CSingleton<InventoryManager>.Instance.AddInven(1001, 1);
 		Assert.Equal(21, InvenCount());
+		CSingleton<PlayerRepository>.Instance.AddGem(180);
+		for (int i = 0; i < 5; i++) game.Run("click ShopSubList(Clone)/BtLevelUp");
+		Assert.Equal(5, CSingleton<ShopManager>.Instance.GetShopLevel(eSHOP_TYPE.BARRACK));
+		Assert.Equal(10, CSingleton<PlayerRepository>.Instance.GetGem());
 		Assert.Empty(game.Errors);
 	}
 
