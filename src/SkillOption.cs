@@ -99,10 +99,10 @@ public class SkillOption
 		case eOPTION_TYPE_INFO.BUFF_HP_SUCKING_P:		target.m_suckingHP_p	 = Value;			break;
 		case eOPTION_TYPE_INFO.BUFF_STUN_RATE:
 			target.m_sturnRate	 = Value;
-			// DurationTime is compared raw but stored divided by 100, so a duration of 300 becomes
+			// DurationTime is compared and stored divided by 100, so a duration of 300 becomes
 			// 3.0 seconds of stun.
 			if (skillInfo != null
-			&&	skillInfo.SkillDetailData.DurationTime > target.m_fSturnTime)
+			&&	skillInfo.SkillDetailData.DurationTime / 100.0f > target.m_fSturnTime)
 				target.m_fSturnTime	 = skillInfo.SkillDetailData.DurationTime / 100.0f;
 			break;
 
