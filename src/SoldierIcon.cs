@@ -129,6 +129,8 @@ public class SoldierIcon : MonoBehaviour
     {
         
 
+        m_item = item;
+
         if (null == item)
         {
             Init();
