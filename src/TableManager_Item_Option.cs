@@ -37,7 +37,7 @@ public class ITEM_OPTION_INFO
 
     public int GetRandomValue()
     {
-        return UnityEngine.Random.Range(MinValue, MaxValue);
+        return UnityEngine.Random.Range(MinValue, MaxValue + 1);
     }
 
     public SkillOption GetSkillOption()
