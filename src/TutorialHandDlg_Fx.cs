@@ -16,7 +16,7 @@ public class TutorialHandDlg_Fx : DlgBase {
 
     public void SetActive(int index)
     {
-        if (m_objHand.Count < index)
+        if (m_objHand.Count <= index)
             index = 0;
 
         for (int a = 0; a < m_objHand.Count; a++)
