@@ -29,6 +29,7 @@ public class XMLReadWriter
         }
         catch
         {
+            m_rootDocument.RemoveAll();
             XmlDeclaration xmldecl = m_rootDocument.CreateXmlDeclaration("1.0", "UTF-8", null);
             m_rootDocument.AppendChild(xmldecl);
         }
