@@ -72,7 +72,7 @@ public class _2048PlayTutorialDlg : DlgBase
         }
 
         // end tutorial
-        if (m_curPage == 6 && m_timer.IsEnd() == true)
+        else if (m_curPage == 6 && m_timer.IsEnd() == true)
         {
             _2048TutorialMode.SetEnd();
         }   
