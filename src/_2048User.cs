@@ -212,6 +212,7 @@ public class _2048User : CSingleton<_2048User>
         {
             if (!m_listLevelExpData.ContainsKey(m_level + 1))
             {
+                m_curLevel_Exp = m_listLevelExpData[m_level];
                 break;
             }
 

@@ -165,6 +165,8 @@ public class MenuTest
 		Assert.Contains("CouponCodeDlg(Clone)/BtnOK", game.Run("type CouponCodeDlg(Clone)/Input /fly 3", "click CouponCodeDlg(Clone)/BtnOK", "show"));
 		Assert.Contains("CouponCodeDlg(Clone)/BtnOK", game.Run("type CouponCodeDlg(Clone)/Input /money lots", "click CouponCodeDlg(Clone)/BtnOK", "show"));
 		Assert.Equal(5000, User.m_money.Get());
+		Menu(game, "BtnCoupon");
+		Assert.Contains("Top/LbHeart = 10 / 10", game.Run("type CouponCodeDlg(Clone)/Input /level 10", "click CouponCodeDlg(Clone)/BtnOK", "show"));
 		Assert.Empty(game.Errors);
 	}
 
