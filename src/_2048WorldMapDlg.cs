@@ -56,7 +56,7 @@ public class _2048WorldMapDlg : DlgBase
 
 		// Exp earned inside the current level; e.g. total 1,500 with a level start of 1,200 gives
 		// 300.
-		long					nowExp			= CSingleton<_2048User>.Instance.GetExp() - curLevelExpData.Exp;
+		long					nowExp			= CSingleton<_2048User>.Instance.GetExp() - ( curLevelExpData != null ? curLevelExpData.Exp : 0 );
 		m_expBar.UpdateNum( nowExp, expData );
 
 		//-------------------------------------------
