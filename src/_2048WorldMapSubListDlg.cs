@@ -110,6 +110,10 @@ public class _2048WorldSubListDlg : _2048WorldSubListBase
         }
         else if (moveCount > 0)
         {
+            m_spSelecetedStar1.gameObject.SetActive(true);
+            m_spSelecetedStar2.gameObject.SetActive(true);
+            m_spSelecetedStar3.gameObject.SetActive(true);
+
             if (moveCount > m_missionData.StarMoveCount_3)
             {
                 m_spSelecetedStar3.gameObject.SetActive(false);
@@ -152,6 +156,9 @@ public class _2048WorldSubListDlg : _2048WorldSubListBase
         else if (moveCount > 0)
         {
             m_starCount = 3;
+            m_Star1.gameObject.SetActive(true);
+            m_Star2.gameObject.SetActive(true);
+            m_Star3.gameObject.SetActive(true);
 
             if (moveCount > m_missionData.StarMoveCount_3)
             {
