@@ -1,348 +1,430 @@
+using System;
 using System.Collections.Generic;
-using System.Xml;
-using UnityEngine;
 
-/// <summary>
-/// Saved fields of an item. Level, grade and reinforcement are stored but treated as read-only;
-/// stats are recomputed from them on load.
-/// </summary>
-public class ItemBase
+public class ItemManager : CSingleton<ItemManager>
 {
-    public  long             m_itemID;               // 아이템 id
-    public  int              m_itemCount;            // 아이템 개수
-
-    public  int              m_level;                // 아이템 레벨
-    public  int              m_itemUnique;           // itemInfo 의 Unique
-
-	public  int              m_reinforceRank; // 강화랭크 (+0 +1 +2...)/ 로딩시 values에서 readonly 데이터 갱신함
-	public  eITEM_POSTYPE    m_ePosType;   // 저장될 슬롯 구분정보
-    public  int              m_invenPosindex;      // inventory 의 각 타입에 따른 Dictionary에서 key값에 해당
-    public  bool             bIsLock  = false;
-	public  List<SkillOption> m_listOption = new List<SkillOption>(); // 옵션 정보 / readonly 데이터 갱신시 values 저장됨.
-	public  eITEM_GRADE       m_eItemGrade   = eITEM_GRADE.NORMAL; 
-
-    public ItemBase()
-    {
-    }
-
-    #region XML Write/Read
-    public void WriteXML(XMLWrite loader, XmlElement ItemListElement)
-    {
-        XmlElement item = loader.CreateElement(ItemListElement, "Item");
-
-        item.SetAttribute("itemunique", m_itemUnique.ToString() );
-        item.SetAttribute("id"         , m_itemID.ToString() );
-        item.SetAttribute("count"      , m_itemCount.ToString() );        
-        item.SetAttribute("level"      , m_level.ToString() );         // read only 로 사용하기때문에 
-		item.SetAttribute("grade"      , ((int)m_eItemGrade).ToString() ); // read only 로 사용하기때문에 
-        item.SetAttribute("reinforce"  , m_reinforceRank.ToString() ); // read only 로 사용하기때문에 
-        item.SetAttribute("postype"    , ((int)m_ePosType).ToString() );
-        item.SetAttribute("invenposindex"    , m_invenPosindex.ToString() );
-	
-		for(int i=0; i< m_listOption.Count; i++)
-		{ 
-			m_listOption[i].WriteXML(loader, item);
-		}
-    }
-
-    public void ReadXML(XmlNode ItemElement)
-    {
-        XMLRead.GetAttribute ( ItemElement, "id"        ,out m_itemID );
-        XMLRead.GetAttribute ( ItemElement, "itemunique",out m_itemUnique );
-        XMLRead.GetAttribute ( ItemElement, "count"     ,out m_itemCount );
-        XMLRead.GetAttribute ( ItemElement, "level"     ,out m_level );
-		int temp = 0;
-        XMLRead.GetAttribute ( ItemElement, "grade"     ,out temp );
-		// Grade and position type are stored as ints and cast back without a range check.
-		m_eItemGrade = (eITEM_GRADE)temp;
-        XMLRead.GetAttribute ( ItemElement, "reinforce" ,out m_reinforceRank );
-        XMLRead.GetAttribute ( ItemElement, "postype"   ,out temp);
-        m_ePosType = (eITEM_POSTYPE)temp;
-        XMLRead.GetAttribute ( ItemElement, "invenposindex"   ,out m_invenPosindex );
-
-		// Each read adds to the existing option list instead of replacing it.
-		XmlNodeList optionlist = ItemElement.SelectNodes("SkillOption");
-		foreach(XmlNode node in optionlist)
-		{
-			SkillOption option = new SkillOption(node);
-			m_listOption.Add(option);
-		}
-    }
-	#endregion
-	
-}
-
-public class Item : ItemBase
-{
-	public int m_damage        = 0;    // foundation
-	public int m_defence       = 0;    // foundation
-	public int m_magicDefence  = 0;    // foundation
-	public  long m_addHP         = 0;    // foundation 
-	
-    public ITEM_GRADE     m_gradeData;
-    public ITEM_REINFORCE m_reinforceData;
-
-    protected ITEM_INFO m_data;
-	public bool m_isCanOption = false;
-	
-	public Item(long itemID,int itemCount, ITEM_INFO itemInfoData, ITEM_GRADE gradeData)
-    {
-        m_gradeData = gradeData;
-        m_eItemGrade = gradeData.eItemGrade;
-		m_itemID = itemID;
-        m_itemCount = itemCount;
-        SetItemData(itemInfoData);
-    }
-        
-    public Item(XmlNode ItemElement)
-    {
-        ReadXML(ItemElement);
-        CSingleton<ItemManager>.Instance.SetLoadedItemID(m_itemID);
-        // m_data must be set before CalState, which reads base stats from it; an unknown unique
-        // leaves it null.
-        ITEM_INFO iteminfo = CSingleton<ItemManager>.Instance.GetItemInfoData(m_itemUnique);
-        m_data = iteminfo;
-        m_reinforceData   = CSingleton<ItemManager>.Instance.GetReinforceData(m_reinforceRank);
-        m_gradeData       = CSingleton<ItemManager>.Instance.GetItemGradeData(m_eItemGrade);
-        CalState();
-    }
-
-    public Item(Item item)
-    {
-        Set(item);
-    }
-		
-    public void Set(Item item)
-    {
-        m_itemID         = item.m_itemID;
-        m_itemCount      = item.m_itemCount;
-        m_itemUnique     = item.m_itemUnique;
-        m_level          = item.m_level;
-        bIsLock          = item.bIsLock;
-        // The option list is shared with the source item, not copied, so adding an option to one
-        // adds it to both.
-        m_listOption     = item.m_listOption;
-
-        m_eItemGrade     = item.m_eItemGrade;
-        m_reinforceRank  = item.m_reinforceRank; 
-        m_ePosType       = item.m_ePosType; 
-        m_invenPosindex  = item.m_invenPosindex; 
-
-        m_damage         = item.m_damage;       
-        m_defence        = item.m_defence;      
-        m_magicDefence   = item.m_magicDefence; 
-        m_addHP          = item.m_addHP;       
-
-        m_gradeData      = item.m_gradeData; 
-        m_reinforceData  = item.m_reinforceData; 
-        m_data           = item.m_data; 
-    }
-
-    public bool IsValid()
-    {
-        // The item id must be positive, so an item built from data without an id is never valid
-        // and never stacks.
-        if (m_itemID <= 0 || m_itemCount == 0 || m_data == null || m_data.ItemTypeInfoData == null)
-        {
-            return false;
-        }
-
-        return true;
-    }
+    private Dictionary<int, EQUIP_LEVEL_PANALTY> m_WeaponLevelPanaltyData = new Dictionary<int, EQUIP_LEVEL_PANALTY>();
+    private Dictionary<eITEM_TYPE, ITEM_TYPE_INFO> m_listItemTypeInfoData = new Dictionary<eITEM_TYPE, ITEM_TYPE_INFO>();
+    private Dictionary<int, ITEM_INFO> m_listItemInfoData = new Dictionary<int, ITEM_INFO>();
+    private Dictionary<eITEM_GRADE, ITEM_GRADE> m_listItemGradeData = new Dictionary<eITEM_GRADE, ITEM_GRADE>();
+    private Dictionary<int, ITEM_REINFORCE> m_listItemReinforceData = new Dictionary<int, ITEM_REINFORCE>();
+    private Dictionary<int, Dictionary<eITEM_GRADE, ITEM_BREAKE>> m_listItemBreakeData = new Dictionary<int, Dictionary<eITEM_GRADE, ITEM_BREAKE>>();
+    private Dictionary<string, DropItemInfo> m_listDropData = new Dictionary<string, DropItemInfo>();
+    private Dictionary<int, ItemOptionInfo> m_listItemOption = new Dictionary<int, ItemOptionInfo>();
     
-    #region 정보 가져오기
-    public ITEM_INFO GetItemData()                                   { return m_data; }
-    public int            GetItemUnique()                            { return m_data.ItemUnique; }
-    public string         GetImgCode()                               { return m_data.ImgCode; }
-    public eITEM_TYPE     GetItemType()                              { return m_data.eItemType; }
+    public int SellMoneyRate;
 
-    public long      GetItemSelMoney() {
-        
-        // Worked example: SelMoney 100, level 3, rate 10 and grade rate 5000 give (100 + 2*10) *
-        // 5000 / 10000 = 60. Rates are on a 10000 base and the result is floored at 0.
-        long resultSelMoney = (m_data.SelMoney + ((m_level - 1) * CSingleton<ItemManager>.Instance.SellMoneyRate)) * m_gradeData.SellMoneyRate / 10000;
+    private int m_totalDropGradeRate;
 
-        return resultSelMoney < 0 ? 0 : resultSelMoney;         
+    private long m_lastItemID;
+
+    private ItemManager()
+    {
     }
 
-    public int            GetItemLevel()                             { return m_level; }
-    public ITEM_TYPE_INFO GetItemTypeInfoData()                      { return m_data.ItemTypeInfoData; }
-    public eINVEN_TYPE    GetInvenType()                             { return m_data.ItemTypeInfoData.eInvenType; }
-	public string         GetItemName()
-    {
-        string itemName = m_data.GetItemName();
-        if(m_reinforceRank != 0)
-        {
-            return string.Format("{0}(+{1})", itemName, m_reinforceRank);
-        }
-
-        return itemName;
-    }
-    public int            GetMaxCount()                              { return m_data.MaxCount; }
-    #endregion
-        
-    #region 정보 갱신하기
-    public void SetItemData(ITEM_INFO itemInfo)
-    {
-        m_itemUnique = itemInfo.ItemUnique;   
-        m_data          = itemInfo;
-        // New items start at reinforce rank 0; the rank is taken from the table, not assumed.
-        m_reinforceData = CSingleton<ItemManager>.Instance.GetReinforceData(0);
-        m_reinforceRank = m_reinforceData.reinforceRank;
-		m_isCanOption = true;
-        CalState();
-    }
-
-    public void CalState()
-    {
-        // Stats restart from base values every time, so repeated calls never compound grade or
-        // reinforce bonuses.
-        m_damage         = m_data.Damage;        // foundation
-        m_defence        = m_data.Defence;      // foundation
-        m_magicDefence   = m_data.MagicDefence; // foundation
-        m_addHP          = m_data.AddHP;        // foundation           
-
-        // Grade에 대한 수치 계산
-        if(m_gradeData != null && m_gradeData.AddStatRate != 0)
-        {
-            m_damage        = (int)NumTool.IncreaseRate(m_damage, m_gradeData.AddStatRate);        // foundation
-            m_defence       = (int)NumTool.IncreaseRate(m_defence, m_gradeData.AddStatRate);       // foundation
-            m_magicDefence  = (int)NumTool.IncreaseRate(m_magicDefence, m_gradeData.AddStatRate);  // foundation
-            m_addHP         = (int)NumTool.IncreaseRate(m_addHP, m_gradeData.AddStatRate);         // foundation
-        }
-		
-		// 강화 수치 계산
-        if(m_reinforceData != null && m_reinforceData.AddRate != 0)
-        {
-            m_damage        = (int)NumTool.IncreaseRate(m_damage, m_reinforceData.AddRate);        // foundation
-            m_defence       = (int)NumTool.IncreaseRate(m_defence, m_reinforceData.AddRate);       // foundation
-            m_magicDefence  = (int)NumTool.IncreaseRate(m_magicDefence, m_reinforceData.AddRate);  // foundation
-            m_addHP         = (int)NumTool.IncreaseRate(m_addHP, m_reinforceData.AddRate);         // foundation
-        }
-
-
-    }        
-    #endregion
-                        
-
-	public void AddItemSkillOption(SkillOption option)
-	{
-		// Options with a value of zero are dropped without any notice.
-		if(option == null || option.Value == 0)
-		{
-			return;
-		}
-
-		m_listOption.Add(option);
-	}
-	
-	public bool IsExistOption(eOPTION_TYPE_INFO eOptionType)
-	{
-		for(int i=0; i < m_listOption.Count; i++)
-		{
-			if( m_listOption[i].eOptionType == eOptionType )
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
-    
-    #region 강화
-    public bool IsCanReinforce()
-    {
-        if(IsValid() == false || m_reinforceData == null) return false;
-
-        // 다음 레벨의 강화 수치의 데이터가 있는지 
-        ITEM_REINFORCE nextReinforceData = CSingleton<ItemManager>.Instance.GetReinforceData(m_reinforceData.reinforceRank + 1);
-        // An item can be reinforced only while the table has an entry for the next rank.
-        if(nextReinforceData == null) return false;
-        return true;
-    }
-
-    public bool IsCanBreak()
-    {
-        if(IsValid() == false || m_gradeData == null) 
-            return false;
-
-        if(GetInvenType() == eINVEN_TYPE.ETC)
-        {
-            return false;
-        }
-
-        if(CSingleton<ItemManager>.Instance.GetItemBreakData(GetItemLevel(), m_eItemGrade) == null)
-        {
-            return false;
-        }        
-        return true;
-    }
-            
     /// <summary>
-    /// 데이터 강화 수치 증가시키기
+    /// Building each table loads its rows into this manager. The locals themselves are not used.
     /// </summary>
-    public bool SetReinforceUp()
+    public bool Initialize()
     {
-        if(m_reinforceData == null) return false;
+        Table_ITEM_ARMOR armor_data = new Table_ITEM_ARMOR();
+        Table_ITEM_WEAPON weapon_data = new Table_ITEM_WEAPON();
+        Table_ITEM_MATERIAL material_data = new Table_ITEM_MATERIAL();
+        Table_ITEM_SUPPLIES supplies_data = new Table_ITEM_SUPPLIES();
+        Table_ITEM_DROP drop_data = new Table_ITEM_DROP();
 
-        ITEM_REINFORCE nextReinforceData = CSingleton<ItemManager>.Instance.GetReinforceData(m_reinforceData.reinforceRank + 1);        
-        if(nextReinforceData==null) return false;
-
-        m_reinforceData = nextReinforceData;
-        m_reinforceRank = m_reinforceData.reinforceRank;
-        CalState();
         return true;
     }
-    #endregion
-			
-    #region 아이템 사용
-    /// <summary>
-    /// 아이템 사용하기
-    /// </summary>
-    public void SetItemUse()
+
+    public string GetItemNameByUnique(int unique)
     {
-        // 사용 가능한 아이템이 아니면 return
-        if(m_data.bIsUseItem == false) return;
-
-        if(m_data.eSuppliesType == eSUPPLIES_TYPE.MAKING)
+        ITEM_INFO info = GetItemInfoData(unique);
+        if (info == null)
         {
-            ITEM_MAKINGLIST makingData =  CSingleton<ItemMakingManager>.Instance.GetItemMakingData(m_data.Param1);
+            return string.Empty;
+        }
 
-            if(makingData == null) return;
+        return info.GetItemName();
+    }
 
-            // The item is removed before any reward is given, so a failed removal gives nothing.
-            if(CSingleton<InventoryManager>.Instance.RemoveInven(this) == false)
+    /// <summary>
+    /// Pre-increments from the highest ID loaded, so the first ID of a new save is 1.
+    /// </summary>
+    public long GetLastItemID()
+    {
+        return ++m_lastItemID;
+    }
+
+    public void SetLoadedItemID(long itemID)
+    {
+        if (m_lastItemID < itemID)
+            m_lastItemID = itemID;
+    }
+
+    public Item GetCreateItem(int itemUnique, int itemCount = 1, bool isRandomItemRank = false, bool isRandomOption = false)
+    {
+        // NORMAL is used when no random grade is asked for, or when the roll returns no grade.
+        eITEM_GRADE eGrade = eITEM_GRADE.NORMAL;
+        if(isRandomItemRank)
+        {
+            ITEM_GRADE grade = GetRandomItemRank();
+            if(grade != null)
             {
-                return;
+                eGrade = grade.eItemGrade;
             }
-                        
-            CSingleton<ItemMakingManager>.Instance.AddCanMakeItem(makingData.ItemUnique);            
+        }
+
+        return GetCreateItem(itemUnique, itemCount, eGrade, isRandomOption);
+    }
+
+    public Item GetCreateItem(int itemUnique, int itemCount, eITEM_GRADE eGrade, bool isRandomOption = false)
+    {
+        // Returns null for an unknown unique. The grade may also be null if the grade table lacks
+        // eGrade.
+        if (m_listItemInfoData.ContainsKey(itemUnique))
+        {
+            ITEM_GRADE grade = GetItemGradeData(eGrade);
+            Item newItem = new Item(GetLastItemID(), itemCount, m_listItemInfoData[itemUnique], grade);
+            newItem.m_level = 1;
+            // Random options are rolled only for items that belong to an option group (a positive
+            // group unique).
+            if (isRandomOption && newItem.GetItemData().ItemGroupUnique > 0)
+            {
+                SetRankdomOption(newItem, newItem.GetItemData().ItemGroupUnique);
+            }
+            return newItem;
+        }
+
+        return null;
+    }
+
+    public void SetRankdomOption(Item item, int itemGroupUnique)
+    {
+        if (!item.m_isCanOption)
+        {
             return;
         }
-        else if(m_data.eSuppliesType == eSUPPLIES_TYPE.CASH)
+
+        ItemOptionInfo optionInfo = GetItemOptionInfo(itemGroupUnique);
+        if (optionInfo == null)
         {
-            if(CSingleton<InventoryManager>.Instance.RemoveInven(this) == false)
-            {
-                return;
-            }
-			// The reward grows with the stack size: 5 items with Param1 of 20 give 100.
-			CSingleton<PlayerRepository>.Instance.AddGem( m_itemCount * m_data.Param1);            
+            return;
         }
-        else if(m_data.eSuppliesType == eSUPPLIES_TYPE.GOLD)
+
+        // Each picked option's rate is taken out of the total, so later draws range only over what
+        // is left. Entries already on the item are skipped and take no share of the roll.
+        int totalOptionRate = optionInfo.m_totalRate;
+        // The number of draws comes from the item's grade. If a draw finds nothing that can be
+        // added, it adds nothing, so the item can end with fewer options.
+        for (int i = 0; i < item.m_gradeData.AddOptionCount; ++i)
         {
-            if(CSingleton<InventoryManager>.Instance.RemoveInven(this) == false)
+            // Range(0, total) with ints excludes the upper bound. An entry is chosen once the
+            // remaining roll is no larger than its rate.
+            int rand = UnityEngine.Random.Range(0, totalOptionRate);            
+            for(int j = 0; j < optionInfo.m_listOptioninfo.Count; ++j)
             {
-                return;
+                if (item.IsExistOption(optionInfo.m_listOptioninfo[j].eOptionType))
+                {
+                    continue;
+                }
+
+                if (optionInfo.m_listOptioninfo[j].Rate < rand)
+                {
+                    rand -= optionInfo.m_listOptioninfo[j].Rate;
+                }
+                else
+                {
+                    if (item.IsExistOption(optionInfo.m_listOptioninfo[j].eOptionType))
+                    {
+                        continue;
+                    }
+
+                    item.AddItemSkillOption(optionInfo.m_listOptioninfo[j].GetSkillOption());
+                    totalOptionRate -= optionInfo.m_listOptioninfo[j].Rate;
+                    break;
+                }
             }
-            CSingleton<PlayerRepository>.Instance.AddMoney(m_itemCount * m_data.Param1);            
-        }
-				
-        // 인벤토리 갱신
-        InventoryDlg invenDlg = CSingleton<DlgManager>.Instance.GetDlg(eDLG_TYPE.INVENTORY_DLG) as InventoryDlg;
-        if(invenDlg != null)
-        {
-            invenDlg.SetInventory();
         }
     }
-    #endregion
+
+    public void AddWeaponLevelPanaltyData(EQUIP_LEVEL_PANALTY data)
+    {
+        if (m_WeaponLevelPanaltyData.ContainsKey(data.level))
+        {
+            MessageManager.LogError(string.Format("m_WeaponLevelPanaltyData Exist Key {0}", data.level));
+            return;
+        }
+
+        m_WeaponLevelPanaltyData.Add(data.level, data);
+    }
+
+    /// <summary>
+    /// Steps through the penalty table in insertion order, so the table must be added in ascending
+    /// level order. The rate of the highest level not above the gap applies. For example, with rows
+    /// at 5 (10) and 10 (30), a gap of 7 gives 0.1 and a gap of 12 gives 0.3. A gap of zero or
+    /// less, or one below the first row, gives 0.
+    /// </summary>
+    public float GetEquipPanaltyRate(int levelGap)
+    {
+        if (levelGap <= 0)
+            return 0f;
+
+        float panaltyRate = 0f;
+        
+        foreach (var info in m_WeaponLevelPanaltyData)
+        {
+            if (levelGap < info.Key)
+                break;
+
+            panaltyRate = info.Value.rate / 100f;
+
+            if (levelGap == info.Key)
+                break;
+        }
+
+        return panaltyRate;
+    }
+
+    public void AddItemTypeInfoData(ITEM_TYPE_INFO info)
+    {
+        if (m_listItemTypeInfoData.ContainsKey(info.eItemType))
+        {
+            MessageManager.LogError(string.Format("m_listItemTypeInfoData Exist key {0}", info.eItemType));
+            return;
+        }
+        m_listItemTypeInfoData.Add(info.eItemType, info);
+    }
+
+    public ITEM_TYPE_INFO GetItemTypeInfoData(eITEM_TYPE eItemType)
+    {
+        // The table object is built only for its side effect of loading the rows into this
+        // manager, which happens on the first lookup.
+        if (m_listItemTypeInfoData.Count <= 0)
+        {
+            Table_ITEM_TYPE_INFO typeInfo = new Table_ITEM_TYPE_INFO();
+        }
+
+        if (!m_listItemTypeInfoData.ContainsKey(eItemType))
+        {
+            MessageManager.LogError(string.Format("Not Match ITEM_TYPE_INFO {0}", eItemType));
+            return null;
+        }
+
+        return m_listItemTypeInfoData[eItemType];
+    }
+
+    public void AddItemInfoData(ITEM_ARMOR data)
+    {
+        ITEM_INFO info = new ITEM_INFO();
+        info.SetData(data);
+        // Dictionary.Add throws on a duplicate ItemUnique. Unlike the other loaders, this does not
+        // log and skip.
+        m_listItemInfoData.Add(data.ItemUnique, info);
+    }
+
+    public void AddItemInfoData(ITEM_WEAPON data)
+    {
+        ITEM_INFO info = new ITEM_INFO();
+        info.SetData(data);
+        m_listItemInfoData.Add(data.ItemUnique, info);
+    }
+
+    public void AddItemInfoData(ITEM_MATERIAL data)
+    {
+        ITEM_INFO info = new ITEM_INFO();
+        info.SetData(data);
+        m_listItemInfoData.Add(data.ItemUnique, info);
+    }
+
+    public void AddItemInfoData(ITEM_SUPPLIES data)
+    {       
+        ITEM_INFO info = new ITEM_INFO();
+        info.SetData(data);
+        m_listItemInfoData.Add(data.ItemUnique, info);
+    }
+
+    public ITEM_INFO GetItemInfoData(int itemUnique)
+    {
+        if (!m_listItemInfoData.ContainsKey(itemUnique))
+        {
+            return null;
+        }
+
+        return m_listItemInfoData[itemUnique];
+    }
+
+    public void AddDropItemData(ITEM_DROP data)
+    {
+        if (!m_listDropData.ContainsKey(data.ItemDropCode))
+        {
+            m_listDropData.Add(data.ItemDropCode, new DropItemInfo());
+        }
+        DropItemInfo info = m_listDropData[data.ItemDropCode];
+        info.AddDropItemData(data);
+    }
+
+    public DropItemInfo GetDropItemInfo(string itemDropCode)
+    {
+        if (!m_listDropData.ContainsKey(itemDropCode))
+        {
+            return null;
+        }
+
+        return m_listDropData[itemDropCode];
+    }
+
+    public void AddItemGradeData(ITEM_GRADE data)
+    {
+        if (m_listItemGradeData.ContainsKey(data.eItemGrade))
+        {
+            MessageManager.LogError(string.Format("AddItemGradeData Exist ITEM_RANK {0}", data.eItemGrade));
+            return;
+        }
+        m_listItemGradeData.Add(data.eItemGrade, data);
+
+        // Only grades that are not duplicates count toward the roll total used by
+        // GetRandomItemRank.
+        m_totalDropGradeRate += data.BaseProductRate;
+    }
+
+    public ITEM_GRADE GetItemGradeData(eITEM_GRADE eItemRank)
+    {
+        if (m_listItemGradeData.Count <= 0)
+        {
+            Table_ITEM_GRADE rankInfo = new Table_ITEM_GRADE();
+        }
+        
+        if (!m_listItemGradeData.ContainsKey(eItemRank))
+        {
+            MessageManager.LogError(string.Format("Not Exist ITEM_GRADE {0}", eItemRank));
+            return null;
+        }
+
+        return m_listItemGradeData[eItemRank];
+    }
+
+    public ITEM_GRADE GetRandomItemRank()
+    {
+        if (m_listItemGradeData.Count <= 0)
+        {
+            Table_ITEM_GRADE rankInfo = new Table_ITEM_GRADE();
+        }
+
+        // A weighted roll over BaseProductRate, in the order the grades were added. The rate total
+        // is only built up in AddItemGradeData. Returns null if no grade wins, for example when
+        // the total is 0.
+        int rand = UnityEngine.Random.Range(0, m_totalDropGradeRate);
+        foreach (var info in m_listItemGradeData)
+        {
+            ITEM_GRADE data = info.Value;
+            if (data.BaseProductRate > rand)
+            {
+                return data;
+            }
+            else
+            {
+                rand -= data.BaseProductRate;
+            }
+        }
+
+        return null;
+    }
+
+    public void AddItemOptionInfoData(ITEM_OPTION_INFO data)
+    {
+        if (!m_listItemOption.ContainsKey(data.ItemGroupUnique))
+        {
+            m_listItemOption.Add(data.ItemGroupUnique, new ItemOptionInfo());
+        }
+        ItemOptionInfo info = m_listItemOption[data.ItemGroupUnique];
+        info.AddItemOptionInfo(data);
+    }
+
+    public ItemOptionInfo GetItemOptionInfo(int ItemGroupUnique)
+    {
+        if (m_listItemOption.Count <= 0)
+        {
+            Table_ITEM_OPTION_INFO optionInfo = new Table_ITEM_OPTION_INFO();
+        }
+        if (!m_listItemOption.ContainsKey(ItemGroupUnique))
+        {
+            MessageManager.LogError("GetItemOptionInfo - Not Exist ItemGroupUnique {0}", ItemGroupUnique);
+            return null;
+        }
+        return m_listItemOption[ItemGroupUnique];
+    }
+
+#region ReinforceData
+    public void AddReinforceData(ITEM_REINFORCE data)
+    {
+        if (m_listItemReinforceData.ContainsKey(data.reinforceRank))
+        {
+            MessageManager.LogError(string.Format("AddReinforceData Exist ITEM_REINFORCE {0}", data.reinforceRank));
+            return;
+        }
+        m_listItemReinforceData.Add(data.reinforceRank, data);
+    }
+
+    public ITEM_REINFORCE GetReinforceData(int reinforceRank)
+    {
+        if (m_listItemReinforceData.Count <= 0)
+        {
+            Table_ITEM_REINFORCE info = new Table_ITEM_REINFORCE();
+        }
+
+        if (!m_listItemReinforceData.ContainsKey(reinforceRank))
+        {
+            MessageManager.LogError(string.Format("GetReinforceData not Exist ITEM_REINFORCE index {0}", reinforceRank));
+            return null;
+        }
+
+        return m_listItemReinforceData[reinforceRank];
+    }
+#endregion
+
+#region BreakeData
+    public void AddItemBreakData(ITEM_BREAKE data)
+    {
+        if (!m_listItemBreakeData.ContainsKey(data.Level))
+        {
+            m_listItemBreakeData.Add(data.Level, new Dictionary<eITEM_GRADE, ITEM_BREAKE>());
+        }
+        Dictionary<eITEM_GRADE, ITEM_BREAKE> dic = m_listItemBreakeData[data.Level];
+        // Add throws if the same level and grade pair appears twice.
+        dic.Add(data.eItemRank, data);
+    }
+
+    public ITEM_BREAKE GetItemBreakData(int level, eITEM_GRADE eGrade)
+    {
+        if (m_listItemBreakeData.Count <= 0)
+        {
+            Table_ITEM_BREAKE info = new Table_ITEM_BREAKE();
+        }
+
+        // Picks the last level band whose key is below the requested level, or the first band if
+        // none are. This depends on the bands being added in ascending level order. A requested
+        // level equal to a band key falls back to the band before it.
+        Dictionary<eITEM_GRADE, ITEM_BREAKE> data = null;
+        foreach (var info in m_listItemBreakeData)
+        {
+            int curLevel = info.Key;
+            if(data == null || curLevel < level)
+            {
+                data = info.Value;
+            }
+            else
+            {
+                break;
+            }
+        }
+
+        // Throws if the break table is still empty after the lazy load, because data stays null.
+        if (!data.ContainsKey(eGrade))
+        {
+            return null;
+        }
+
+        return data[eGrade];
+    }
+#endregion
 }
