@@ -134,11 +134,6 @@ public class ItemManager : CSingleton<ItemManager>
                 }
                 else
                 {
-                    if (item.IsExistOption(optionInfo.m_listOptioninfo[j].eOptionType))
-                    {
-                        continue;
-                    }
-
                     item.AddItemSkillOption(optionInfo.m_listOptioninfo[j].GetSkillOption());
                     totalOptionRate -= optionInfo.m_listOptioninfo[j].Rate;
                     break;
