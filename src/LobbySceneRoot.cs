@@ -47,8 +47,6 @@ public class LobbySceneRoot : MonoBehaviour
 		CSingleton<GameQuestManager>.Instance.ReadXML();
 		CSingleton<ShopManager>.Instance.Initialize();
 		CSingleton<DungeonManager>.Instance.Initialize();
-		CSingleton<PlayerRepository>.Instance.GetMoney();
-		CSingleton<PlayerRepository>.Instance.GetGem();
 		CSingleton<InventoryManager>.Instance.Load();
 		CSingleton<ProductManager>.Instance.Initialize();
 	}
