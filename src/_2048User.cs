@@ -210,13 +210,12 @@ public class _2048User : CSingleton<_2048User>
         // entry.
         while (true)
         {
+            m_curLevel_Exp = m_listLevelExpData[m_level];
             if (!m_listLevelExpData.ContainsKey(m_level + 1))
             {
-                m_curLevel_Exp = m_listLevelExpData[m_level];
                 break;
             }
 
-            m_curLevel_Exp = m_listLevelExpData[m_level];
             m_nextLevel_Exp = m_listLevelExpData[m_level + 1];
 
             if (m_exp < m_nextLevel_Exp.Exp)
