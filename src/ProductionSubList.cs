@@ -182,15 +182,8 @@ public class ProductionSubList : MonoBehaviour {
         // AddMoney with a negative amount is the spend path.
         CSingleton<PlayerRepository>.Instance.AddMoney(-needGold);
 
-        // Null at max level; the current entry then stands in, as in SetBaseData.
-        m_nextBaseData = CSingleton<ProductManager>.Instance.GetNextProductBaseData(m_listType);
-        if (m_nextBaseData == null)
-        {
-            m_nextBaseData = CSingleton<ProductManager>.Instance.GetCurProductBaseData(m_listType);
-            m_btLevelUp.enabled = false;
-        }
-
-        SetInfo();
+        // Re-reads the next entry (the current one stands in at max level) and refreshes the row.
+        SetBaseData(m_uiData, m_listType);
 
         // Reveals this product's building on the smithy backdrop once it is bought.
         if (m_uiData != null)
