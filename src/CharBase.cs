@@ -339,9 +339,9 @@ public class CharBase : CharBaseStat
 	{
 		m_criticalRate = CSingleton<BattleManager>.Instance.BASE_CRITICAL_RATE;
 		m_criticalDamage = CSingleton<BattleManager>.Instance.BASE_CRITICAL_DAMAGE;
-		// This replaces the BASE_CRITICAL_RATE just set. Integer division floors first: DEX 45
-		// gives 2 * 100 = 200.
-		m_criticalRate = m_DEX / 20 * 100;
+		// DEX adds to the BASE_CRITICAL_RATE just set. Integer division floors first: DEX 45
+		// adds 2 * 100 = 200.
+		m_criticalRate += m_DEX / 20 * 100;
 
 		m_maxHP = m_VIT * CSingleton<BattleManager>.Instance.MAX_HP_RATE;
 		m_maxMP = m_INT * CSingleton<BattleManager>.Instance.MAX_MP_RATE;

@@ -98,6 +98,8 @@ public class DungeonTest
 	{
 		PlayerSoldier knight;
 		TestGame game = OpenDungeons(out knight);
+		// The battle's base rate plus DEX 5 / 20 * 100.
+		Assert.Equal(500, knight.m_criticalRate);
 		PlaceKnight(game);
 		// 10 * 10 / (10 + 5)
 		Assert.Equal(6, KnightsBlow(game, knight, 10, 0, 1, 5));
