@@ -92,7 +92,7 @@ public class DungeonSubList : MonoBehaviour
         if (levelUpCost <= 0) return;
 
         int dungeonLevel = PlayerRepository.Instance.GetDungeonLevel(this.m_stage.Index);
-        PlayerRepository.Instance.AddMoney(-levelUpCost);
+        if (!PlayerRepository.Instance.AddMoney(-levelUpCost)) return;
         PlayerRepository.Instance.SetDungeonLevel(this.m_stage.Index, ++dungeonLevel);
     }
 

@@ -68,6 +68,9 @@ public class DungeonTest
 		game.Run("click DungeonSubList(Clone)/BtnLevelUp");
 		Assert.Equal(2, CSingleton<PlayerRepository>.Instance.GetDungeonLevel(1));
 		Assert.Equal(50, CSingleton<PlayerRepository>.Instance.GetMoney());
+		game.Run("click DungeonSubList(Clone)/BtnLevelUp");
+		Assert.Equal(2, CSingleton<PlayerRepository>.Instance.GetDungeonLevel(1));
+		Assert.Equal(50, CSingleton<PlayerRepository>.Instance.GetMoney());
 		PlaceKnight(game);
 		Assert.Equal(2, Monster(1).GetLevel());
 		Assert.Equal(100, Monster(1).m_maxHP);
