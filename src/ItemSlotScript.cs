@@ -111,7 +111,7 @@ public class ItemSlotScript : MonoBehaviour
 
 		if( m_lbAttack != null ) m_lbAttack.text = charBase.m_damage.ToString();
 		if( m_lbCriticalRate != null ) m_lbCriticalRate.text = charBase.m_criticalRate.ToString();
-		if( m_lbCriticalDamage != null ) m_lbCriticalDamage.text = charBase.m_criticalRate.ToString();
+		if( m_lbCriticalDamage != null ) m_lbCriticalDamage.text = charBase.m_criticalDamage.ToString();
 
 		if( m_lbHP != null ) m_lbHP.text = charBase.m_hp.ToString();
 		if( m_lbDefence != null ) m_lbDefence.text = charBase.m_defence.ToString();
