@@ -148,8 +148,9 @@ public class SoldierEvolutionDlg : DlgBase {
         }
 
         byte materialGrade = GetMaterialSolGrade();
+        List<long> listUsedCharID = new List<long>();
 
-        // Each listed kind needs one unequipped spare of the material grade; empty codes are
+        // Each listed kind needs its own unequipped spare of the material grade; empty codes are
         // skipped.
         for (int i = 0; i < m_soldier.m_statInfoData.EvolutionCharCode.Length; ++i)
         {
@@ -166,7 +167,8 @@ public class SoldierEvolutionDlg : DlgBase {
                 CharBase val = pair.Value;
 
                 if (val.m_kindInfoData.CharCode != charCode ||
-                    val.m_grade != materialGrade)
+                    val.m_grade != materialGrade ||
+                    listUsedCharID.Contains(pair.Key))
                 {
                     continue;
                 }
@@ -174,6 +176,7 @@ public class SoldierEvolutionDlg : DlgBase {
                 PlayerSoldier data = val as PlayerSoldier;
                 if (data == null || data.isExistEquip())
                     continue;
+                listUsedCharID.Add(pair.Key);
                 isFind = true;
                 break;
             }
